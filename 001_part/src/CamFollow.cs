@@ -1,0 +1,244 @@
+using UnityEngine;
+
+public class CamFollow : MonoBehaviour
+{
+	public float movespeed=1;
+	private GameObject target;
+	public int y=7, x=15, z=5;
+	public float z1, y1, z1S, y1S;
+	public bool play = false;
+	private int s5;
+	private int s;
+	private int h5;
+	private int h;
+	public bool touchDown;
+	public bool touchDown2;
+	public bool touchUp;
+	public bool activate;
+	public Vector2 Spos;
+	public RaycastHit hit;
+	
+	void Start ()
+	{
+		target = GameObject.FindGameObjectWithTag ("Player");
+		// Edge bands are 5% of the screen; e.g. 1280 wide gives s5 = 64.
+		s5 = (int)(0.05f*Screen.width);
+		s = Screen.width;
+		h5 = (int)(0.05f*Screen.height);
+		h = Screen.height;
+		
+		// In CMode 1, BPos 1 and 2 pick preset camera offsets; any other value keeps the inspector
+		// values.
+		if (PlayerPrefs.GetInt ("CMode") == 1) 
+		{
+			if (PlayerPrefs.GetInt ("BPos") == 1) 
+			{
+				z = 0;
+				y = 0;
+				x = 9;
+			}
+			if (PlayerPrefs.GetInt ("BPos") == 2) 
+			{
+				z = 5;
+				y = 2;
+				x = 12;
+			}
+		}
+
+		var _z = z;
+		var _ss = transform.position;
+		_ss.z = _z;
+		transform.position=_ss;
+		var _y = y;
+		var _xx = transform.position;
+		_xx.y = _y;
+		transform.position=_xx;
+		var _x = x;
+		var _xxx = transform.position;
+		_xxx.x = _x;
+		transform.position=_xxx;
+
+		// Pan offsets start at the chosen z and y, restored when play stops in Mode 2.
+		z1=z;
+		y1=y;
+		Spos=new Vector2(-1,-1);
+	}
+	
+	void Update ()
+	{	
+		// The bike turning non-kinematic starts follow mode; in Mode 2 turning kinematic again
+		// resets the camera and stops following.
+		if(!GameObject.Find("Bike").rigidbody.isKinematic) play =true;
+		else if(PlayerPrefs.GetInt("Mode")==2)
+		{
+			if(play)
+			{
+			var _z1 = z1;
+			var _s = transform.position;
+			_s.z = _z1;
+			transform.position=_s;
+			var _y1 = y1;
+			var _ss = transform.position;
+			_ss.y = _y1;
+			transform.position=_ss;
+			}
+			var _s14 = 14;
+			var _s2 = transform.position;
+			_s2.x = _s14;
+			transform.position=_s2;
+			play = false;
+		}
+
+		
+		if (play) 
+		{
+		
+			// After a crash the camera follows the ragdoll clone instead of the player.
+			if(((BikeControllerstickbike)GameObject.Find("Bike").GetComponent("BikeControllerstickbike")).crashed)target=GameObject.Find("RiderRagDoll(Clone)");
+			if (target) 
+			{
+				var _sEuGET = new Vector3(0, 300, 0);
+				var GTRotation = transform.rotation;
+				GTRotation.eulerAngles = _sEuGET;
+				transform.rotation = GTRotation;
+
+				var dx = target.transform.position.x + x;
+				var dy = target.transform.position.y + y;
+				var dz = target.transform.position.z;
+				var vector = new Vector3(dx, dy, (dz + z));
+				
+
+				// With z of 0, the z offset is applied only when nothing lies within 5.2 units
+				// along -z from the target point.
+				if (z==0&&!Physics.Raycast(vector,new Vector3(0,0,-1),5.2f))
+				{
+					// The applied z is the target z plus z minus 5, not the z used for the raycast
+					// point.
+					var _s2Dif = target.transform.position.z + z-5;
+					var _sMeaning = transform.position;
+					_sMeaning.z = _s2Dif;
+					transform.position = _sMeaning;
+				}
+				if (z!=0) 
+				{
+					var _sIndeed = target.transform.position.z + z-5;
+					var _sPre = transform.position;
+					_sPre.z = _sIndeed;
+					transform.position = _sPre;
+				}
+				var _s3 = target.transform.position.y + y;
+				var _s4 = transform.position;
+				_s4.y = _s3;
+				transform.position = _s4;
+				var _s5x = target.transform.position.x + x;
+				var _s5 = transform.position;
+				_s5.x = _s5x;
+				transform.position = _s5;
+			}
+			else
+			target=GameObject.FindGameObjectWithTag ("Player");
+		} else
+		{
+			// Pan mode: the camera faces 270 degrees and is moved by touch or mouse.
+			TouchDetect();
+			var sEuGET = new Vector3(0, 270, 0);
+			var GTRotation = transform.rotation;
+			GTRotation.eulerAngles = sEuGET;
+			transform.rotation = GTRotation;
+
+			// Once RActivate has been called, edge scrolling replaces drag panning until the press
+			// is released.
+			if(activate)
+			{
+			if(touchDown2)
+			{
+				if (Input.mousePosition.x>s-s5)z1+=movespeed;
+				// Left scroll zone is only the band from 15% to 20% of the width.
+				if (Input.mousePosition.x<s5*4) if (Input.mousePosition.x>s5*3)z1-=movespeed;
+				if (Input.mousePosition.y>h-h5)y1+=movespeed;
+				if (Input.mousePosition.y<h5)y1-=movespeed;
+				var _s1z = z1;
+				var _ss = transform.position;
+				_ss.z = _s1z;
+				transform.position=_ss;
+				var _s23 = y1;
+				var _s31 = transform.position;
+				_s31.y = _s23;
+				transform.position=_s31;
+			}
+			}else
+			{
+			if(touchDown)
+			{
+				// A drag starts only inside the main square, so presses on edge controls leave
+				// Spos unset.
+				if(InMainSquare())
+				{
+				Spos=Input.mousePosition;
+				z1S=z1;
+				y1S=y1;
+				}
+			}if(touchDown2)
+			{
+				if(Spos.x>-1)
+				{
+				var dx=Spos.x-Input.mousePosition.x;
+				var dy=Spos.y-Input.mousePosition.y;
+				
+				// Drag is scaled 0.05 per pixel; dragging 100 pixels left raises z1 by 5.
+				z1=z1S+(dx*0.05f);
+				y1=y1S+(dy*0.05f);
+				var _s1z = z1;
+				var _ss = transform.position;
+				_ss.z = _s1z;
+				transform.position=_ss;
+				var _s23 = y1;
+				var _s31 = transform.position;
+				_s31.y = _s23;
+				transform.position=_s31;
+				}
+			}
+			// Spos of -1 marks no active drag.
+			if(touchUp)Spos=new Vector2(-1,-1);
+			}
+			
+		}
+		// activate lasts only while the current press is held.
+		if(!touchDown2)activate=false;
+	}
+	
+	/// <summary>
+	/// touchDown is true for one frame on press, touchDown2 while held, touchUp for one frame after
+	/// release.
+	/// </summary>
+	public void TouchDetect()
+	{
+		if(Input.touchCount<=0&&!Input.GetMouseButton(0))
+		{
+			touchUp=false;
+			if(touchDown2)touchUp=true;
+			touchDown=false;
+			touchDown2=false;
+		}
+		if(Input.touchCount>0||Input.GetMouseButton(0)) 
+		{
+			if(touchDown)touchDown=false;
+			if(!touchDown2){touchDown=true;touchDown2=true;}
+		}
+	}
+	
+	public void RActivate()
+	{
+		activate=true;
+	}
+	
+	/// <summary>
+	/// Inside means between 15% and 95% of width and 5% and 95% of height.
+	/// </summary>
+	public bool InMainSquare()
+	{
+		bool tt=false;
+		if(Input.mousePosition.x<s-s5)if(Input.mousePosition.x>s*0.15f)if(Input.mousePosition.y<h-h5)if(Input.mousePosition.y>h5)tt=true;
+		return tt;
+	}
+}

@@ -1,0 +1,105 @@
+using UnityEngine;
+
+public class DownloadMenuMedal : MonoBehaviour
+{
+	public int startNum;
+	private int currentNum;
+	public bool levelSet;
+	public Texture bronzeT;
+	public Texture silverT;
+	public Texture goldT;
+	public Texture tickT;
+	
+	void OnEnable()
+	{
+		levelSet=false;
+	}
+	void Start ()
+	{
+		currentNum=startNum;
+		var _0 = 0;
+		var GTCol = guiTexture.color;
+		GTCol.a = _0;
+		guiTexture.color=GTCol;
+	}
+	
+	void Update ()
+	{
+		var tY = transform.position.y;
+		// Scrolling wraps: leaving past 0.85 or below -0.14 shifts by 0.99 and moves nine entries,
+		// which resets the medal.
+		if(tY>0.85f)
+		{
+			var _tY99 = tY-0.99f;
+			var _TP = transform.position;
+			_TP.y = _tY99;
+			transform.position=_TP;
+			currentNum+=9;
+			var _0w = 0;
+			var GTCol = guiTexture.color;
+			GTCol.a = _0w;
+			guiTexture.color=GTCol;
+			levelSet=false;
+		}
+		if(tY<=-0.14f)
+		{
+			var _tY99 = tY+0.99f;
+			var _TP = transform.position;
+			_TP.y = _tY99;
+			transform.position=_TP;
+			currentNum-=9;
+			var _0w = 0;
+			var GTCol = guiTexture.color;
+			GTCol.a = _0w;
+			guiTexture.color=GTCol;
+			levelSet=false;
+		}
+		if(!levelSet )
+		{
+			// currentNum indexes the filtered list, which maps to an index into levelNames.
+			var num=((LevelSharer)Camera.main.GetComponent("LevelSharer")).filtered[currentNum];
+			if(((LevelSharer)Camera.main.GetComponent("LevelSharer")).levelNames[num].Length>1)
+			{
+			var medal=PlayerPrefs.GetInt("Download_"+(((LevelSharer)Camera.main.GetComponent("LevelSharer")).levelNames[num])+"Medal");
+			var _05 = 0.5f;
+			var GTCol = guiTexture.color;
+			GTCol.a = _05;
+			guiTexture.color=GTCol;
+				// Medal -1 shows a tick, 1 to 3 bronze to gold, 0 hides it; other values keep the
+				// previous texture.
+				if(medal==-1)guiTexture.texture=tickT;
+				if(medal==1)guiTexture.texture=bronzeT;
+				if(medal==2)guiTexture.texture=silverT;
+				if(medal==3)guiTexture.texture=goldT;
+				if(medal==0)
+				{
+					var _0w = 0;
+					var GTColor = guiTexture.color;
+					GTColor.a = _0w;
+					guiTexture.color=GTColor;
+				}
+			// Set only for real levels, so placeholder slots are rechecked each frame.
+			levelSet=true;
+			}
+			else if(((LevelSharer)Camera.main.GetComponent("LevelSharer")).levelRatings[currentNum]=="N")
+			{
+				var _0 = 0;
+				var GTCol = guiTexture.color;
+				GTCol.a = _0;
+				guiTexture.color=GTCol;
+			}
+		}
+	}
+	
+	/// <summary>
+	/// Hides the medal and forces a fresh lookup on the next Update.
+	/// </summary>
+	void ResetMenuToUnset()
+	{
+		var _0 = 0;
+		var GTCol = guiTexture.color;
+		GTCol.a = _0;
+		guiTexture.color=GTCol;
+		levelSet=false;
+	}
+}

@@ -1,0 +1,67 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class DownloadMenuRating : MonoBehaviour
+{
+	public int startNum;
+	private int currentNum;
+	public bool levelSet;
+	public DownloadMenuRating() {}
+	/// <summary>
+	/// Shows nothing until Update finds a rating for the row's slot.
+	/// </summary>
+	public virtual void  Start (){
+		currentNum = startNum;
+		guiText.text = string.Empty;
+	}
+
+	public virtual void  Update (){
+		var yPos = transform.position.y;
+		int num;
+		Vector3 pos;
+
+		// Rows recycle: passing above 0.84 moves the row down 0.99 and advances nine slots, as if
+		// nine rows share the list.
+		if((yPos > 0.84F))
+		{
+			pos = transform.position;
+			pos.y = yPos - 0.99F;
+			transform.position = pos;
+			currentNum += 9;
+			guiText.text = string.Empty;
+			levelSet = false;
+		}
+		if((yPos <= -0.15F))
+		{
+			pos = transform.position;
+			pos.y = yPos + 0.99F;
+			transform.position = pos;
+			currentNum -= 9;
+			guiText.text = string.Empty;
+			levelSet = false;
+		}
+		if(levelSet == false)
+		{
+			// Slots map through filtered to a level index, so currentNum must stay within
+			// filtered's bounds.
+			num = ((LevelSharer)Camera.main.GetComponent(typeof(LevelSharer))).filtered[currentNum];
+			// Only ratings longer than one character are shown, formatted to two decimals, e.g.
+			// "3.456" shows "3.46".
+			if((((LevelSharer)Camera.main.GetComponent(typeof(LevelSharer))).levelRatings[num].Length) > 1)
+			{
+				guiText.text = float.Parse(((LevelSharer)Camera.main.GetComponent(typeof(LevelSharer))).levelRatings[num]).ToString("F2");
+				levelSet = true;
+			}
+			else if(((LevelSharer)(Camera.main.GetComponent(typeof(LevelSharer)))).levelRatings[currentNum] == "N")
+			{
+				guiText.text = string.Empty;
+			}
+		}
+	}
+
+	public virtual void  ResetMenuToUnset (){
+		guiText.text = string.Empty;
+		levelSet = false;
+	}
+}

@@ -1,0 +1,17 @@
+using System;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class IgnoreCollision : MonoBehaviour
+{
+	public GameObject wheel;
+	public IgnoreCollision() {}
+	/// <summary>
+	/// Requires both objects to have colliders, as wheel.collider is used directly.
+	/// </summary>
+	public virtual void  Start (){
+		Physics.IgnoreCollision(wheel.collider, this.collider, true);
+	}
+
+}

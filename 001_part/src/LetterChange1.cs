@@ -1,0 +1,21 @@
+using System;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class LetterChange1 : MonoBehaviour
+{
+	public Texture letter;
+	public LetterChange1() {}
+	public virtual void  Awake (){
+		// Only the Pro controller variant swaps this texture.
+		if((Input2.isMogaActive()
+				&& Input2.isMogaPro()))
+		{
+			guiTexture.texture = letter;
+		}
+	}
+
+	public virtual void  Update (){}
+
+}

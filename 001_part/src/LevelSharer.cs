@@ -1,0 +1,1327 @@
+using UnityEngine;
+using System.Collections;
+using System.IO;
+
+[System.Serializable]
+public class LevelSharer : MonoBehaviour
+{
+
+	private string secretKey = "SECRET_KEY_PLACEHOLDER";
+	
+	// Server URLs
+		
+	public string addScoreUrl = "http://localhost/unity_test/addscore.php?"; // be sure to add a ? to your url
+	public string highscoreUrl = "http://localhost/unity_test/display.php";
+	private string getIDUrl = "http://www.levelshare.example/Trials/Levels/getID.php?";
+	private string checkIDUrl = "http://www.levelshare.example/Trials/Levels/checkID.php?";
+	private string checkVersionUrl = "http://www.levelshare.example/Trials/Levels/checkVersion.php?";
+	private string registerUrl = "http://www.levelshare.example/Trials/Levels/register.php?";
+	private string uploadUrl = "http://www.levelshare.example/Trials/Levels/uploadStats.php?";
+	private string uploadFUrl = "http://www.levelshare.example/Trials/Levels/uploadFile.php?";
+	private string getDownloadUrl = "http://www.levelshare.example/Trials/Levels/getTopRatedDownloads.php?";
+	private string getNDUrl = "http://www.levelshare.example/Trials/Levels/getNewDownloads.php?";
+	private string getRDUrl = "http://www.levelshare.example/Trials/Levels/getTopRatedDownloads.php?";
+	private string getDDUrl = "http://www.levelshare.example/Trials/Levels/getTopDDownloads.php?";
+	private string getSDUrl = "http://www.levelshare.example/Trials/Levels/getSearchDownloads.php?";
+	private string getDownload100Url = "http://www.levelshare.example/Trials/generated/TopRated.txt";
+	private string getND100Url = "http://www.levelshare.example/Trials/generated/NewDownloads.txt";
+	private string getRD100Url = "http://www.levelshare.example/Trials/generated/TopRated.txt";
+	private string getDD100Url = "http://www.levelshare.example/Trials/generated/TopDownloaded.txt";
+	private string levelDUrl ="http://www.levelshare.example/Trials/Levels/getLevelStats.php?";
+	private string levelADUrl="http://www.levelshare.example/Trials/Levels/addOneDownload.php?";
+	private string levelRUrl="http://www.levelshare.example/Trials/Levels/updateRating.php?";
+	private string levelURUrl="http://www.levelshare.example/Trials/Levels/changeUpdateRating.php?";
+	private string downloadUrl="http://www.levelshare.example/Trials/Levels/Uploads/";
+	
+	private bool loggedIn = false;
+	private bool ShareOn = false;
+	private bool registerOn = false;
+	private bool uploadOn = false;
+	private bool downloadOn = false;
+	private bool downloading = false;
+	private bool canSubmit = false;
+	private bool submitting = false;
+	private float ShareOnTime;
+	
+	
+	private string username = "";
+	private string wantedUsername = "";
+	private string tempPass = "";
+	private string email ="";
+	private string levelName ="";
+	private string levelName2 ="";
+	private string levelName3 ="";
+	private string bronze  ="";
+	private string silver  ="";
+	private string gold  ="";
+	private string bigFC  ="";
+	private string bigFCNew  ="";
+	public bool fileUploaded =false;
+	public bool UploadFailed = false;
+	public bool levelStatsSuccess = false;
+	public string errorMSG = "";
+	
+	public bool touchDown = false;
+	public bool touchDown2 = false;
+	public bool touchUp = false;
+	public bool touchTap = false;
+	public float touchTime;
+	public Vector2 touchPos;
+	public Vector2 touchLPos;
+	
+	//Downloads
+	//New
+	public string[] levelNamesNew = new string[1000];
+	public string[] levelRatingsNew = new string[1000];
+	public int levelLoadedNew = 1;
+	public LDetails[] LevelDetailsNew = new LDetails[1001];
+	public bool moreLevelsNew = true;
+	
+	//Top Rated
+	public string[] levelNamesRated = new string[1000];
+	public string[] levelRatingsRated = new string[1000];
+	public int levelLoadedRated = 1;
+	public LDetails[] LevelDetailsRated = new LDetails[1001];
+	public bool moreLevelsRated = true;
+	
+	//Most Downloads
+	public string[] levelNamesDownloads = new string[1000];
+	public string[] levelRatingsDownloads = new string[1000];
+	public int levelLoadedDownloads = 1;
+	public LDetails[] LevelDetailsDownloads = new LDetails[1001];
+	public bool moreLevelsDownloads = true;
+	
+	//Current
+	public string[] levelNames = new string[1000];
+	public string[] levelRatings = new string[1000];
+	public int levelLoaded = 1;
+	public LDetails[] LevelDetails = new LDetails[1001];
+	
+	public int flevelLoaded=1;
+	
+	public string[] difNames = new string[7];
+	public int currentLevel =0;
+	public int currentLevelMenu =0;
+	public int prevCL =0;
+	public float prevCLTime =0;
+	public int Asize = 40;
+	public GameObject LO;
+	public GameObject LOn;
+	public GameObject LOp;
+	private string[] prefabnames = new string[40];
+	private string[] prefabpositions = new string[40];
+	private string[] prefabrotations = new string[40];
+	private int h;
+	public int currentMode = 1;
+	public bool searching = false;
+	public string searchTerm ="";
+	public string searchTerm2 ="";
+	public bool versionGood = false;
+	public bool cantConnect = true;
+	public bool[] D1= new bool[6];
+	public int[] filtered = new int[1000];
+	public float downloadMenuPos =0;
+	public bool gettingMenu = false;
+	public bool moreLevels = true;
+	public float detailsTime =0;
+	
+	public int lfPosx;
+	public float lfTime;
+	public float slidePos;
+	public float scrollVelocity;
+	
+	private string[] keywords = new string[] {
+		"anal", "anus", "arse", "ballsack", "bastard", "bitch", "biatch", "blowjob", "blow job", "bollock",
+		"bollok", "boner", "boob", "butt", "clit", "cock", "coon", "crap", "cunt", "dick",
+		"dildo", "dyke", "fag", "feck", "fellat", "felching", "fuck", "f u c k", "fudgepacker", "fudge packer",
+		"flange", "homo", "jerk", "knob", "labia", "muff", "nigger", "nigga", "penis", "piss",
+		"poop", "prick", "pube", "pussy", "queer", "scrotum", "sex", "shit", "s hit", "sh1t",
+		"slut", "smegma", "spunk", "tit", "tosser", "turd", "twat", "vagina", "wank", "whore"
+	};
+	
+	public IEnumerator Start () {
+	h = Screen.height;
+		prevCLTime = Time.realtimeSinceStartup;
+		yield return 1;
+		if(PlayerPrefs.GetInt("Mode") == 2 || PlayerPrefs.GetInt("Mode") == 3){
+			StartCoroutine(checkVersion());
+			if(EncryptedPlayerPrefs.GetFloat("aid",-1) == -1)
+				StartCoroutine(getID());
+			else
+				StartCoroutine(checkID());
+		}
+	}
+	
+public void Update (){
+		
+		if (ShareOn){
+			TouchDetect();
+			GameObject.Find("EMessage").guiText.text = errorMSG;
+			if (UploadFailed == true){
+				if (ShareOnTime + 1 < Time.realtimeSinceStartup){
+					if (touchTap == true || Input.GetKeyDown("escape") || Input.GetKeyDown(KeyCode.Return)){
+						GameObject.Find("ShareOff").SetActiveRecursively(false);
+						ShareOn = false;
+						UploadFailed = false;
+						Camera.main.GetComponent<Pause2>().Menu = 1;
+					}
+				}
+			}
+			var m_Pos = touchLPos;
+			if (registerOn == true){
+				if (touchTap == true){
+					if (GameObject.Find("Cancel")){
+						if (GameObject.Find("Cancel").guiTexture.HitTest(m_Pos)){
+							GameObject.Find("ShareOff").SetActiveRecursively(false);
+							ShareOn = false;
+							UploadFailed = false;
+							registerOn = false;
+							Camera.main.GetComponent<Pause2>().Menu = 1;
+						}
+					}
+					if (GameObject.Find("Submit")){
+						if (GameObject.Find("Submit").guiTexture.HitTest(m_Pos)){
+							if (canSubmit == true){
+								StartCoroutine(sendRegistration());
+							}
+						}
+					}
+				}
+			}
+			if (uploadOn == true){
+				if (touchTap == true){
+					if (GameObject.Find("Cancel")){
+						if (GameObject.Find("Cancel").guiTexture.HitTest(m_Pos)){
+							GameObject.Find("ShareOff").SetActiveRecursively(false);
+							ShareOn = false;
+							UploadFailed = false;
+							registerOn = false;
+							uploadOn = false;
+							Camera.main.GetComponent<Pause2>().Menu = 1;
+						}
+					}
+					if (GameObject.Find("Submit")){
+						if (GameObject.Find("Submit").guiTexture.HitTest(m_Pos)){
+							if (canSubmit == true){
+								submitting = true;
+								StartCoroutine(sendLevel());
+							}
+						}
+					}
+				}
+			}
+		}
+			
+		if (downloadOn){
+			Vector2 pos;
+			if (versionGood == true){
+				TouchDetect();
+				pos = touchLPos;
+				if (touchTap == true){
+					for (var j = 1; j < 7; j++) {
+					if (GameObject.Find("BD"+j)){
+						if (GameObject.Find("BD"+j).guiTexture.HitTest(pos)){
+							pressDifButton(j);
+							}
+						}
+					}
+				}
+				SlideMenu();
+				if (GameObject.Find("Download")){
+					if (touchTap == true){
+						if (GameObject.Find("Download").guiTexture.HitTest(pos)){
+							if (GameObject.Find("LoadingLevel").guiTexture.color.a == 0){
+								GameObject.Find("LoadingLevel").guiTexture.color = new Color(GameObject.Find("LoadingLevel").guiTexture.color.r,GameObject.Find("LoadingLevel").guiTexture.color.g,GameObject.Find("LoadingLevel").guiTexture.color.b,0.5f);
+								StartCoroutine(downloadAndRun(GameObject.Find("Level Name").guiText.text));		
+							}
+						}
+					}
+				}
+	
+				if (flevelLoaded < currentLevel + 7 && levelLoaded < 980 && currentMode != 4){
+					if (prevCLTime + 0.5f < Time.realtimeSinceStartup){
+						if (gettingMenu == false){
+							if (moreLevels){
+								prevCLTime = Time.realtimeSinceStartup;
+								StartCoroutine(setDownloadMenu());
+							}
+						}
+					}
+				}
+			}
+			
+			if (Input.GetKeyDown("escape") || Input.GetKeyDown(KeyCode.Return)){
+				if (downloading){
+					downloading = false;
+					GameObject.Find("LoadingLevel").guiTexture.color = new Color(GameObject.Find("LoadingLevel").guiTexture.color.r,GameObject.Find("LoadingLevel").guiTexture.color.g,GameObject.Find("LoadingLevel").guiTexture.color.b,0);
+				}
+				else if (PlayerPrefs.GetString("CurrentLevel") == "Download_Not_Set_Yet"){
+					MobclixAndroidAdapter.destroyBanner();
+					Application.LoadLevel(0);
+				}
+				else{
+					turnDownloadMenuOff();
+				}
+			}
+		}
+}
+
+public void levelDifFilter(){
+		for (var i = 1; i < 1000; i++) {
+			filtered[i] = 999;
+		}
+		
+		var j = 1;
+		flevelLoaded =1;
+		
+		for (var i = 1; i < levelLoaded; i++) {
+		
+			if (LevelDetails[i].totalDownloads != null){
+				print(LevelDetails[i].totalRatings);
+				if (D1[difficultyCalc(float.Parse(LevelDetails[i].totalDownloads),float.Parse(LevelDetails[i].totalRatings))] == true){
+					filtered[j] = i;
+					j++;
+				}
+			}
+			flevelLoaded = j;
+		}
+}
+
+public string encryptPass(string pass) {
+   
+return Md5Script.Md5Sum(pass+"PASSWORD_SALT_PLACEHOLDER");
+}
+
+public void pressDifButton(int difNum) {
+		D1[difNum] = !D1[difNum];
+		float a = 0.51f;
+		var ok = GameObject.Find("BD"+difNum).guiTexture.color;
+        ok.b = a;
+        GameObject.Find("BD"+difNum).guiTexture.color = ok;
+		
+		if (D1[difNum]==false){
+		GameObject.Find("BD"+difNum).guiTexture.color = Color.gray;
+		}
+		levelDifFilter();
+		
+		int bobpos = 0;
+	    var curPos = GameObject.Find("DownloadMenu").transform.position;
+		curPos.y = bobpos;
+		GameObject.Find("DownloadMenu").transform.position = curPos;
+		
+		slidePos = 0;
+		
+		GameObject.Find("DownloadMenu").BroadcastMessage("ResetMenuToUnset");
+}
+
+public void SelectMode(int dMode) {
+		Debug.Log("dMode "+dMode);
+		Debug.Log("cMode "+currentMode);
+		
+		
+		if (dMode != currentMode){
+		
+			//save current mode
+			if (currentMode == 1){
+				for (var i = 1; i < 1000; i++) {
+					levelNamesRated[i] = levelNames[i];
+					levelRatingsRated[i] = levelRatings[i];
+					if (i < 1001)
+						LevelDetailsRated[i] = LevelDetails[i];
+					if (levelNames[i].Length < 1)
+						i = 1000;			
+				}
+				levelLoadedRated = levelLoaded;
+				moreLevelsRated = moreLevels;
+			}
+			if (currentMode == 2){
+				for (var i = 1; i < 1000; i++) {
+					levelNamesDownloads[i] = levelNames[i];
+					levelRatingsDownloads[i] = levelRatings[i];
+					if (i < 1001)
+						LevelDetailsDownloads[i] = LevelDetails[i];
+					if (levelNames[i].Length < 1)
+						i = 1000;			
+				}
+				levelLoadedDownloads = levelLoaded;
+				moreLevelsDownloads = moreLevels;
+			}
+			if (currentMode == 3){
+				for (var i = 1; i < 1000; i++) {
+					levelNamesNew[i] = levelNames[i];
+					levelRatingsNew[i] = levelRatings[i];
+					if (i < 1001)
+						LevelDetailsNew[i] = LevelDetails[i];
+					if (levelNames[i].Length < 1)
+						i = 1000;			
+				}
+				levelLoadedNew = levelLoaded;
+				moreLevelsNew = moreLevels;
+			}
+		//Clear Download Menu
+		for (var i = 1; i < 1000; i++) {
+			levelNames[i] = "";
+			levelRatings[i] = "";
+			if (i < 1001)
+				LevelDetails[i] = new LDetails( "", "", "", "", "", "" );
+		}
+		levelLoaded = 0;	
+		
+		//load new mode
+		if (dMode == 1){
+			for (var i = 1; i < 1000; i++) {
+					levelNames[i] = levelNamesRated[i];
+					levelRatings[i] = levelRatingsRated[i];
+					if (i < 1001)
+						LevelDetails[i] = LevelDetailsRated[i];
+					if (levelNamesRated[i].Length < 1)
+						i = 1000;			
+				}
+			levelLoaded = levelLoadedRated;
+			getDownloadUrl = getRDUrl;
+			getDownload100Url = getRD100Url;
+			moreLevels = moreLevelsRated;
+		}
+		if (dMode == 2){
+			for (var i = 1; i < 1000; i++) {
+					levelNames[i] = levelNamesDownloads[i];
+					levelRatings[i] = levelRatingsDownloads[i];
+					if (i < 1001)
+						LevelDetails[i] = LevelDetailsDownloads[i];
+					if (levelNamesDownloads[i].Length < 1)
+						i = 1000;			
+				}
+			levelLoaded = levelLoadedDownloads;
+			getDownloadUrl = getDDUrl;
+			getDownload100Url = getDD100Url;
+			moreLevels = moreLevelsDownloads;
+		}
+		if (dMode == 3){
+			for (var i = 1; i < 1000; i++) {
+					levelNames[i] = levelNamesNew[i];
+					levelRatings[i] = levelRatingsNew[i];
+					if (i < 1001)
+						LevelDetails[i] = LevelDetailsNew[i];
+					if (levelNamesNew[i].Length < 1)
+						i = 1000;			
+				}
+			levelLoaded = levelLoadedNew;
+			getDownloadUrl = getNDUrl;
+			getDownload100Url = getND100Url;
+			moreLevels = moreLevelsNew;
+		}
+		currentMode = dMode;
+		levelDifFilter();
+		
+		int bobpos = 0;
+	    var curPos = GameObject.Find("DownloadMenu").transform.position;
+		curPos.y = bobpos;
+		GameObject.Find("DownloadMenu").transform.position = curPos;
+		
+		slidePos = 0;
+		
+		GameObject.Find("DownloadMenu").BroadcastMessage("ResetMenuToUnset");
+		}
+		searching = false;
+		if (dMode == 4){
+			for (var i = 1; i < 100; i++) {
+					levelNames[i] = "N";
+					levelRatings[i] = "N";			
+				}
+			levelNames[1] = "Enter Search Here";
+			searchTerm2 = "";
+			searching = true;
+			
+			levelLoaded = 1;
+			moreLevels = false;
+			filtered[1] = 1;
+			
+			int bobpos2 = 0;
+	     	var curPos2 = GameObject.Find("DownloadMenu").transform.position;
+			curPos2.y = bobpos2;
+			GameObject.Find("DownloadMenu").transform.position = curPos2;
+			
+			slidePos = 0;
+			
+			GameObject.Find("DownloadMenu").BroadcastMessage("ResetMenuToUnset");
+		}
+}
+
+//##########################################
+//#																					       #
+//#				       ID			   ###############   #
+//#																					       #
+//##########################################
+
+public IEnumerator getID() {
+		var randObj = new System.Security.Cryptography.RNGCryptoServiceProvider();
+		byte[] randBytes = new byte[4];
+		randObj.GetBytes(randBytes);
+		string tid = (10000 + (int)(System.BitConverter.ToUInt32(randBytes, 0) % 30000)).ToString();
+		EncryptedPlayerPrefs.SetString("tid",tid);
+		var hash = Md5Script.Md5Sum(tid + secretKey );
+		var getID_url = getIDUrl + "tid=" + tid + "&hash=" + hash;
+		WWW id_post = new WWW(getID_url);
+		yield return id_post; // Wait until the download is done
+		if(!string.IsNullOrEmpty(id_post.error)) {
+			Debug.Log("There was an error getting an id: " + id_post.error);
+		} else {
+			Debug.Log("no error");
+			Debug.Log(id_post.text);
+			EncryptedPlayerPrefs.SetFloat("aid", float.Parse(id_post.text));
+			loggedIn = true;
+		}
+		
+		}
+
+public IEnumerator checkID() {
+
+		string tid = EncryptedPlayerPrefs.GetString("tid","-1");
+		float aid = EncryptedPlayerPrefs.GetFloat("aid",-1);
+		var hash = Md5Script.Md5Sum(tid + secretKey );
+		var checkID_url = checkIDUrl + "tid=" + tid + "&aid=" + aid + "&hash=" + hash;
+		WWW id_post = new WWW(checkID_url);
+		yield return id_post; // Wait until the download is done
+		if(!string.IsNullOrEmpty(id_post.error)) {
+			Debug.Log("There was an error getting an id: " + id_post.error);
+		} else {
+			string[] idText = id_post.text.Split("/"[0]);
+			
+			if (idText[0] == "true"){
+				username = idText[1];
+				Debug.Log("Logged in user:" + username);
+				loggedIn = true;
+			} else {
+				Debug.Log(id_post.text);
+				loggedIn = false;
+				if (idText[0] == "false"){
+					StartCoroutine(getID());							
+				}
+			}
+		}
+		
+		}
+		
+		
+public IEnumerator checkVersion() {
+		
+		string ver = "f1.3.5";
+		var hash = Md5Script.Md5Sum(ver + secretKey );
+		var checkID_url = checkVersionUrl + "version=" + ver + "&hash=" + hash;
+		WWW id_post = new WWW(checkID_url);
+		yield return id_post; // Wait until the download is done
+		if(!string.IsNullOrEmpty(id_post.error)) {
+			Debug.Log("There was an error getting the version number: " + id_post.error);
+		} else {
+			string[] idText = id_post.text.Split("/"[0]);
+			
+			if (idText[0] == "true"){
+				Debug.Log("Version:" + idText[1]);
+				versionGood = true;
+				cantConnect = false;
+			} else {
+				if (idText[0] == "false"){
+					cantConnect = false;
+				}
+				Debug.Log(id_post.text);
+			}
+		}
+		
+		}
+
+//##########################################
+//#																					       #
+//#				      Upload			   ###############   #
+//#																					       #
+//##########################################
+
+public bool checkLevel(){
+
+	var reason = 1;
+
+	if (checkIfSaved() == false){
+		reason = 0;
+		errorMSG = "ERROR: Level Not Saved.";
+	}
+	else{
+		var bestTime = EncryptedPlayerPrefs.GetFloat(PlayerPrefs.GetString("CurrentLevel")+"bestH",99999);
+		if (bestTime == 99999){
+			reason = 0;
+			errorMSG = "ERROR: No time set, play the level to set a time.";
+		}
+		else if (bestTime > 180){
+			reason = 0;
+			errorMSG = "ERROR: Level too long, Max time: 180 seconds.";
+		}
+		else if (bestTime < 10){
+			reason = 0;
+			errorMSG = "ERROR: Level too short, Min time: 10 seconds.";
+		}
+		else
+			errorMSG = "";
+	}
+		
+	return (reason == 1);
+}
+
+public bool checkIfSaved(){
+	
+	return !Camera.main.GetComponent<LevelBuildGUI>().levelChanged;
+}
+
+public void UploadLevel() {
+	GameObject.Find("ShareOn").SetActiveRecursively(true);
+	GameObject.Find("RegisterPanel").SetActiveRecursively(false);
+	GameObject.Find("UploadPanel").SetActiveRecursively(false);
+	fileUploaded = false;
+	ShareOn = true;
+	ShareOnTime = Time.realtimeSinceStartup;
+	if (versionGood == false){
+		UploadFailed = true;
+		if (cantConnect)
+			errorMSG = "Could not connect to Server. Please Try again later.";
+		else
+			errorMSG = "Game version out of date. Please Download an Update.";
+	}else if (checkLevel() == false)
+		UploadFailed = true;
+	else if (loggedIn == false){
+		UploadFailed = true;
+		errorMSG = "Login Failed, please try again later.";
+	}else if (username.Length < 2)
+		registerUser();
+	else readyToUpload();
+	}
+
+public void registerUser() {
+	GameObject.Find("ShareOn").SetActiveRecursively(true);
+	GameObject.Find("UploadPanel").SetActiveRecursively(false);
+	registerOn = true;
+	}
+	
+public IEnumerator sendRegistration(){
+
+		string tid = encryptPass(tempPass);
+		float aid = EncryptedPlayerPrefs.GetFloat("aid",-1);
+		var hash = Md5Script.Md5Sum(tid + wantedUsername + aid + email + secretKey );
+		var register_url = registerUrl + "tid=" + tid + "&username2=" + wantedUsername + "&aid=" + aid + "&email=" + email + "&hash=" + hash;
+		WWW id_post = new WWW(register_url);
+		yield return id_post; // Wait until the download is done
+		if(!string.IsNullOrEmpty(id_post.error)) {
+			Debug.Log("There was an error registering the account: " + id_post.error);
+		} else {
+			string[] idText = id_post.text.Split("/"[0]);
+			if (idText[0] == "true"){
+				username = idText[1];
+				Debug.Log("Registered user:" + username);
+				EncryptedPlayerPrefs.SetString("tid",tid);
+				registerOn = false;
+				readyToUpload();
+			} else {
+				Debug.Log(id_post.text);
+				GameObject.Find("ErrorMessage").guiText.text = idText[1] + " taken, please select a different username.";
+									
+			}
+		}
+		
+
+}
+
+public IEnumerator sendLevel(){
+		Debug.Log("Uploading Stats");
+	
+		yield return StartCoroutine(sendLevelStats());
+		
+		Debug.Log("Uploading Stats Finished");
+		if (levelStatsSuccess){
+			Debug.Log("Uploading Level");
+			StartCoroutine(sendLevelFile());
+		}else
+			submitting = false;
+}
+
+public IEnumerator sendLevelFile(){
+
+	fileUploaded = false;
+	CreateFileToUpload();
+
+	var form = new WWWForm();
+	form.AddField("name", "test"+".txt");
+	form.AddBinaryData("file",System.Text.Encoding.UTF8.GetBytes(bigFC), levelName+".txt", "text/plain");
+
+	var download = new WWW(uploadFUrl, form);
+	yield return download;    
+	if(!string.IsNullOrEmpty(download.error)) {
+		print( "Error submitting Level: " + download.error );
+	} else {
+		print( "data was successfully posted!" + download.text);
+		string[] downText = download.text.Split("?"[0]);
+			if (downText[1] == "true"){
+				fileUploaded = true;
+				uploadOn = false;
+				GameObject.Find("UploadPanel").SetActiveRecursively(false);
+				errorMSG = "Level Uploaded Successfully.";
+				ShareOnTime = Time.realtimeSinceStartup;
+				UploadFailed = true;
+			}
+	}
+	submitting = false;
+}
+
+public IEnumerator sendLevelStats() {
+		float aid = EncryptedPlayerPrefs.GetFloat("aid",-1);
+		
+		var hash = Md5Script.Md5Sum(levelName + aid + bronze + silver + gold + secretKey );
+		var upload_url = uploadUrl + "levelName=" + levelName + "&aid=" + aid + "&username=" + username + "&bronze=" + bronze + "&silver=" + silver + "&gold=" + gold + "&hash=" + hash;
+		levelStatsSuccess = false;
+		WWW id_post = new WWW(upload_url);
+		yield return id_post; // Wait until the download is done
+		if(!string.IsNullOrEmpty(id_post.error)) {
+			Debug.Log("There was an error Uploading: " + id_post.error);
+		} else {
+			string[] idText = id_post.text.Split("/"[0]);
+			if (idText[0] == "true"){
+				Debug.Log("Level Stats Uploaded:" + idText[1]);
+				levelStatsSuccess = true;
+			} else {
+				Debug.Log(id_post.text);
+				if (idText[0] == "false"){
+					GameObject.Find("ErrorMessage").guiText.text = idText[1] + " taken, please select a different Level Name.";								
+				}
+				levelStatsSuccess = false;
+			}
+		}
+		
+}
+
+public void readyToUpload() {
+		registerOn = false;
+		GameObject.Find("ShareOn").SetActiveRecursively(true);
+		GameObject.Find("RegisterPanel").SetActiveRecursively(false);
+		uploadOn = true;
+
+		gold = EncryptedPlayerPrefs.GetFloat(PlayerPrefs.GetString("CurrentLevel")+"bestH",99999).ToString();
+		silver = (EncryptedPlayerPrefs.GetFloat(PlayerPrefs.GetString("CurrentLevel")+"bestH",99999)*1.5f).ToString();
+		bronze = (EncryptedPlayerPrefs.GetFloat(PlayerPrefs.GetString("CurrentLevel")+"bestH",99999)*2.5f).ToString();
+		errorMSG = "";
+}
+
+public void TouchDetect(){
+	if (Input.touchCount <= 0 && !Input.GetMouseButton(0)){
+		touchUp = false;
+		if (touchDown2 == true)
+			touchUp = true;
+		touchDown = false;
+		touchDown2 = false;
+		touchTap = false;
+		if (touchUp == false)
+			touchLPos = new Vector2(-10,-10);
+	}
+	if (Input.touchCount > 0 || Input.GetMouseButton(0)){
+		if (touchDown)
+			touchDown = false;
+		if (!touchDown2){
+			touchDown = true;
+			touchDown2 = true;
+		}
+		
+		touchLPos = Input.mousePosition;
+	}
+	
+	if (touchDown == true){
+		touchPos = Input.mousePosition;
+		touchTime = Time.realtimeSinceStartup;
+	}
+	if (touchUp == true){
+		if (Time.realtimeSinceStartup - touchTime < 1){
+			if (Vector2.Distance(touchPos, touchLPos) < 20){
+				touchTap = true;
+			}
+		}
+	}
+}
+
+public void CreateFileToUpload(){
+	Debug.Log("Create Upload");
+	//Read File to String
+	var fileString = "LevelSave"+PlayerPrefs.GetInt("BLevel");
+	
+	StreamReader SReader = new StreamReader((Application.persistentDataPath + "/" + fileString + ".txt")); 
+	string file2 = SReader.ReadToEnd();
+	SReader.Close();
+	
+	StreamReader SReaderp = new StreamReader((Application.persistentDataPath + "/" + fileString + "p.txt")); 
+	string file1 = SReaderp.ReadToEnd();
+	SReaderp.Close();
+	
+	bigFC = file2 + "?" + file1;
+	
+	//createFile
+	var newFileToUpload = Application.persistentDataPath + "/" + "Upload" + ".txt";
+	StreamWriter streamWriter = File.CreateText(newFileToUpload);
+	streamWriter.WriteLine( bigFC );
+	streamWriter.Close();
+}
+
+//##########################################
+//#																					       #
+//#				    Downloads			   ###############   #
+//#																					       #
+//##########################################
+
+public void LoadDownloadedLevel(string level){
+	//only use in Download Mode
+		//Save file:
+
+		string[] textToSave = level.Split("?"[0]);
+			
+		var pathP = Application.persistentDataPath + "/" + "Download" +"p"+ ".txt";
+		StreamWriter streamWriter = File.CreateText(pathP);
+		streamWriter.WriteLine(textToSave[1]);
+		streamWriter.Close();
+		
+		string ends = "";
+		if (ends == "p")
+			LO = LOp;
+		else
+			LO = LOn;
+		
+		for (var i = 0; i < Asize; i++) {
+			prefabnames[i] =  "";
+			prefabpositions[i] =  "";
+			prefabrotations[i] =  "";
+			}
+		
+		string textToSave2 = textToSave[0];
+		
+		if (textToSave2 != ""){
+		string[] lines = textToSave2.Split("\n"[0]);
+		for (var i = 0; i < lines.Length/3; i++) {
+			prefabnames[i] =  lines[0+(3*i)];
+			prefabpositions[i] =  lines[1+(3*i)];
+			prefabrotations[i] =  lines[2+(3*i)];
+		}
+		
+		
+		
+	    //destroy old level
+	    foreach (Transform form in LO.transform) {
+			  Destroy(form.gameObject);
+		}
+		//Create New Level
+			 for (var i = 0; i < Asize; i++) {
+			
+				if (prefabnames[i] != null){
+	     		
+				string[] positiontxt = prefabpositions[i].Split("/"[0]);
+				string[] rotationtxt = prefabrotations[i].Split("/"[0]);
+				Vector3 position = new Vector3(10,10,10);
+				Quaternion rotation = new Quaternion(0,0,0,0);
+				
+				if ((PlayerPrefs.GetInt("HideS") != 1) || (prefabnames[i] != "Prefabs/Prop2")){
+					for ( var j = 0; j < positiontxt.Length-1; j++) {
+						string[] positionxyz = positiontxt[j].Split(","[0]);
+						string[] rotationxyz = rotationtxt[j].Split(","[0]);
+						
+						position = new Vector3(float.Parse(positionxyz[0]),float.Parse(positionxyz[1]),float.Parse(positionxyz[2]));
+						rotation = new Quaternion(float.Parse(rotationxyz[0]),float.Parse(rotationxyz[1]),float.Parse(rotationxyz[2]), float.Parse(rotationxyz[3]));
+						GameObject newObject = (GameObject)GameObject.Instantiate(Resources.Load(prefabnames[i]), position, rotation);
+						newObject.transform.position = position;
+						newObject.transform.rotation = rotation;
+						newObject.transform.parent = LO.transform;	
+					}
+				}
+	    		}
+	     		
+	     	}
+		 }
+			
+		Camera.main.GetComponent<LevelBuildGUI>().fileName = "Download";
+		Camera.main.GetComponent<LevelBuildGUI>().Load("p");
+		Camera.main.GetComponent<LevelBuildGUI>().UnFreeze();			
+	}
+
+public IEnumerator setDownloadMenu() {
+	if (levelLoaded < 101)
+		StartCoroutine(setDownloadMenuTop100());
+	else
+	{
+		gettingMenu = true;
+		int levelMany = ((levelLoaded) / 20) + 1;
+		var hs_get = new WWW(getDownloadUrl + "startLevel=" + levelLoaded.ToString() + "&levelMany=" + levelMany);
+		yield return hs_get;
+		
+		if(!string.IsNullOrEmpty(hs_get.error)) {
+			print("There was an error getting the Levels: " + hs_get.error);
+		} else {
+			string[] levelNames2 = hs_get.text.Split("/"[0]);
+			for (var i = 0; i < levelNames2.Length - 1; i++) {
+				string[] tempLN = levelNames2[i].Split("?"[0]);
+				
+				var level = i + levelLoaded;
+				
+				levelNames[level] = tempLN[0];
+				
+				if (tempLN[1].Length == 1)
+					tempLN[1] = tempLN[1] + ".00";
+				if (tempLN[1].Length == 3)
+					tempLN[1] = tempLN[1] + "0";
+				
+				levelRatings[level] = tempLN[1];
+				LevelDetails[level] = new LDetails( "", tempLN[2], "", "", "", tempLN[3] );
+
+			}
+				if (levelNames2.Length - 1 < 20){
+					for (var i2 = levelNames2.Length - 1 ; i2 < 30; i2++) {
+						var level = i2 + levelLoaded;
+						
+						levelNames[level] = "N";
+						levelRatings[level] = "N";
+					}
+					moreLevels = false;
+				}
+				
+			levelLoaded = levelLoaded + levelNames2.Length - 1;
+			levelDifFilter();
+		}
+		
+		yield return 1;
+		print("Got Levelz");
+		gettingMenu = false;
+		}
+}
+
+public IEnumerator setDownloadMenuTop100() {
+	print("Getting top 100");
+		gettingMenu = true;
+		var hs_get = new WWW(getDownload100Url);
+		yield return hs_get;
+		
+		if(!string.IsNullOrEmpty(hs_get.error)) {
+			print("There was an error getting the Levels: " + hs_get.error);
+			print("URL: " + getDownload100Url);
+		} else {
+			string[] levelNames2 = hs_get.text.Split("/"[0]);
+			for (var i = 0; i < levelNames2.Length - 1; i++) {
+				string[] tempLN = levelNames2[i].Split("?"[0]);
+				
+				var level = i + levelLoaded;
+				
+				levelNames[level] = tempLN[0];
+				
+				if (tempLN[1].Length == 1)
+					tempLN[1] = tempLN[1] + ".00";
+				if (tempLN[1].Length == 3)
+					tempLN[1] = tempLN[1] + "0";
+				
+				levelRatings[level] = tempLN[1];
+				LevelDetails[level] = new LDetails( tempLN[2], tempLN[3], tempLN[4], tempLN[5], tempLN[6], tempLN[7] );
+
+			}
+				if (levelNames2.Length - 1 < 100){
+					for (var i2 = levelNames2.Length - 1 ; i2 < 30; i2++) {
+						var level = i2 + levelLoaded;
+						
+						levelNames[level] = "N";
+						levelRatings[level] = "N";
+					}
+					moreLevels = false;
+				}
+				
+			levelLoaded = levelLoaded + levelNames2.Length - 1;
+			levelDifFilter();
+		}
+		gettingMenu = false;
+}
+
+public IEnumerator DoSearch(string search)
+{
+		gettingMenu = true;
+
+		
+		var hash = Md5Script.Md5Sum(search + secretKey );
+		var hs_get = new WWW(getSDUrl + "searchterm=" + search + "&hash=" + hash);
+		yield return hs_get;
+		
+		if(!string.IsNullOrEmpty(hs_get.error)) {
+			print("There was an error getting the Levels: " + hs_get.error);
+		} else {
+			string[] levelNames2 = hs_get.text.Split("/"[0]);
+			for (var i = 0; i < levelNames2.Length - 1; i++) {
+				string[] tempLN = levelNames2[i].Split("?"[0]);
+				
+				var level = i + levelLoaded;
+				
+				levelNames[level] = tempLN[0];
+				
+				if (tempLN[1].Length == 1)
+					tempLN[1] = tempLN[1] + ".00";
+				if (tempLN[1].Length == 3)
+					tempLN[1] = tempLN[1] + "0";
+				
+				levelRatings[level] = tempLN[1];
+				LevelDetails[level] = new LDetails( "", tempLN[2], "", "", "", tempLN[3] );
+
+			}
+				if (levelNames2.Length - 1 < 20){
+					for (var i2 = levelNames2.Length - 1 ; i2 < 30; i2++) {
+						var level = i2 + levelLoaded;
+						
+						levelNames[level] = "N";
+						levelRatings[level] = "N";
+					}
+					moreLevels = false;
+				}
+				
+			levelLoaded = levelLoaded + levelNames2.Length - 1;
+			levelDifFilter();
+			
+			if (levelLoaded == 1)
+				levelNames[1] = "No Results Found";
+				
+			int bobpos = 0;
+		    var curPos = GameObject.Find("DownloadMenu").transform.position;
+			curPos.y = bobpos;
+			GameObject.Find("DownloadMenu").transform.position = curPos;
+			GameObject.Find("DownloadMenu").BroadcastMessage("ResetMenuToUnset");
+			}
+		
+		gettingMenu = false;
+		}
+
+public IEnumerator setLevelDetails(string levName, int levNum){
+		
+		var levNum2 = filtered[levNum];
+		
+		if (levNum2 < 101 && currentMode != 4){
+			//item Level 
+			GameObject.Find("DownloadOn").SetActiveRecursively(true);
+			
+			GameObject.Find("Level Name").guiText.text = levName;
+			GameObject.Find("Level Maker").guiText.text = "Made by "+LevelDetails[levNum2].username;
+			GameObject.Find("Downloaded").guiText.text = "Downloads: "+LevelDetails[levNum2].totalDownloads;
+			
+			var difficulty = difficultyCalc(float.Parse(LevelDetails[levNum2].totalDownloads),float.Parse(LevelDetails[levNum2].totalRatings));
+			
+			GameObject.Find("Difficulty").guiText.text = "Difficulty: "+difNames[difficulty];
+			GameObject.Find("MGT").guiText.text = ""+float.Parse(LevelDetails[levNum2].g).ToString("F2");
+			GameObject.Find("MST").guiText.text = ""+float.Parse(LevelDetails[levNum2].s).ToString("F2");
+			GameObject.Find("MBT").guiText.text = ""+float.Parse(LevelDetails[levNum2].b).ToString("F2");
+			GameObject.Find("LoadingLevel1").guiText.text = "";
+			GameObject.Find("LoadingLevel2").guiText.text = "";
+			
+			levelStatsSuccess = true;
+			
+		} else if (detailsTime + 3 < Time.realtimeSinceStartup){
+			detailsTime = Time.realtimeSinceStartup;
+			Debug.Log("Getting Level "+levName+" details");
+			if (GameObject.Find("Level Description"))
+				GameObject.Find("Level Description").SetActiveRecursively(false);
+				
+				GameObject.Find("LoadingLevel1").guiText.text = "Loading Level:";
+				GameObject.Find("LoadingLevel2").guiText.text = levName;
+			var hash = Md5Script.Md5Sum(levName + secretKey );
+			var upload_url = levelDUrl + "levelName=" + levName + "&hash=" + hash;
+			levelStatsSuccess = false;
+			WWW id_post = new WWW(upload_url);
+			yield return id_post; // Wait until the download is done
+			if(!string.IsNullOrEmpty(id_post.error)) {
+				Debug.Log("There was an error Uploading: " + id_post.error);
+			} else {
+				string[] idText = id_post.text.Split("/"[0]);
+				if (idText[0] == "true"){
+					GameObject.Find("DownloadOn").SetActiveRecursively(true);
+					
+					GameObject.Find("Level Name").guiText.text = idText[1];
+					GameObject.Find("Level Maker").guiText.text = "Made by "+idText[2];
+					GameObject.Find("Downloaded").guiText.text = "Downloads: "+idText[3];
+					GameObject.Find("MGT").guiText.text = ""+float.Parse(idText[4]).ToString("F2");
+					GameObject.Find("MST").guiText.text = ""+float.Parse(idText[5]).ToString("F2");
+					GameObject.Find("MBT").guiText.text = ""+float.Parse(idText[6]).ToString("F2");
+					
+					var difficulty2 = difficultyCalc(float.Parse(LevelDetails[levNum2].totalDownloads),float.Parse(LevelDetails[levNum2].totalRatings));
+					
+					GameObject.Find("Difficulty").guiText.text = "Difficulty: "+difNames[difficulty2];
+						GameObject.Find("LoadingLevel1").guiText.text = "";
+						GameObject.Find("LoadingLevel2").guiText.text = "";
+							
+					Debug.Log("Level Stats Downloaded:" + idText[1]);
+					levelStatsSuccess = true;
+				} else {
+					Debug.Log(id_post.text);
+					levelStatsSuccess = false;
+				}
+			}
+		}
+}
+
+public IEnumerator downloadAndRun(string levName){
+	downloading = true;
+	WWW www = new WWW(downloadUrl+levName+".txt");
+	yield return www;
+	if (downloading == true){
+		bigFCNew = System.Text.Encoding.UTF8.GetString(www.bytes);
+		Debug.Log("Level Downloaded");
+		
+		LoadDownloadedLevel(bigFCNew);
+		turnDownloadMenuOff();
+		
+		PlayerPrefs.SetString("CurrentLevel", "Download_"+levName);
+		PlayerPrefs.SetString("CurrentLevelDownload", levName);
+		if (EncryptedPlayerPrefs.GetFloat("Download_"+levName+"bestH",99999) == 99999){
+			StartCoroutine(addOneToDownloads(levName));
+			EncryptedPlayerPrefs.SetFloat("Download_"+levName+"bestH",99998);
+			if (PlayerPrefs.GetInt("Download_"+levName+"Medal") == 0)
+				PlayerPrefs.SetInt("Download_"+levName+"Medal",-1);
+		}
+	}
+	downloading = false;
+}
+
+public IEnumerator turnDownloadMenuOn(){
+	GameObject.Find("DownloadOn").SetActiveRecursively(true);
+	GameObject.Find("Level Description").SetActiveRecursively(false);
+	GameObject.Find("LoadingLevel1").guiText.text = "";
+	GameObject.Find("LoadingLevel2").guiText.text = "";
+	//--->savecurrentLevel
+	if (currentLevel > 0){
+		Debug.Log("Current Level:"+currentLevel.ToString());
+		prevCL = currentLevel;
+		prevCLTime = Time.realtimeSinceStartup;
+	}
+		
+	downloadOn = true;
+	Camera.main.GetComponent<LevelBuildGUI>().Menu = 5;
+	yield return 1;
+	GameObject.Find("MobclixAndroidBanner").GetComponent<MobclixAndroidAdapter>().HideAd(false);
+	GameObject.Find("MobclixAndroidBanner").GetComponent<MobclixAndroidAdapter>().MoveAd(false);
+	var realTime = Time.realtimeSinceStartup;
+	while(realTime + 20 > Time.realtimeSinceStartup){
+		yield return 1;
+		if (!(versionGood == true)){
+			if (cantConnect){
+				GameObject.Find("LoadingLevel1").guiText.text = "Connecting to Server...";
+				GameObject.Find("LoadingLevel2").guiText.text = "Please Wait.";
+			}else {
+				GameObject.Find("LoadingLevel1").guiText.text = "Game version out of date.";
+				GameObject.Find("LoadingLevel2").guiText.text = "Please Download an Update.";
+			}
+		} else{
+			GameObject.Find("LoadingLevel1").guiText.text = "";
+			GameObject.Find("LoadingLevel2").guiText.text = "";
+			realTime -= 21;
+		}
+	}
+	if (!(versionGood == true)){
+		if (cantConnect){
+			GameObject.Find("LoadingLevel1").guiText.text = "Could not connect to Server.";
+			GameObject.Find("LoadingLevel2").guiText.text = "Please Try again later.";
+		}else {
+			GameObject.Find("LoadingLevel1").guiText.text = "Game version out of date.";
+			GameObject.Find("LoadingLevel2").guiText.text = "Please Download an Update.";
+		}
+	}
+}
+
+public void turnDownloadMenuOff(){
+	if (GameObject.Find("MBT")){
+		GameObject.Find("Bike").GetComponent<BikeControllerstickbike>().dB = float.Parse(GameObject.Find("MBT").guiText.text);
+		GameObject.Find("Bike").GetComponent<BikeControllerstickbike>().dS = float.Parse(GameObject.Find("MST").guiText.text);
+		GameObject.Find("Bike").GetComponent<BikeControllerstickbike>().dG = float.Parse(GameObject.Find("MGT").guiText.text);
+	}
+	Camera.main.GetComponent<LevelBuildGUI>().downloadLevelSet = true;
+	downloadOn = false;
+	Camera.main.GetComponent<Pause2>().UnPauseGame();
+	
+	//CisS
+	GameObject.Find("Bike").GetComponent<BikeControllerstickbike>().CisS();
+	GameObject.Find("Bike").GetComponent<BikeControllerstickbike>().reset = true;
+	GameObject.Find("LoadingLevel").guiTexture.color = new Color(GameObject.Find("LoadingLevel").guiTexture.color.r,GameObject.Find("LoadingLevel").guiTexture.color.g,GameObject.Find("LoadingLevel").guiTexture.color.b,0);
+	GameObject.Find("DownloadOff").SetActiveRecursively(false);
+	GameObject.Find("MobclixAndroidBanner").GetComponent<MobclixAndroidAdapter>().MoveAd(true);
+}
+
+public IEnumerator addOneToDownloads(string levName) {
+		var hash = Md5Script.Md5Sum(levName + secretKey );
+		var upload_url = levelADUrl + "levelname=" + levName+ "&hash=" + hash;
+		WWW id_post = new WWW(upload_url);
+		yield return id_post; // Wait until the download is done
+		if(!string.IsNullOrEmpty(id_post.error)) {
+			Debug.Log("There was an error Uploading: " + id_post.error);
+		} else {
+			string[] idText = id_post.text.Split("/"[0]);
+			if (idText[0] == "true"){
+				Debug.Log("Level Downloaded Add One:" + idText[1]);
+			} else {
+				Debug.Log(id_post.text);
+			}
+		}
+}
+
+public void SlideMenu(){
+	
+	if (touchDown){
+		slidePos = GameObject.Find("DownloadMenu").transform.position.y;
+
+	lfPosx = (int)Input.GetTouch(0).position.y;
+	lfTime = Time.realtimeSinceStartup;
+	
+	}
+	
+	//If no touch has occurred in current frame
+	if(touchDown2 && !touchDown){ 
+	lfPosx = (int)Input.GetTouch(0).position.y;
+	lfTime = Time.realtimeSinceStartup;
+	
+	var tempxx = (touchPos.y - Input.GetTouch(0).position.y);
+	var posOffResize = tempxx / h;
+		
+	var xPos = slidePos - posOffResize;
+	var renPos = GameObject.Find("DownloadMenu").transform.position;
+	renPos.y = xPos;
+	GameObject.Find("DownloadMenu").transform.position = renPos;
+		
+		
+		
+	if (GameObject.Find("DownloadMenu").transform.position.y >= (1.47f) + ((2.2f) * (flevelLoaded) / 20)){
+		var bobress = (1.47f) + ((2.2f) * (flevelLoaded) / 20);
+		var ts = GameObject.Find("DownloadMenu").transform.position;
+		ts.y = bobress;
+		GameObject.Find("DownloadMenu").transform.position = ts;
+	}
+			
+	if (moreLevels == false)
+	if (GameObject.Find("DownloadMenu").transform.position.y >= (0.11f) * (flevelLoaded - 2)){
+		var bobress2 = (0.11f) * (flevelLoaded - 2);
+		var ts2 = GameObject.Find("DownloadMenu").transform.position;
+		ts2.y = bobress2;
+		GameObject.Find("DownloadMenu").transform.position = ts2;
+	}
+	
+	if (GameObject.Find("DownloadMenu").transform.position.y <= 0){
+		var bobtop = 0;
+		var tTop = GameObject.Find("DownloadMenu").transform.position;
+		tTop.y = bobtop;
+		GameObject.Find("DownloadMenu").transform.position = tTop;
+	}
+	}
+	
+	if (touchUp){
+		if (Mathf.Abs(touchPos.y - touchLPos.y) >= 20){
+		scrollVelocity = (touchLPos.y - touchPos.y) / (Time.realtimeSinceStartup - touchTime);
+		}
+	}
+	
+	if (scrollVelocity != 0){
+		
+		scrollVelocity = (.95f) * scrollVelocity;
+		
+		var change2 = (scrollVelocity * (Time.realtimeSinceStartup - lfTime)) / h;
+		var xPos2 = GameObject.Find("DownloadMenu").transform.position.y + change2;
+		var renPos2 = GameObject.Find("DownloadMenu").transform.position;
+		renPos2.y = xPos2;
+		GameObject.Find("DownloadMenu").transform.position = renPos2;lfTime = Time.realtimeSinceStartup;
+		
+	if (GameObject.Find("DownloadMenu").transform.position.y >= (1.47f) + ((2.2f) * flevelLoaded / 20)){
+		var bobress3 = ((1.47f) + ((2.2f) * (flevelLoaded) / 20));
+		var ts3 = GameObject.Find("DownloadMenu").transform.position;
+		ts3.y = bobress3;
+		GameObject.Find("DownloadMenu").transform.position = ts3;
+	}
+	
+	if (moreLevels == false)
+	if (GameObject.Find("DownloadMenu").transform.position.y >= (0.11f) * (flevelLoaded - 2)){
+		var bobress4 = (0.11f) * (flevelLoaded - 2);
+		var ts4 = GameObject.Find("DownloadMenu").transform.position;
+		ts4.y = bobress4;
+		GameObject.Find("DownloadMenu").transform.position = ts4;
+	}
+	
+	if (GameObject.Find("DownloadMenu").transform.position.y <= 0){
+		var bobtop2 = 0;
+		var tTop2 = GameObject.Find("DownloadMenu").transform.position;
+		tTop2.y = bobtop2;
+		GameObject.Find("DownloadMenu").transform.position = tTop2;
+	}
+		
+	//if velocity is among + 0.001 or - 0.001, make velocity 0
+	
+		if (scrollVelocity <= 0.001f && scrollVelocity > 0) scrollVelocity = (0); 
+		if (scrollVelocity >= -0.001f && scrollVelocity < 0) scrollVelocity = (0);
+	}
+}
+
+public int difficultyCalc(float downloads, float ratings){
+	if (ratings >= 10){
+		var ratio = ratings/downloads;
+		if (ratio >= 0.05f){
+			if (ratio >= 0.1f){
+				if (ratio >= 0.20f){
+					if (ratio >= 0.4f){
+						if (ratio >= 0.65f){
+							if (ratio >= 1.1f){
+								return 0;
+							} else
+								return 1;
+						} else
+							return 2;
+					} else
+						return 3;
+				} else
+					return 4;
+			} else
+				return 5;
+		} else
+			return 6;
+	}else{
+		if (downloads <= 500)
+			return 0;
+		else
+			return 6;
+	}
+}
+
+public IEnumerator RateLevel(string levName, int rating) {
+		var hash = Md5Script.Md5Sum(levName + rating + secretKey );
+		var upload_url = levelRUrl + "levelname=" + levName + "&rating=" + rating +"&hash=" + hash;
+		WWW id_post = new WWW(upload_url);
+		yield return id_post; // Wait until the download is done
+		if(!string.IsNullOrEmpty(id_post.error)) {
+			Debug.Log("There was an error Uploading: " + id_post.error);
+		} else {
+			string[] idText = id_post.text.Split("/"[0]);
+			if (idText[0] == "true"){
+				Debug.Log("Level Rated:" + idText[1]);
+			} else {
+				Debug.Log(id_post.text);
+			}
+		}
+}
+
+public IEnumerator UpdateRateLevel(string levName, int rating) {
+		var hash = Md5Script.Md5Sum(levName + rating + secretKey );
+		var upload_url = levelURUrl + "levelname=" + levName + "&rating=" + rating +"&hash=" + hash;
+		WWW id_post = new WWW(upload_url);
+		yield return id_post; // Wait until the download is done
+		if(!string.IsNullOrEmpty(id_post.error)) {
+			Debug.Log("There was an error Uploading: " + id_post.error);
+		} else {
+			string[] idText = id_post.text.Split("/"[0]);
+			if (idText[0] == "true"){
+				Debug.Log("Level Rated:" + idText[1]);
+			} else {
+				Debug.Log(id_post.text);
+			}
+		}
+}
+
+public bool CheckForProfanity(string text)
+{
+      text = text.ToLower();
+ 
+      foreach (string curWord in keywords)
+            if (text.IndexOf(curWord) >= 0)
+                  return true;
+      return false;
+}
+
+}

@@ -1,0 +1,114 @@
+using UnityEngine;
+using System;
+using System.Security;
+using System.Collections;
+
+[System.Serializable]
+public class UploadScores : MonoBehaviour {
+	string getRD100Url;
+	string secretKey;
+	string uploadSUrl;
+	string FileSave;
+	public GUIText gui1;
+	public GUIText gui2;
+	public UploadScores() {
+		getRD100Url = "http://www.bike-levels.example/Trials/generated/TopRated.txt";
+		secretKey = "YOUR_SECRET_KEY";
+		uploadSUrl = "http://www.bike-levels.example/Trials/Levels/uploadSave.php?";
+	}
+	
+	public virtual void Update() {
+		if((Input.GetMouseButtonDown(0) && (gui1.text == "Upload Scores"))) {
+			if(guiTexture.HitTest(Input.mousePosition)) {
+				StartCoroutine(CreateSave());
+			}
+		}
+	}
+	
+	public virtual IEnumerator CreateSave() {
+		gui1.text = "Uploading...";
+		gui2.text = "Please wait";
+		FileSave = string.Empty;
+		FileSave = (FileSave + AddEFloat("ExpertbestH"));
+		var 
+		i = (int)(0);
+		while((i < 46)) {
+			if(!(PlayerPrefs.GetFloat(("Level" + i.ToString() + "bestH")) <= 0)) {
+				FileSave = (FileSave + AddEFloat(("Level" + i.ToString() + "bestH")));
+				FileSave = (FileSave + AddInt(("Level" + i.ToString() + "Medal")));
+			}
+			i++;
+		}
+		var 
+		hs_get = new WWW(getRD100Url);
+		yield return hs_get;
+		if(!string.IsNullOrEmpty(hs_get.error)) print(("There was an error getting the Levels: " + hs_get.error)); else {
+			var 
+			levelNames2 = hs_get.text.Split(new char[]{"/"[0]});
+			var 
+			j = (int)(0);
+			while((j < (levelNames2.Length - 1))) {
+				var 
+				tempLN = levelNames2[j].Split(new char[]{"?"[0]});
+				if(!(PlayerPrefs.GetFloat(("Download_" + tempLN[0] + "bestH")) <= 0)) {
+					FileSave = (FileSave + AddEFloat(("Download_" + tempLN[0] + "bestH")));
+					FileSave = (FileSave + AddInt(("Download_" + tempLN[0] + "Medal")));
+					FileSave = (FileSave + AddInt(("Download_" + tempLN[0] + "_Rating")));
+				}
+				j++;
+			}
+		}
+		var 
+		form = new WWWForm();
+		form.AddField("name", ("test" + ".txt"));
+		form.AddBinaryData("file", System.Text.Encoding.UTF8.GetBytes(FileSave), (SystemInfo.deviceUniqueIdentifier + ".txt"), "text/plain");
+		var 
+		randObj = new System.Random();
+		var 
+		aid = randObj.Next(10000, 4000000).ToString();
+		var 
+		hash = Md5Script.Md5Sum((aid + secretKey));
+		var 
+		upload_url = uploadSUrl + "&aid=" + aid + "&hash=" + hash;
+		var 
+		download = new WWW(upload_url, form);
+		yield return download;
+		if(!string.IsNullOrEmpty(download.error)) print(("Error submitting Level: " + download.error)); else {
+			print(("data was successfully posted!" + download.text));
+			var 
+			downText = download.text.Split(new char[]{"?"[0]});
+			if((downText[1] == "true")) {
+				print("Level Uploaded Successfully.");
+				gui1.text = "Upload";
+				gui2.text = "Successful.";
+			}
+		}
+	}
+	
+	public virtual string AddEFloat(string name) {
+		var 
+		TextFile = string.Empty;
+		TextFile = (("f" + "/") + name + "/" + PlayerPrefs.GetFloat(name) + "?");
+		TextFile = TextFile + (("i" + "/") + name + "_used_key" + "/" + PlayerPrefs.GetInt((name + "_used_key")) + "?");
+		TextFile = TextFile + (("s" + "/") + name + "_encryption_check" + "/" + PlayerPrefs.GetString((name + "_encryption_check")) + "?");
+		return TextFile;
+	}
+	
+	//--- Save Int ---
+	public virtual string AddEInt(string name) {
+		var 
+		TextFile = string.Empty;
+		TextFile = (("i" + "/") + name + "/" + PlayerPrefs.GetInt(name) + "?");
+		TextFile = TextFile + (("i" + "/") + name + "_used_key" + "/" + PlayerPrefs.GetInt((name + "_used_key")) + "?");
+		TextFile = TextFile + (("s" + "/") + name + "_encryption_check" + "/" + PlayerPrefs.GetString((name + "_encryption_check")) + "?");
+		return TextFile;
+	}
+	
+	//--- Save Int ---
+	public virtual string AddInt(string name) {
+		var 
+		TextFile = string.Empty;
+		TextFile = (("i" + "/") + name + "/" + PlayerPrefs.GetInt(name) + "?");
+		return TextFile;
+	}
+}
