@@ -513,7 +513,7 @@ else if (Menu == 4){
    	if(GameObject.Find("RemoveAds").guiTexture.HitTest(touchPos) && GameObject.Find("RemoveAds").guiTexture.color.a != 0) (Camera.main.GetComponent(typeof(IABUIManager)) as IABUIManager).removeAds();
     else if(GameObject.Find("Free").guiTexture.HitTest(touchPos)){PlayerPrefs.SetInt("ModeP",1);SetGUIMenu(1);}
     else if(GameObject.Find("Pro").guiTexture.HitTest(touchPos)){PlayerPrefs.SetInt("ModeP",2);SetGUIMenu(6);}
-   	else if(GameObject.Find("ExpertMode").guiTexture.HitTest(touchPos))
+   	else if(GameObject.Find("ExpertMode").guiTexture.HitTest(touchPos) && !GameObject.Find("ExpertMode").transform.FindChild("Lock(Clone)"))
    		{
    		PlayerPrefs.SetInt("PLevel",1);
    		PlayerPrefs.SetInt("Mode",4);

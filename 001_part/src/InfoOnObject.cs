@@ -1,0 +1,7 @@
+using UnityEngine;
+
+// Remembers which prefab a loaded object was made from.
+public class InfoOnObject : MonoBehaviour
+{
+	public string prefabName;
+}

@@ -1,0 +1,165 @@
+// The host: does Unity's part. It registers the two scenes and the prefabs, loads scene 0, then reads one command a line
+// from standard input, runs frames and prints what happened.
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Threading;
+using UnityEngine;
+
+public static class HostSession
+{
+	// Registers the scenes and prefabs on a fresh engine; nothing is loaded yet.
+	public static void Setup()
+	{
+		EngineHost.Reset();
+		Prefabs.Register();
+		EngineHost.RegisterScene(0, "Start", Scene0.Build);
+		EngineHost.RegisterScene(1, "Level", Scene1.Build);
+	}
+
+	public static void Start()
+	{
+		Setup();
+		EngineHost.LoadScene(0);
+		// StartGUI takes no taps for its first half second.
+		EngineHost.Step(40);
+	}
+
+	static float F(string s)
+	{
+		return float.Parse(s, CultureInfo.InvariantCulture);
+	}
+
+	// Runs frames; a little real time passes too, so that requests to a server can come back.
+	public static void Wait(float seconds)
+	{
+		for (int i = 0; i < (int)(seconds * 60); i++)
+		{
+			EngineHost.Step(1);
+			Thread.Sleep(2);
+		}
+	}
+
+	public static Vector2 ScreenPoint(GameObject go)
+	{
+		Vector3 p = go.transform.position;
+		return new Vector2(p.x * Screen.width, p.y * Screen.height);
+	}
+
+	public static void Tap(Vector2 point)
+	{
+		EngineHost.SetTouches(point);
+		EngineHost.Step(1);
+		EngineHost.SetTouches();
+		EngineHost.Step(2);
+	}
+
+	// Runs one command; false once the session should end.
+	public static bool Run(string line)
+	{
+		string[] a = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (a.Length == 0 || a[0].StartsWith("#")) return true;
+		string rest = line.Trim().Substring(a[0].Length).Trim();
+		Console.WriteLine("> " + line.Trim());
+		switch (a[0])
+		{
+			case "tap":
+				var target = GameObject.Find(rest);
+				if (target == null) { Console.WriteLine("tap: no active object named " + rest); break; }
+				Tap(ScreenPoint(target));
+				break;
+			case "tapxy":
+				Tap(new Vector2(F(a[1]), F(a[2])));
+				break;
+			case "drag":
+				Vector2 from = new Vector2(F(a[1]), F(a[2])), to = new Vector2(F(a[3]), F(a[4]));
+				for (int i = 0; i <= 10; i++)
+				{
+					EngineHost.SetTouches(from + (to - from) * (i / 10f));
+					EngineHost.Step(1);
+				}
+				EngineHost.SetTouches();
+				EngineHost.Step(2);
+				break;
+			case "touch":
+				if (a.Length >= 5) EngineHost.SetTouches(new Vector2(F(a[1]), F(a[2])), new Vector2(F(a[3]), F(a[4])));
+				else EngineHost.SetTouches(new Vector2(F(a[1]), F(a[2])));
+				EngineHost.Step(1);
+				break;
+			case "release":
+				EngineHost.SetTouches();
+				EngineHost.Step(1);
+				break;
+			case "key":
+				EngineHost.SetKey(rest, true);
+				EngineHost.Step(1);
+				EngineHost.SetKey(rest, false);
+				EngineHost.Step(1);
+				break;
+			case "hold":
+				string key = string.Join(" ", a.Skip(1).Take(a.Length - 2));
+				EngineHost.SetKey(key, true);
+				EngineHost.Step(int.Parse(a[a.Length - 1]));
+				EngineHost.SetKey(key, false);
+				EngineHost.Step(1);
+				break;
+			case "tilt":
+				EngineHost.SetAcceleration(new Vector3(0, F(a[1]), 0));
+				EngineHost.Step(1);
+				break;
+			case "type":
+				EngineHost.TypeText(rest);
+				EngineHost.Step(1);
+				break;
+			case "move":
+				string name = string.Join(" ", a.Skip(1).Take(a.Length - 4));
+				var moved = GameObject.Find(name);
+				if (moved == null) { Console.WriteLine("move: no active object named " + name); break; }
+				moved.transform.position = new Vector3(F(a[a.Length - 3]), F(a[a.Length - 2]), F(a[a.Length - 1]));
+				EngineHost.Step(2);
+				break;
+			case "wait":
+				Wait(F(a[1]));
+				break;
+			case "show":
+				Show();
+				break;
+			case "prefs":
+				foreach (string k in a.Skip(1))
+				{
+					string s = PlayerPrefs.GetString(k);
+					Console.WriteLine(k + " = " + (s != "" ? s : PlayerPrefs.GetInt(k) != 0 ? PlayerPrefs.GetInt(k).ToString() : PlayerPrefs.GetFloat(k).ToString(CultureInfo.InvariantCulture)));
+				}
+				break;
+			case "quit":
+				return false;
+			default:
+				Console.WriteLine("unknown command: " + a[0]);
+				break;
+		}
+		if (EngineHost.QuitRequested) { Console.WriteLine("The game quit."); return false; }
+		return true;
+	}
+
+	static void Show()
+	{
+		Console.WriteLine("scene " + EngineHost.LoadedLevel + " \"" + EngineHost.LoadedLevelName + "\"");
+		var shown = EngineHost.SceneObjects.Where(o => o && o.activeInHierarchy && (o.guiTexture || o.guiText)).ToList();
+		Console.WriteLine("buttons: " + string.Join(", ", shown.Where(o => o.guiTexture && o.guiTexture.color.a > 0).Select(o => o.name)));
+		foreach (var o in shown.Where(o => o.guiText && o.guiText.text != ""))
+			Console.WriteLine("text " + o.name + ": " + o.guiText.text);
+		foreach (string label in EngineHost.Labels)
+			Console.WriteLine("label: " + label);
+	}
+}
+
+public static class Program
+{
+	public static void Main()
+	{
+		HostSession.Start();
+		string line;
+		while ((line = Console.ReadLine()) != null)
+			if (!HostSession.Run(line)) break;
+	}
+}

@@ -1,0 +1,130 @@
+// Scene 0 "Start": the objects Unity's scene file would hold, with the inspector values the scripts read but never set.
+using UnityEngine;
+
+public static class Scene0
+{
+	public static void Build()
+	{
+		var cam = Make.Obj("Main Camera", null, 15, 7, 5);
+		cam.tag = "MainCamera";
+		Make.Add<Camera>(cam);
+		var startGUI = Make.Add<StartGUI>(cam);
+		startGUI.sliderNumber = 3;
+		startGUI.sliderNumberPro = 1;
+		startGUI.Loading = new Texture();
+		Make.Add<Pause2>(cam).StartScreen = true;
+		Make.Add<IABUIManager>(cam);
+		Make.Add<OpenFeintController>(cam);
+		// Scene 0 has no bike to follow: the camera's follow script is there for the options page only.
+		Make.Add<CamFollow>(cam).enabled = false;
+
+		var menus = Make.Obj("Menus", null);
+		Color clear = new Color(0.5f, 0.5f, 0.5f, 0);
+		Make.Tex("Loading", menus, 0.5f, 0.5f, 0.2f, 0.2f).guiTexture.color = clear;
+
+		var menu0 = Make.Obj("Menu0", menus);
+		Make.Tex("StartGame", menu0, 0.5f, 0.8f, 0.3f, 0.1f);
+		Make.Tex("BuildMode", menu0, 0.5f, 0.65f, 0.3f, 0.1f);
+		Make.Add<SkillzOnGUI>(Make.Tex("SkillzMode", menu0, 0.5f, 0.5f, 0.3f, 0.1f));
+		var openFeint = Make.Tex("OpenFeint", menu0, 0.15f, 0.15f, 0.2f, 0.1f);
+		Make.Add<HighScoreOn>(openFeint).OFButton = true;
+		Make.Tex("Download", menu0, 0.5f, 0.35f, 0.3f, 0.1f);
+		Make.Tex("Options", menu0, 0.85f, 0.15f, 0.2f, 0.1f);
+		Make.Tex("PocketChange", menu0, 0.5f, 0.15f, 0.2f, 0.1f);
+
+		var menu1 = Make.Obj("Menu1", menus);
+		PageButtons(menu1, true);
+		LevelSliders(menu1, new int[] { 0, 15, 30 }, new int[] { 15, 30, 40 });
+
+		var menu2 = Make.Obj("Menu2", menus);
+		PageButtons(menu2, true);
+		var slots = Make.Obj("Slider1", menu2, 0.5f, 0.5f);
+		for (int i = 0; i < 10; i++)
+			Make.Tex("S" + (i + 1).ToString("00"), slots, -0.3f + 0.15f * (i % 5), 0.15f - 0.3f * (i / 5), 0.12f, 0.2f);
+
+		var menu3 = Make.Obj("Menu3", menus);
+		PageButtons(menu3, true);
+		OptionsPage(menu3);
+		var upload = Make.Tex("Upload Scores", menu3, 0.85f, 0.2f, 0.2f, 0.1f);
+		var uploadScores = Make.Add<UploadScores>(upload);
+		uploadScores.gui1 = Make.Text("UploadText1", upload, 0, 0.1f, "Upload Scores", 0, 0).guiText;
+		uploadScores.gui2 = Make.Text("UploadText2", upload, 0, -0.1f, "", 0, 0).guiText;
+
+		var menu4 = Make.Obj("Menu4", menus);
+		PageButtons(menu4, true);
+		Make.Tex("Free", menu4, 0.3f, 0.65f, 0.25f, 0.15f);
+		Make.Tex("Pro", menu4, 0.7f, 0.65f, 0.25f, 0.15f);
+		Make.Tex("ExpertMode", menu4, 0.5f, 0.35f, 0.6f, 0.15f);
+		Make.Tex("TryIt", menu4, 0.7f, 0.5f, 0.15f, 0.06f);
+
+		var menu6 = Make.Obj("Menu6", menus);
+		PageButtons(menu6, false);
+		// The pro page is built from one slider, but its tap loop walks StartGUI.sliderNumber of them.
+		LevelSliders(menu6, new int[] { 0, 0, 0 }, new int[] { 10, 0, 0 });
+
+		var messages = Make.Obj("Messages", null);
+		var unlock31 = Make.Obj("Unlock31", messages);
+		Make.Tex("Get Code", unlock31, 0.3f, 0.4f, 0.2f, 0.1f);
+		Make.Tex("Enter Code", unlock31, 0.5f, 0.4f, 0.2f, 0.1f);
+		Make.Tex("Cancel", unlock31, 0.7f, 0.4f, 0.2f, 0.1f);
+		Make.Off(unlock31);
+
+		var unlockAllOn = Make.Obj("UnlockAllOn", null);
+		var unlockAllOff = Make.Obj("UnlockAllOff", unlockAllOn);
+		Make.Tex("Cancel", unlockAllOff, 0.3f, 0.3f, 0.2f, 0.1f);
+		Make.Tex("UnlockA", unlockAllOff, 0.7f, 0.3f, 0.2f, 0.1f);
+		Make.Text("GUI Text2", unlockAllOff, 0.5f, 0.6f);
+		Make.Off(unlockAllOff);
+
+		var getProOn = Make.Obj("GetProOn", null);
+		var getProOff = Make.Obj("GetProOff", getProOn);
+		Make.Text("Cancel", getProOff, 0.3f, 0.3f, "Cancel");
+		Make.Tex("YesPro", getProOff, 0.7f, 0.3f, 0.2f, 0.1f);
+		Make.Off(getProOff);
+
+		var arrows = Make.Obj("Arrows", null);
+		foreach (string name in new string[] { "LeanBack", "LeanForward" })
+			Make.Add<ArrowSetup>(Make.Tex(name, arrows, name == "LeanBack" ? 0.05f : 0.15f, 0.15f, 0.08f, 0.08f)).lean = true;
+
+		Make.Add<MobclixAndroidAdapter>(Make.Obj("MobclixAndroidBanner", null));
+		Make.Add<Xperia>(Make.Obj("Xperia", null));
+		var starter = Make.Obj("FirstStart", null);
+		Make.Add<FirstStart>(starter);
+		Make.Add<FirstStart2>(starter);
+		Make.Add<MakeThisPro>(starter);
+	}
+
+	static void PageButtons(GameObject page, bool removeAds)
+	{
+		Make.Tex("Back", page, 0.07f, 0.94f, 0.1f, 0.08f);
+		if (removeAds) Make.Tex("RemoveAds", page, 0.93f, 0.94f, 0.1f, 0.08f);
+	}
+
+	// One slider page a screen apart; each CreateSlider makes the level buttons from startI to endI.
+	static void LevelSliders(GameObject page, int[] startI, int[] endI)
+	{
+		var sliders = Make.Obj("Sliders", page);
+		for (int i = 0; i < startI.Length; i++)
+		{
+			var slider = Make.Obj("Slider" + (i + 1), sliders, 0.5f + 0.75f * i, 0.5f);
+			if (endI[i] == 0) continue;
+			var create = Make.Add<CreateSlider>(slider);
+			create.ButtonPre = (GameObject)Resources.Load("Prefabs/ButtonPre");
+			create.startI = startI[i];
+			create.endI = endI[i];
+			create.xDif = 0.1557f;
+			create.yDif = 0.25f;
+		}
+	}
+
+	// The options page, the same toggles on the start screen and in the pause menu.
+	public static void OptionsPage(GameObject page)
+	{
+		foreach (var b in new (string name, float x, float y)[] { ("B1", 0.25f, 0.75f), ("B2", 0.5f, 0.75f), ("B3", 0.75f, 0.75f),
+			("SB1", 0.15f, 0.35f), ("XB1", 0.35f, 0.35f), ("HB1", 0.55f, 0.35f), ("HB2", 0.75f, 0.35f), ("HB3", 0.5f, 0.2f) })
+			Make.Add<TickScript>(Make.Tex(b.name, page, b.x, b.y, 0.12f, 0.1f));
+		var b1Off = Make.Obj("B1Off", page);
+		Make.Tex("B11", b1Off, 0.35f, 0.55f, 0.12f, 0.1f);
+		Make.Tex("B12", b1Off, 0.65f, 0.55f, 0.12f, 0.1f);
+	}
+}

@@ -1,0 +1,23 @@
+// Stand-in for the Skillz tournament SDK: enabled only by the setting SKILLZ_ENABLED; logs each call.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Skillz
+{
+	public static bool IsSkillzEnabled()
+	{
+		string setting = Environment.GetEnvironmentVariable("SKILLZ_ENABLED");
+		return setting == "1" || string.Equals(setting, "true", StringComparison.OrdinalIgnoreCase);
+	}
+
+	public static void StartSkillzActivity()
+	{
+		Debug.Log("Tournaments opened");
+	}
+
+	public static void ReportFinalScore(Dictionary<string, string> score)
+	{
+		foreach (var entry in score) Debug.Log("Tournament final score: " + entry.Key + " " + entry.Value);
+	}
+}

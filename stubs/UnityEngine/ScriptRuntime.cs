@@ -1,0 +1,97 @@
+// Stand-in for the Unity engine: the UnityScript and Boo runtime helpers the converted scripts call.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+
+namespace UnityScript.Lang
+{
+    /// <summary>UnityScript's dynamic Array: writing past the end grows it; reading past the end gives null.</summary>
+    public class Array : IEnumerable
+    {
+        readonly List<object> items = new List<object>();
+
+        public Array() { }
+        public Array(params object[] values) { if (values != null) items.AddRange(values); }
+
+        public object this[int index]
+        {
+            get => index >= 0 && index < items.Count ? items[index] : null;
+            set
+            {
+                while (items.Count <= index) items.Add(null);
+                items[index] = value;
+            }
+        }
+
+        public int length { get => items.Count; set { while (items.Count < value) items.Add(null); if (items.Count > value) items.RemoveRange(value, items.Count - value); } }
+        public int Count => items.Count;
+        public void Add(object value) => items.Add(value);
+        public int Push(object value) { items.Add(value); return items.Count; }
+        public int push(object value) => Push(value);
+        public void Clear() => items.Clear();
+        public void RemoveAt(int index) => items.RemoveAt(index);
+        public object[] ToBuiltin(Type type) => items.ToArray();
+        public IEnumerator GetEnumerator() => items.GetEnumerator();
+    }
+
+    public static class UnityBuiltins
+    {
+        public static float parseFloat(int value) => value;
+        public static float parseFloat(float value) => value;
+        public static float parseFloat(double value) => (float)value;
+        public static float parseFloat(string value) =>
+            float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : float.NaN;
+        public static int parseInt(float value) => (int)value;
+        public static int parseInt(int value) => value;
+        public static int parseInt(string value) =>
+            int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i) ? i : 0;
+    }
+
+    public static class UnityRuntimeServices
+    {
+        /// <summary>An enumerator over a Transform's children or any IEnumerable.</summary>
+        public static IEnumerator GetEnumerator(object obj)
+        {
+            if (obj is IEnumerable e) return e.GetEnumerator();
+            if (obj is IEnumerator it) return it;
+            return new object[] { obj }.GetEnumerator();
+        }
+
+        /// <summary>Writes back a struct changed inside a loop in UnityScript; nothing to do here.</summary>
+        public static void Update(IEnumerator e, object newValue) { }
+    }
+}
+
+namespace Boo.Lang.Runtime
+{
+    public static class RuntimeServices
+    {
+        /// <summary>Pass-through casts, ToString for string, numeric conversions.</summary>
+        public static object Coerce(object value, Type toType)
+        {
+            if (toType == null) return value;
+            if (value == null) return toType.IsValueType ? Activator.CreateInstance(toType) : null;
+            if (toType.IsInstanceOfType(value)) return value;
+            if (toType == typeof(string)) return value.ToString();
+            if (value is IConvertible && (toType.IsPrimitive || toType == typeof(decimal)))
+                return Convert.ChangeType(value, toType, CultureInfo.InvariantCulture);
+            if (toType.IsEnum && value is IConvertible)
+                return Enum.ToObject(toType, Convert.ToInt64(value, CultureInfo.InvariantCulture));
+            throw new InvalidCastException("Cannot coerce " + value.GetType().FullName + " to " + toType.FullName);
+        }
+
+        public static bool ToBool(object value)
+        {
+            switch (value)
+            {
+                case null: return false;
+                case bool b: return b;
+                case string s: return s.Length > 0;
+                case UnityEngine.Object o: return (bool)o;
+                case IConvertible c when !(value is char): return Convert.ToDouble(c, CultureInfo.InvariantCulture) != 0;
+                default: return true;
+            }
+        }
+    }
+}
