@@ -141,13 +141,29 @@ public static class HostSession
 		return true;
 	}
 
+	static bool IsGui(GameObject o)
+	{
+		return o && (o.guiTexture || o.guiText);
+	}
+
+	// A GUI element on screen, with what sits on it (a medal, a lock, a label) in brackets.
+	static string Describe(GameObject o)
+	{
+		if (o.guiText) return o.name + ": " + o.guiText.text;
+		var marks = new System.Collections.Generic.List<string>();
+		foreach (Transform c in o.transform)
+			if (IsGui(c.gameObject) && c.gameObject.activeInHierarchy)
+				marks.Add(c.guiText ? c.guiText.text : c.name.Replace("(Clone)", ""));
+		return o.name + (marks.Count > 0 ? " [" + string.Join(" ", marks) + "]" : "");
+	}
+
 	static void Show()
 	{
 		Console.WriteLine("scene " + EngineHost.LoadedLevel + " \"" + EngineHost.LoadedLevelName + "\"");
-		var shown = EngineHost.SceneObjects.Where(o => o && o.activeInHierarchy && (o.guiTexture || o.guiText)).ToList();
-		Console.WriteLine("buttons: " + string.Join(", ", shown.Where(o => o.guiTexture && o.guiTexture.color.a > 0).Select(o => o.name)));
-		foreach (var o in shown.Where(o => o.guiText && o.guiText.text != ""))
-			Console.WriteLine("text " + o.name + ": " + o.guiText.text);
+		var shown = EngineHost.SceneObjects.Where(o => EngineHost.IsActiveInScene(o) && IsGui(o) && !IsGui(o.transform.parent ? o.transform.parent.gameObject : null)
+			&& o.transform.position.x >= 0 && o.transform.position.x <= 1 && (o.guiText ? o.guiText.text != "" : o.guiTexture.color.a > 0)).ToList();
+		Console.WriteLine("buttons: " + string.Join(", ", shown.Where(o => o.guiTexture).Select(Describe)));
+		foreach (var o in shown.Where(o => o.guiText)) Console.WriteLine("text " + Describe(o));
 		foreach (string label in EngineHost.Labels)
 			Console.WriteLine("label: " + label);
 	}
