@@ -59,8 +59,7 @@ public static class Scene0
 
 		var menu6 = Make.Obj("Menu6", menus);
 		PageButtons(menu6, false);
-		// The pro page is built from one slider, but its tap loop walks StartGUI.sliderNumber of them.
-		LevelSliders(menu6, new int[] { 0, 0, 0 }, new int[] { 10, 0, 0 });
+		LevelSliders(menu6, new int[] { 0 }, new int[] { 10 });
 
 		var messages = Make.Obj("Messages", null);
 		var unlock31 = Make.Obj("Unlock31", messages);
@@ -71,15 +70,16 @@ public static class Scene0
 
 		var unlockAllOn = Make.Obj("UnlockAllOn", null);
 		var unlockAllOff = Make.Obj("UnlockAllOff", unlockAllOn);
-		Make.Tex("Cancel", unlockAllOff, 0.3f, 0.3f, 0.2f, 0.1f);
-		Make.Tex("UnlockA", unlockAllOff, 0.7f, 0.3f, 0.2f, 0.1f);
+		// The pop-ups' buttons sit below the level buttons: the tap that opens a pop-up is also checked against them.
+		Make.Tex("Cancel", unlockAllOff, 0.3f, 0.08f, 0.2f, 0.1f);
+		Make.Tex("UnlockA", unlockAllOff, 0.7f, 0.08f, 0.2f, 0.1f);
 		Make.Text("GUI Text2", unlockAllOff, 0.5f, 0.6f);
 		Make.Off(unlockAllOff);
 
 		var getProOn = Make.Obj("GetProOn", null);
 		var getProOff = Make.Obj("GetProOff", getProOn);
-		Make.Text("Cancel", getProOff, 0.3f, 0.3f, "Cancel");
-		Make.Tex("YesPro", getProOff, 0.7f, 0.3f, 0.2f, 0.1f);
+		Make.Text("Cancel", getProOff, 0.3f, 0.08f, "Cancel");
+		Make.Tex("YesPro", getProOff, 0.7f, 0.08f, 0.2f, 0.1f);
 		Make.Off(getProOff);
 
 		var arrows = Make.Obj("Arrows", null);

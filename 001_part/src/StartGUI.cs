@@ -534,7 +534,7 @@ else if (Menu == 6)
 	{
     if(GameObject.Find("Back").guiTexture.HitTest(touchPos))	SetGUIMenu(0);
     else {
-		for(int i=0;i<sliderNumber;i++){
+		for(int i=0;i<sliderNumberPro;i++){
     	foreach(Transform child in GameObject.Find("Slider"+(i+1).ToString()).transform){
 			string sliderName = child.name;
     		if(child.gameObject.guiTexture.HitTest(touchPos))
