@@ -81,6 +81,12 @@ public static class Prefabs
 			Make.Add<TriggerEnd>(finish);
 		}
 
+		// A zone that turns gravity over for the bike until its next reset (Levels/Level2 has one); the Crash sensor
+		// passes through it.
+		var antiGravity = EngineHost.Prefab("Prefabs/AntiGravity", "AntiGravity");
+		PassThrough(Box(antiGravity, 3, 10, 2, true));
+		Make.Add<TriggerAntiGravity>(antiGravity);
+
 		Backgrounds();
 	}
 

@@ -124,6 +124,9 @@ public static class HostSession
 			case "show":
 				Show();
 				break;
+			case "find":
+				Find(rest);
+				break;
 			case "prefs":
 				foreach (string k in a.Skip(1))
 				{
@@ -155,6 +158,18 @@ public static class HostSession
 			if (IsGui(c.gameObject) && c.gameObject.activeInHierarchy)
 				marks.Add(c.guiText ? c.guiText.text : c.name.Replace("(Clone)", ""));
 		return o.name + (marks.Count > 0 ? " [" + string.Join(" ", marks) + "]" : "");
+	}
+
+	// An active object's place, and what its rigidbody and audio source are doing.
+	static void Find(string name)
+	{
+		var o = GameObject.Find(name);
+		if (o == null) { Console.WriteLine("find: no active object named " + name); return; }
+		string s = name + " at " + o.transform.position + (o.transform.parent ? " in " + o.transform.parent.name : "");
+		if (o.rigidbody)
+			s += (o.rigidbody.isKinematic ? ", parked" : ", free") + ", velocity " + o.rigidbody.velocity + ", spin " + o.rigidbody.angularVelocity + ", gravity " + Physics.gravity.y.ToString(CultureInfo.InvariantCulture);
+		if (o.audio && o.audio.clip != null) s += ", sound " + o.audio.clip.name;
+		Console.WriteLine(s);
 	}
 
 	static void Show()

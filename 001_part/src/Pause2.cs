@@ -188,6 +188,7 @@ using UnityEngine;
 						if(GameObject.Find("RestartCheckpoint").guiTexture.HitTest( watch )) {
 							UnPauseGame();
 							Bike.GetComponent<BikeControllerstickbike>().reset = true;
+							return;
 						}
 					}
 				}
@@ -201,6 +202,7 @@ using UnityEngine;
 							UnPauseGame();
 							Bike.GetComponent<BikeControllerstickbike>().CisS();
 							Bike.GetComponent<BikeControllerstickbike>().reset = true;
+							return;
 						}else if(GameObject.Find("GetLevels")){
 							if(GameObject.Find("GetLevels").guiTexture.HitTest( watch )) {
 								Bike.GetComponent<BikeControllerstickbike>().CisS();
@@ -270,6 +272,7 @@ using UnityEngine;
 			}else if(Menu == 2){
 				if(GameObject.Find("Back").guiTexture.HitTest( watch )) {
 					SetGUIMenu(1);
+					return;
 				}
 
 				if(GameObject.Find("RemoveAds").guiTexture.HitTest( watch )) {
