@@ -339,6 +339,8 @@ public class LevelPlayTests
 		Ride(3, 35);
 		Assert.True(TestHost.Active("LeaveReview"));
 		Assert.Equal(1, PlayerPrefs.GetInt("LeaveReview"));
+		TestHost.Run("tap RestartLevel");   // the open prompt holds the finish menu
+		Assert.True(Bike.finished);
 		TestHost.Run("tap Yes");
 		Assert.False(TestHost.Active("LeaveReview"));
 		Assert.Equal(2, PlayerPrefs.GetInt("LeaveReview"));
