@@ -16,6 +16,10 @@ public static class Prefabs
 		Badge("Lock");
 		var buttonPre = EngineHost.Prefab("Prefabs/ButtonPre", "ButtonPre");
 		Make.Add<GUITexture>(buttonPre);
+		// Lights the level button under the finger or the gamepad cursor.
+		var pressed = Make.Add<ButtonPressSlider>(buttonPre);
+		pressed.SliderB = new Texture();
+		pressed.SliderBP = new Texture();
 		var label = Make.Obj("Label", buttonPre, 0, 0, 1);
 		label.transform.localScale = new Vector3(0.8f, 0.5f, 1);
 		Make.Add<GUIText>(label);

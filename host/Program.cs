@@ -154,6 +154,8 @@ public static class HostSession
 		foreach (Transform c in o.transform)
 			if (IsGui(c.gameObject) && c.gameObject.activeInHierarchy)
 				marks.Add(c.guiText ? c.guiText.text : c.name.Replace("(Clone)", ""));
+		// Lit white by a highlighter (ButtonPress*) under the finger or the gamepad's cursor.
+		if (o.guiTexture && o.guiTexture.color.r == 1 && o.guiTexture.color.g == 1 && o.guiTexture.color.b == 1) marks.Add("lit");
 		return o.name + (marks.Count > 0 ? " [" + string.Join(" ", marks) + "]" : "");
 	}
 

@@ -23,18 +23,27 @@ public static class Scene0
 		Make.Tex("Loading", menus, 0.5f, 0.5f, 0.2f, 0.2f).guiTexture.color = clear;
 
 		var menu0 = Make.Obj("Menu0", menus);
-		Make.Tex("StartGame", menu0, 0.5f, 0.8f, 0.3f, 0.1f);
-		Make.Tex("BuildMode", menu0, 0.5f, 0.65f, 0.3f, 0.1f);
-		Make.Add<SkillzOnGUI>(Make.Tex("SkillzMode", menu0, 0.5f, 0.5f, 0.3f, 0.1f));
+		Make.Add<ButtonPress>(Make.Tex("StartGame", menu0, 0.5f, 0.8f, 0.3f, 0.1f));
+		Make.Add<ButtonPress>(Make.Tex("BuildMode", menu0, 0.5f, 0.65f, 0.3f, 0.1f));
+		var skillzMode = Make.Tex("SkillzMode", menu0, 0.5f, 0.5f, 0.3f, 0.1f);
+		Make.Add<SkillzOnGUI>(skillzMode);
+		// The tournaments' logo on the button, dimmed and lit with it.
+		Make.Add<Copya>(Make.Tex("SkillzLogo", menu0, 0.4f, 0.5f, 0.05f, 0.08f)).objectA = skillzMode;
 		var openFeint = Make.Tex("OpenFeint", menu0, 0.15f, 0.15f, 0.2f, 0.1f);
 		Make.Add<HighScoreOn>(openFeint).OFButton = true;
-		Make.Tex("Download", menu0, 0.5f, 0.35f, 0.3f, 0.1f);
-		Make.Tex("Options", menu0, 0.85f, 0.15f, 0.2f, 0.1f);
-		Make.Tex("PocketChange", menu0, 0.5f, 0.15f, 0.2f, 0.1f);
+		Make.Add<ButtonPress>(Make.Tex("Download", menu0, 0.5f, 0.35f, 0.3f, 0.1f));
+		Make.Add<ButtonPress>(Make.Tex("Options", menu0, 0.85f, 0.15f, 0.2f, 0.1f));
+		Make.Add<ButtonPress>(Make.Tex("PocketChange", menu0, 0.5f, 0.15f, 0.2f, 0.1f));
+		// The slide-out gamepad's cursor over each page's cells (XperiaMouse, StartGUI taps at its point).
+		Cursor(menu0, new float[] { 0.15f, 0.5f, 0.85f }, new float[] { 0.8f, 0.65f, 0.5f, 0.35f, 0.15f }, 1);
 
 		var menu1 = Make.Obj("Menu1", menus);
 		PageButtons(menu1, true);
 		LevelSliders(menu1, new int[] { 0, 15, 30 }, new int[] { 15, 30, 40 });
+		// Over the level buttons of one slider page; past the last column it pages the Sliders.
+		var sliderCursor = Cursor(menu1, new float[] { 0.1886f, 0.3443f, 0.5f, 0.6557f, 0.8114f }, new float[] { 0.7833f, 0.5333f, 0.2833f }, 0);
+		sliderCursor.slider = true;
+		sliderCursor.sliderNumber = 3;
 
 		var menu2 = Make.Obj("Menu2", menus);
 		PageButtons(menu2, true);
@@ -56,6 +65,7 @@ public static class Scene0
 		Make.Tex("Pro", menu4, 0.7f, 0.65f, 0.25f, 0.15f);
 		Make.Tex("ExpertMode", menu4, 0.5f, 0.35f, 0.6f, 0.15f);
 		Make.Tex("TryIt", menu4, 0.7f, 0.5f, 0.15f, 0.06f);
+		Cursor(menu4, new float[] { 0.3f, 0.7f }, new float[] { 0.65f, 0.35f }, 0);
 
 		var menu6 = Make.Obj("Menu6", menus);
 		PageButtons(menu6, false);
@@ -84,7 +94,16 @@ public static class Scene0
 
 		var arrows = Make.Obj("Arrows", null);
 		foreach (string name in new string[] { "LeanBack", "LeanForward" })
-			Make.Add<ArrowSetup>(Make.Tex(name, arrows, name == "LeanBack" ? 0.05f : 0.15f, 0.15f, 0.08f, 0.08f)).lean = true;
+		{
+			var setup = Make.Add<ArrowSetup>(Make.Tex(name, arrows, name == "LeanBack" ? 0.05f : 0.15f, 0.15f, 0.08f, 0.08f));
+			setup.lean = true;
+			// Where a tablet puts them (as the level scene's lean arrows).
+			setup.arrowTPos = name == "LeanBack" ? 0.07f : 0.22f;
+		}
+
+		// The dated promotion's notice (MakeThisPro shows it inside its window); a tap after two seconds closes it.
+		var appOfTheDay = Make.Obj("AppOfTheDayUnlocked", null);
+		Make.Add<DeactivateOnTOuch>(Make.Off(Make.Text("AppOfTheDayText", appOfTheDay, 0.5f, 0.5f, "Pro unlocked: app of the day", 0.8f)));
 
 		Make.Add<MobclixAndroidAdapter>(Make.Obj("MobclixAndroidBanner", null));
 		Make.Add<Xperia>(Make.Obj("Xperia", null));
@@ -92,6 +111,16 @@ public static class Scene0
 		Make.Add<FirstStart>(starter);
 		Make.Add<FirstStart2>(starter);
 		Make.Add<MakeThisPro>(starter);
+	}
+
+	static XperiaMouse Cursor(GameObject page, float[] columns, float[] rows, int startColumn)
+	{
+		var cursor = Make.Add<XperiaMouse>(Make.Obj("XperiaM", page));
+		cursor.StartMenu = true;
+		cursor.columns = columns;
+		cursor.rows = rows;
+		cursor.startColumn = startColumn;
+		return cursor;
 	}
 
 	static void PageButtons(GameObject page, bool removeAds)
@@ -122,7 +151,11 @@ public static class Scene0
 	{
 		foreach (var b in new (string name, float x, float y)[] { ("B1", 0.25f, 0.75f), ("B2", 0.5f, 0.75f), ("B3", 0.75f, 0.75f),
 			("SB1", 0.15f, 0.35f), ("XB1", 0.35f, 0.35f), ("HB1", 0.55f, 0.35f), ("HB2", 0.75f, 0.35f), ("HB3", 0.5f, 0.2f) })
+		{
 			Make.Add<TickScript>(Make.Tex(b.name, page, b.x, b.y, 0.12f, 0.1f));
+			// The frame that lights over the toggle under the finger or the gamepad cursor.
+			Make.Add<ButtonPressTickBox>(Make.Tex(b.name + "Frame", page, b.x, b.y, 0.14f, 0.12f));
+		}
 		var b1Off = Make.Obj("B1Off", page);
 		Make.Tex("B11", b1Off, 0.35f, 0.55f, 0.12f, 0.1f);
 		Make.Tex("B12", b1Off, 0.65f, 0.55f, 0.12f, 0.1f);

@@ -216,8 +216,13 @@ public static class Scene1
 		};
 		for (int row = 0; row < 4; row++)
 			for (int col = 0; col < 3; col++)
-				Make.Tex(grid[row, col], pmenu1, 0.3f + 0.2f * col, 0.75f - 0.15f * row, 0.18f, 0.12f);
+			{
+				var button = Make.Tex(grid[row, col], pmenu1, 0.3f + 0.2f * col, 0.75f - 0.15f * row, 0.18f, 0.12f);
+				if (button.name != "RemoveAds") Make.Add<ButtonPress2>(button);
+			}
 		Make.Text("PausedText", pmenu1, 0.5f, 0.88f, "Paused");
+		// The slide-out gamepad's cursor over the grid (XperiaMouse, Pause2 taps at its point).
+		Cursor(pmenu1, new float[] { 0.3f, 0.5f, 0.7f }, new float[] { 0.75f, 0.6f, 0.45f, 0.3f }).PauseMenu = true;
 
 		var pmenu2 = Make.Obj("PMenu2", pmenus);
 		Make.Tex("Back", pmenu2, 0.07f, 0.94f, 0.1f, 0.08f);
@@ -236,10 +241,15 @@ public static class Scene1
 
 		var crashed = Make.Obj("CMenu1", cmenu);
 		Make.Text("CrashedText", crashed, 0.5f, 0.75f, "Crashed!");
-		Make.Tex("RestartCheckpoint", crashed, 0.35f, 0.55f, 0.2f, 0.12f);
-		Make.Tex("RestartLevel", crashed, 0.65f, 0.55f, 0.2f, 0.12f);
-		Make.Tex("Exit", crashed, 0.35f, 0.35f, 0.2f, 0.12f);
+		Make.Add<ButtonPress2>(Make.Tex("RestartCheckpoint", crashed, 0.35f, 0.55f, 0.2f, 0.12f));
+		Make.Add<ButtonPress2>(Make.Tex("RestartLevel", crashed, 0.65f, 0.55f, 0.2f, 0.12f));
+		Make.Add<ButtonPress2>(Make.Tex("Exit", crashed, 0.35f, 0.35f, 0.2f, 0.12f));
 		Make.Tex("RemoveAds", crashed, 0.65f, 0.35f, 0.2f, 0.12f);
+		Cursor(crashed, new float[] { 0.35f, 0.65f }, new float[] { 0.55f, 0.35f }).CrashMenu = true;
+		// The gamepad's restart buttons beside their menu buttons: shown (pulsing) while the gamepad is open, with the
+		// pad's own letters for a MOGA pad.
+		PadLetter("XLetter", crashed, 0.21f, 0.55f, "MogaX");
+		PadLetter("YLetter", crashed, 0.79f, 0.55f, "MogaY");
 
 		var finished = Make.Obj("CMenu2", cmenu);
 		Make.Text("Time", finished, 0.5f, 0.88f);
@@ -301,6 +311,21 @@ public static class Scene1
 			Make.Off(cmenu.transform.Find(page).gameObject);
 	}
 
+	static XperiaMouse Cursor(GameObject page, float[] columns, float[] rows)
+	{
+		var cursor = Make.Add<XperiaMouse>(Make.Obj("XperiaM", page));
+		cursor.columns = columns;
+		cursor.rows = rows;
+		return cursor;
+	}
+
+	static void PadLetter(string name, GameObject page, float x, float y, string mogaLetter)
+	{
+		var letter = Make.Tex(name, page, x, y, 0.05f, 0.08f);
+		Make.Add<XperiaHide>(letter);
+		Make.Add<LetterChange>(letter).letter = new Texture { name = mogaLetter };
+	}
+
 	static void Stars(GameObject parent, float y, bool first)
 	{
 		var on = new Texture();
@@ -345,6 +370,10 @@ public static class Scene1
 		Make.Off(tutorialOff);
 		var xperiaOff = Make.Obj("XperiaOff", tutorial);
 		Make.Text("XperiaText", xperiaOff, 0.5f, 0.6f, "Use the game pad to ride", 0.7f);
+		// The pad's layout: the slide-out gamepad's, a MOGA's, or a MOGA Pro's.
+		var padLayout = Make.Tex("PadLayout", xperiaOff, 0.5f, 0.3f, 0.5f, 0.25f);
+		Make.Add<LetterChange>(padLayout).letter = new Texture { name = "MogaLayout" };
+		Make.Add<LetterChange1>(padLayout).letter = new Texture { name = "MogaProLayout" };
 		Make.Off(xperiaOff);
 
 		var savedOn = Make.Obj("LevelSavedOn", null);
@@ -410,7 +439,7 @@ public static class Scene1
 		Make.Text("MST", description, 0.78f, 0.44f, "0.00", 0.08f);
 		Make.Text("MBT", description, 0.88f, 0.44f, "0.00", 0.08f);
 		// XperiaDownloadMenu's second column taps (0.75, 0.267): the Download button's spot.
-		Make.Tex("Download", description, 0.75f, 0.267f, 0.2f, 0.1f);
+		Make.Add<ButtonPress2>(Make.Tex("Download", description, 0.75f, 0.267f, 0.2f, 0.1f));
 		Make.Tex("LoadingLevel", downloadOff, 0.75f, 0.267f, 0.2f, 0.1f).guiTexture.color = Clear;
 		Make.Text("LoadingLevel1", downloadOff, 0.78f, 0.62f, "", 0.3f);
 		Make.Text("LoadingLevel2", downloadOff, 0.78f, 0.54f, "", 0.3f);

@@ -26,5 +26,7 @@ public class IABUIManager : MonoBehaviour
 		Debug.Log("Purchase unlock_all: " + (paid ? "paid" : "unpaid"));
 		if (!paid) return;
 		EncryptedPlayerPrefs.SetInt("SoundX", 72154);
+		// The start scene is built again so that its pages lose their locks (as MakeThisPro does).
+		Application.LoadLevel("Start");
 	}
 }
