@@ -975,8 +975,10 @@ public IEnumerator DoSearch(string search)
 			levelLoaded = levelLoaded + levelNames2.Length - 1;
 			levelDifFilter();
 			
-			if (levelLoaded == 1)
+			if (levelLoaded == 1){
 				levelNames[1] = "No Results Found";
+				filtered[1] = 1;
+			}
 				
 			int bobpos = 0;
 		    var curPos = GameObject.Find("DownloadMenu").transform.position;
@@ -1312,6 +1314,31 @@ public IEnumerator UpdateRateLevel(string levName, int rating) {
 				Debug.Log(id_post.text);
 			}
 		}
+}
+
+void OnGUI (){
+if (registerOn)
+	{
+	wantedUsername = GUI.TextField (new Rect (Screen.width/4, Screen.height/4, Screen.width/2, Screen.height/10), wantedUsername, 20);
+	tempPass = GUI.TextField (new Rect (Screen.width/4, Screen.height*3/8, Screen.width/2, Screen.height/10), tempPass, 20);
+	email = GUI.TextField (new Rect (Screen.width/4, Screen.height/2, Screen.width/2, Screen.height/10), email, 40);
+	canSubmit = (wantedUsername.Length > 0) && !CheckForProfanity(wantedUsername);
+	}
+if (uploadOn)
+	{
+	levelName = GUI.TextField (new Rect (Screen.width/4, Screen.height/4, Screen.width/2, Screen.height/10), levelName, 20);
+	canSubmit = (levelName.Length > 0) && !CheckForProfanity(levelName);
+	}
+if (searching)
+	{
+	searchTerm = GUI.TextField (new Rect (Screen.width/20, Screen.height/8, Screen.width/2, Screen.height/10), searchTerm, 20);
+	if ((searchTerm.Length > 0) && (searchTerm != searchTerm2) && (gettingMenu == false))
+		{
+		SelectMode(4);
+		searchTerm2 = searchTerm;
+		StartCoroutine(DoSearch(searchTerm));
+		}
+	}
 }
 
 public bool CheckForProfanity(string text)

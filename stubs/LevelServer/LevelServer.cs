@@ -223,7 +223,8 @@ public class LevelServer
 
     static bool BadName(string n) => string.IsNullOrEmpty(n) || n.IndexOfAny(new[] { '/', '?', '\n', '\r' }) >= 0;
     static bool IsTime(string s) => float.TryParse(s, NumberStyles.Float, Inv, out _);
-    static string Rating(Level l) => l.AverageRating.ToString("F2", Inv);
+    // Rounded to two places with trailing zeros dropped ("4", "3.5", "3.25"): the client pads the short forms.
+    static string Rating(Level l) => Math.Round(l.AverageRating, 2).ToString("0.##", Inv);
     static string FullRecord(Level l) =>
         $"{l.Name}?{Rating(l)}?{l.Maker}?{l.Downloads}?{l.Gold}?{l.Silver}?{l.Bronze}?{l.RatingCount}/";
     static string ShortRecord(Level l) => $"{l.Name}?{Rating(l)}?{l.Downloads}?{l.RatingCount}/";

@@ -183,16 +183,18 @@ namespace UnityEngine
         public static string TextField(Rect position, string text) => TextField(position, text, -1);
         public static string TextField(Rect position, string text, GUIStyle style) => TextField(position, text, -1);
         public static string TextField(Rect position, string text, int maxLength, GUIStyle style) => TextField(position, text, maxLength);
-        /// <summary>Returns `text` plus what the host typed since the last call ('\b' deletes), cut to maxLength.</summary>
+        /// <summary>Returns `text` plus what the host typed since the last call ('\b' deletes), cut to maxLength.
+        /// A '\t' moves on, as Tab does: the rest of the typing goes to the next TextField drawn.</summary>
         public static string TextField(Rect position, string text, int maxLength)
         {
             var sb = new System.Text.StringBuilder(text ?? "");
-            foreach (char ch in typed)
+            int tab = typed.IndexOf('\t');
+            foreach (char ch in tab < 0 ? typed : typed.Substring(0, tab))
             {
                 if (ch == '\b') { if (sb.Length > 0) sb.Length--; }
                 else sb.Append(ch);
             }
-            typed = "";
+            typed = tab < 0 ? "" : typed.Substring(tab + 1);
             var result = sb.ToString();
             if (maxLength > 0 && result.Length > maxLength) result = result.Substring(0, maxLength);
             return result;
