@@ -166,6 +166,21 @@ public static class HostSession
 		foreach (var o in shown.Where(o => o.guiText)) Console.WriteLine("text " + Describe(o));
 		foreach (string label in EngineHost.Labels)
 			Console.WriteLine("label: " + label);
+		// Scene 1's level layers: each object's name, position and rotation (Euler angles).
+		foreach (string layer in new string[] { "LevelObjects", "LevelObjectsP" })
+		{
+			var root = GameObject.Find(layer);
+			if (root == null) continue;
+			var items = new System.Collections.Generic.List<string>();
+			foreach (Transform c in root.transform)
+				items.Add(c.name.Replace("(Clone)", "") + " " + V(c.position) + " " + V(c.eulerAngles));
+			Console.WriteLine(layer + ": " + string.Join(", ", items));
+		}
+	}
+
+	static string V(Vector3 v)
+	{
+		return string.Format(CultureInfo.InvariantCulture, "({0:0.##} {1:0.##} {2:0.##})", v.x + 0f, v.y + 0f, v.z + 0f);
 	}
 }
 

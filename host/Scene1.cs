@@ -39,12 +39,12 @@ public static class Scene1
 		cam.transform.rotation = Quaternion.Euler(0, 270, 0);
 		cam.tag = "MainCamera";
 		Make.Add<Camera>(cam);
-		// LevelBuildGUI before Pause2: Pause2.Start (Mode 3) pauses, and the pause menu reads LevMode/BOn that
-		// LevelBuildGUI.Start sets.
+		// Pause2 before LevelBuildGUI: a tap on the pause menu clears the builder's touch flags (Pause2.OnGUI2)
+		// before the builder would take the same tap as a pick in the level.
+		Make.Add<Pause2>(cam).StartScreen = false;
 		var build = Make.Add<LevelBuildGUI>(cam);
 		build.LevelBSG = new BSG[40];    // Levels/BSG has a line for each of the 40 levels
 		build.LevelBSGPro = new BSG[10];
-		Make.Add<Pause2>(cam).StartScreen = false;
 		Make.Add<LevelSharer>(cam);
 		Make.Add<CamFollow>(cam);
 		Make.Add<Distance>(cam);
@@ -217,6 +217,9 @@ public static class Scene1
 		for (int row = 0; row < 4; row++)
 			for (int col = 0; col < 3; col++)
 				Make.Tex(grid[row, col], pmenu1, 0.3f + 0.2f * col, 0.75f - 0.15f * row, 0.18f, 0.12f);
+		// BuildMode (shown in test play) takes TestTrack's place (shown in building): the camera's pan reads the
+		// return tap as the continuation of the press that started the test run.
+		pmenu1.transform.Find("BuildMode").position = pmenu1.transform.Find("TestTrack").position;
 		Make.Text("PausedText", pmenu1, 0.5f, 0.88f, "Paused");
 
 		var pmenu2 = Make.Obj("PMenu2", pmenus);

@@ -1157,7 +1157,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 				}
 			}
 		}
-		if (((CMode == 3) && (analogX > 0)))
+		if (((CMode == 3) && (analogX > 0)) && UnityEngine.GameObject.Find("AnalogB"))
 		{
 			// aX maps the distance from the pad centre to -1..1. With width 800 the centre is 200
 			// and the half-range is 120, so a touch at 260 gives 0.5. The value is clamped outside

@@ -216,6 +216,7 @@ using UnityEngine;
 
 				if(GameObject.Find("Options").guiTexture.HitTest( watch )) {
 					SetGUIMenu(2);
+					return;
 				}else if(GameObject.Find("Exit").guiTexture.HitTest( watch )) {
 					MobclixAndroidAdapter.destroyBanner();
 					Application.LoadLevel(0);
@@ -227,6 +228,7 @@ using UnityEngine;
 						Camera.main.GetComponent<LevelBuildGUI>().BOn = false;
 						SetControlsUp();
 						UnPauseGame();
+						return;
 					}
 					if(GameObject.Find("Load").guiTexture.HitTest( watch )) {
 						// The level is loaded from the slot named by BLevel, in both the "" and
@@ -238,6 +240,7 @@ using UnityEngine;
 
 						Camera.main.GetComponent<LevelBuildGUI>().fileName = "Temp";
 						UnPauseGame();
+						return;
 					}
 					if(GameObject.Find("Save").guiTexture.HitTest( watch )) {
 						Camera.main.GetComponent<LevelBuildGUI>().fileName = "LevelSave" + PlayerPrefs.GetInt("BLevel");
@@ -270,6 +273,7 @@ using UnityEngine;
 			}else if(Menu == 2){
 				if(GameObject.Find("Back").guiTexture.HitTest( watch )) {
 					SetGUIMenu(1);
+					return;
 				}
 
 				if(GameObject.Find("RemoveAds").guiTexture.HitTest( watch )) {
