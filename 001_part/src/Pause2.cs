@@ -218,6 +218,7 @@ using UnityEngine;
 
 				if(GameObject.Find("Options").guiTexture.HitTest( watch )) {
 					SetGUIMenu(2);
+					return;
 				}else if(GameObject.Find("Exit").guiTexture.HitTest( watch )) {
 					MobclixAndroidAdapter.destroyBanner();
 					Application.LoadLevel(0);
@@ -229,6 +230,7 @@ using UnityEngine;
 						Camera.main.GetComponent<LevelBuildGUI>().BOn = false;
 						SetControlsUp();
 						UnPauseGame();
+						return;
 					}
 					if(GameObject.Find("Load").guiTexture.HitTest( watch )) {
 						// The level is loaded from the slot named by BLevel, in both the "" and
@@ -240,6 +242,7 @@ using UnityEngine;
 
 						Camera.main.GetComponent<LevelBuildGUI>().fileName = "Temp";
 						UnPauseGame();
+						return;
 					}
 					if(GameObject.Find("Save").guiTexture.HitTest( watch )) {
 						Camera.main.GetComponent<LevelBuildGUI>().fileName = "LevelSave" + PlayerPrefs.GetInt("BLevel");
