@@ -87,8 +87,8 @@ if(Input.GetKeyDown("joystick button 3") || Input2.mBPress)
 			GetComponent<StartGUI>().SetGUIMenu(0);
 		}
 	}
-// Swipe scrolling runs only on the level-page menus, 1 and 6.
-if(Menu == 1 || Menu == 6)  SlideMenu();
+// Swipe scrolling runs only on the level-page menus, 1 and 6, while the page is shown (a level tap hides it).
+if((Menu == 1 || Menu == 6) && GameObject.Find("Sliders"))  SlideMenu();
 }
 
 public void DelayBack(){ backDelay = Time.realtimeSinceStartup + 1; } 

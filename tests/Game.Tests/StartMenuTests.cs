@@ -116,9 +116,10 @@ public class StartMenuTests
 		Transform sliders = GameObject.Find("Sliders").transform;
 		TestHost.Run("drag 700 240 100 240", "wait 2");
 		Assert.Equal(-1.6f, sliders.position.x, 3);
-		TestHost.Run("drag 100 240 400 240", "wait 2", "drag 100 240 700 240", "wait 2");
+		TestHost.Run("drag 100 240 400 240", "wait 2", "drag 100 240 700 240");
 		Assert.Equal(0.1f, sliders.position.x, 3);
 
+		// A level tapped while the page still slides: the hidden page stops sliding.
 		TestHost.Run("tap L04");
 		AssertLoaded(1, 4);
 		Clean();
