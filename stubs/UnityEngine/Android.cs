@@ -27,7 +27,7 @@ namespace UnityEngine
         public static int Dpi => Env("DEVICE_DPI", 240);
     }
 
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         internal readonly string className;
         internal readonly Dictionary<string, object> fields = new Dictionary<string, object>();
@@ -79,8 +79,6 @@ namespace UnityEngine
             throw Unknown("Get<" + typeof(T).Name + ">(\"" + fieldName + "\")");
         }
 
-        public void Set<T>(string fieldName, T value) => fields[fieldName] = value;
-
         public T GetStatic<T>(string fieldName)
         {
             if (className == "com.unity3d.player.UnityPlayer" && fieldName == "currentActivity" && typeof(AndroidJavaObject).IsAssignableFrom(typeof(T)))
@@ -92,11 +90,6 @@ namespace UnityEngine
             }
             throw Unknown("GetStatic<" + typeof(T).Name + ">(\"" + fieldName + "\")");
         }
-
-        public void CallStatic(string methodName, params object[] args) => throw Unknown("CallStatic(\"" + methodName + "\")");
-        public T CallStatic<T>(string methodName, params object[] args) => throw Unknown("CallStatic<" + typeof(T).Name + ">(\"" + methodName + "\")");
-
-        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject

@@ -35,7 +35,7 @@ namespace UnityEngine
         internal static int LoadedLevel = -1;
         internal static string LoadedLevelName = "";
 
-        sealed class InvokeEntry { public MonoBehaviour owner; public string name; public double at; public float repeat; }
+        sealed class InvokeEntry { public MonoBehaviour owner; public string name; public double at; }
 
         static bool Immediate => awakeNow && building == 0;
 
@@ -155,14 +155,13 @@ namespace UnityEngine
             else b.enableNotified = false;
         }
 
-        internal static void SetActive(GameObject g, bool value, bool recursive)
+        internal static void SetActive(GameObject g, bool value)
         {
             if (g == null) return;
             var sub = Subtree(g);
             var before = new bool[sub.Count];
             for (int i = 0; i < sub.Count; i++) before[i] = sub[i].activeInHierarchy;
-            if (recursive) foreach (var x in sub) x.activeSelfFlag = value;
-            else g.activeSelfFlag = value;
+            foreach (var x in sub) x.activeSelfFlag = value;
             var woken = new List<Component>();
             for (int i = 0; i < sub.Count; i++)
             {
@@ -331,7 +330,7 @@ namespace UnityEngine
             NoReceiver(found, method, o);
         }
 
-        /// <summary>Calls a method by name on one behaviour (Invoke, StartCoroutine(string)); returns its result.</summary>
+        /// <summary>Calls a method by name on one behaviour (Invoke); returns its result.</summary>
         internal static object CallByName(MonoBehaviour mb, string method, object arg, bool hasArg)
         {
             var m = PickReceiver(mb.GetType(), method, arg, hasArg, out var args);
@@ -344,9 +343,9 @@ namespace UnityEngine
         }
 
         // ------------------------------------------------------------------ coroutines and invokes
-        internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine, string name = null)
+        internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine)
         {
-            var co = new Coroutine { owner = mb, routine = routine, methodName = name };
+            var co = new Coroutine { owner = mb, routine = routine };
             if (routine == null) { Debug.LogError("StartCoroutine: the routine is null"); co.done = true; return co; }
             if (mb == null || mb.go == null || !mb.go.activeInHierarchy)
             {
@@ -397,20 +396,8 @@ namespace UnityEngine
             coroutines.RemoveAll(c => c.done);
         }
 
-        internal static void StopCoroutines(MonoBehaviour mb, string method)
-        {
-            foreach (var co in coroutines)
-                if (co.owner == mb && (method == null || co.methodName == method)) co.done = true;
-        }
-
-        internal static void AddInvoke(MonoBehaviour mb, string method, float delay, float repeat) =>
-            invokes.Add(new InvokeEntry { owner = mb, name = method, at = Time.timeD + Math.Max(0f, delay), repeat = repeat });
-
-        internal static void CancelInvoke(MonoBehaviour mb, string method) =>
-            invokes.RemoveAll(i => i.owner == (object)mb && (method == null || i.name == method));
-
-        internal static bool IsInvoking(MonoBehaviour mb, string method) =>
-            invokes.Exists(i => i.owner == (object)mb && i.name == method && !i.owner.destroyed);
+        internal static void AddInvoke(MonoBehaviour mb, string method, float delay) =>
+            invokes.Add(new InvokeEntry { owner = mb, name = method, at = Time.timeD + Math.Max(0f, delay) });
 
         static void TickInvokes()
         {
@@ -418,7 +405,7 @@ namespace UnityEngine
             {
                 if (inv.owner.destroyed) { invokes.Remove(inv); continue; }
                 if (Time.timeD < inv.at) continue;
-                if (inv.repeat > 0) inv.at += inv.repeat; else invokes.Remove(inv);
+                invokes.Remove(inv);
                 CallByName(inv.owner, inv.name, null, false);
             }
         }
@@ -543,7 +530,6 @@ namespace UnityEngine
             Physics.ClearContacts();
             LoadedLevel = index;
             LoadedLevelName = scene.name;
-            Time.levelLoadTime = Time.timeD;
             building++;
             try { scene.build?.Invoke(); }
             catch (Exception e) { LogException(e, null, "the builder of scene " + index); }

@@ -24,13 +24,6 @@ namespace UnityEngine
             return g;
         }
 
-        public static void RegisterPrefab(string path, GameObject prefab)
-        {
-            if (prefab.transform.parent != null) prefab.transform.parent = null;
-            prefab.isPrefabRoot = true;
-            Engine.Prefabs[path] = prefab;
-        }
-
         /// <summary>Now: destroys the scene objects, runs the builder, Awake/OnEnable for the new active objects.</summary>
         public static void LoadScene(int index) => Engine.LoadScene(index);
 
@@ -62,9 +55,6 @@ namespace UnityEngine
         public static int LoadedLevel => Engine.LoadedLevel;
         public static string LoadedLevelName => Engine.LoadedLevelName;
         public static bool QuitRequested { get; internal set; }
-        public static int FrameCount => Engine.FrameCount;
-        /// <summary>WWW requests still running.</summary>
-        public static int PendingRequests => WWW.pending;
 
         // ---- input
         /// <summary>Pixels; empty = all released. Touch 0 also drives the mouse position and button 0.</summary>
@@ -74,7 +64,6 @@ namespace UnityEngine
         public static void SetAcceleration(Vector3 a) => Input.SetAcceleration(a);
         /// <summary>Appended by the next GUI.TextField call.</summary>
         public static void TypeText(string text) => GUI.typed += text;
-        public static void SetScreenSize(int width, int height) { Screen.width = width; Screen.height = height; }
 
         /// <summary>True when the object is active in the hierarchy and part of the scene (not a prefab).</summary>
         public static bool IsActiveInScene(GameObject g) => g != null && g.activeInHierarchy && g.InScene;
@@ -85,17 +74,12 @@ namespace UnityEngine
         internal const float FrameDt = 1f / 60f;
         static double now, realtime;
         static float scale = 1f;
-        internal static double levelLoadTime;
 
         internal static double timeD => now;
         public static float time => (float)now;
         public static float deltaTime { get; private set; } = FrameDt;
         public static float smoothDeltaTime => deltaTime;
-        public static float unscaledDeltaTime => FrameDt;
-        public static float fixedDeltaTime { get; set; } = FrameDt;
         public static float realtimeSinceStartup => (float)realtime;
-        public static float timeSinceLevelLoad => (float)(now - levelLoadTime);
-        public static int frameCount => Engine.FrameCount;
         public static float timeScale { get => scale; set => scale = value < 0 ? 0 : value; }
 
         internal static void BeginFrame()
@@ -107,23 +91,16 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            now = 0; realtime = 0; levelLoadTime = 0;
+            now = 0; realtime = 0;
             scale = 1f;
             deltaTime = FrameDt;
-            fixedDeltaTime = FrameDt;
         }
     }
-
-    public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5, Landscape = 3 }
 
     public static class Screen
     {
         public static int width { get; internal set; } = 800;
         public static int height { get; internal set; } = 480;
-        public static float dpi => AndroidDevice.Dpi;
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-        public static bool fullScreen { get; set; } = true;
-        public static int sleepTimeout { get; set; }
-        internal static void Reset() { width = 800; height = 480; orientation = ScreenOrientation.LandscapeLeft; }
+        internal static void Reset() { width = 800; height = 480; }
     }
 }

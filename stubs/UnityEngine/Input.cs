@@ -8,11 +8,7 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; internal set; }
         public Vector2 position { get; internal set; }
-        public Vector2 deltaPosition { get; internal set; }
-        public float deltaTime { get; internal set; }
-        public int tapCount { get; internal set; }
         public TouchPhase phase { get; internal set; }
     }
 
@@ -20,7 +16,6 @@ namespace UnityEngine
     {
         None = 0, Backspace = 8, Tab = 9, Return = 13, Pause = 19, Escape = 27, Space = 32,
         Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
         Delete = 127,
         UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
         RightShift = 303, LeftShift = 304, RightControl = 305, LeftControl = 306, RightAlt = 307, LeftAlt = 308,
@@ -58,11 +53,7 @@ namespace UnityEngine
                 bool known = i < prevTouchPos.Length;
                 list[i] = new Touch
                 {
-                    fingerId = i,
                     position = p,
-                    deltaPosition = known ? p - prevTouchPos[i] : Vector2.zero,
-                    deltaTime = Time.FrameDt,
-                    tapCount = 1,
                     phase = !known ? TouchPhase.Began : (p.x == prevTouchPos[i].x && p.y == prevTouchPos[i].y ? TouchPhase.Stationary : TouchPhase.Moved),
                 };
             }
@@ -89,40 +80,24 @@ namespace UnityEngine
         }
 
         public static int touchCount => frameTouches.Length;
-        public static Touch[] touches => (Touch[])frameTouches.Clone();
         public static Touch GetTouch(int index)
         {
             if (index < 0 || index >= frameTouches.Length) throw new ArgumentException("Index out of bounds.");
             return frameTouches[index];
         }
-        public static bool multiTouchEnabled { get; set; } = true;
 
         public static Vector3 mousePosition => mousePos;
         public static bool GetMouseButton(int button) => button == 0 && mouseHeld;
         public static bool GetMouseButtonDown(int button) => button == 0 && mouseHeld && !prevMouseHeld;
-        public static bool GetMouseButtonUp(int button) => button == 0 && !mouseHeld && prevMouseHeld;
 
         public static Vector3 acceleration => hostAccel;
 
         public static bool GetKey(string name) => held.Contains(name);
         public static bool GetKeyDown(string name) => held.Contains(name) && !prevHeld.Contains(name);
-        public static bool GetKeyUp(string name) => !held.Contains(name) && prevHeld.Contains(name);
         public static bool GetKey(KeyCode key) => GetKey(KeyName(key));
         public static bool GetKeyDown(KeyCode key) => GetKeyDown(KeyName(key));
-        public static bool GetKeyUp(KeyCode key) => GetKeyUp(KeyName(key));
         public static bool GetButton(string name) => GetKey(name);
         public static bool GetButtonDown(string name) => GetKeyDown(name);
-        public static bool GetButtonUp(string name) => GetKeyUp(name);
-        public static float GetAxis(string name) => 0f;
-        public static bool anyKey => held.Count > 0 || mouseHeld;
-        public static bool anyKeyDown
-        {
-            get
-            {
-                foreach (var k in held) if (!prevHeld.Contains(k)) return true;
-                return mouseHeld && !prevMouseHeld;
-            }
-        }
 
         /// <summary>The name Unity gives a key code in GetKey(string).</summary>
         public static string KeyName(KeyCode key)

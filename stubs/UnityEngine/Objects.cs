@@ -15,7 +15,6 @@ namespace UnityEngine
         string objName = "";
 
         public virtual string name { get => objName; set => objName = value ?? ""; }
-        public int GetInstanceID() => instanceId;
 
         static bool IsNull(Object o) => (object)o == null || o.destroyed;
         public static implicit operator bool(Object o) => !IsNull(o);
@@ -43,9 +42,6 @@ namespace UnityEngine
         public static void Destroy(Object obj) => Engine.ScheduleDestroy(obj, 0f);
         public static void Destroy(Object obj, float t) => Engine.ScheduleDestroy(obj, t);
         public static void DestroyObject(Object obj) => Engine.ScheduleDestroy(obj, 0f);
-        public static void DestroyObject(Object obj, float t) => Engine.ScheduleDestroy(obj, t);
-        public static void DestroyImmediate(Object obj) { if (obj) Engine.DestroyNow(obj); }
-        public static void DontDestroyOnLoad(Object obj) { }
 
         public static Object Instantiate(Object original) => Engine.Instantiate(original, null, null);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
@@ -61,37 +57,23 @@ namespace UnityEngine
         public GameObject gameObject => go;
         public Transform transform => go?.transform;
         public override string name { get => go != null ? go.name : base.name; set { if (go != null) go.name = value; else base.name = value; } }
-        public string tag { get => go?.tag; set { if (go != null) go.tag = value; } }
 
         public Rigidbody rigidbody => go?.rigidbody;
         public Collider collider => go?.collider;
         public AudioSource audio => go?.audio;
-        public Animation animation => go?.animation;
         public GUITexture guiTexture => go?.guiTexture;
         public GUIText guiText => go?.guiText;
         public ParticleEmitter particleEmitter => go?.particleEmitter;
-        public Camera camera => go?.camera;
 
         public Component GetComponent(Type type) => go?.GetComponent(type);
         public Component GetComponent(string type) => go?.GetComponent(type);
         public T GetComponent<T>() => go != null ? go.GetComponent<T>() : default(T);
         public Component GetComponentInChildren(Type type) => go?.GetComponentInChildren(type);
-        public T GetComponentInChildren<T>() => go != null ? go.GetComponentInChildren<T>() : default(T);
-        public Component[] GetComponents(Type type) => go?.GetComponents(type);
         public bool CompareTag(string t) => go != null && go.CompareTag(t);
 
-        public void SendMessage(string m) => go?.SendMessage(m);
-        public void SendMessage(string m, object v) => go?.SendMessage(m, v);
-        public void SendMessage(string m, object v, SendMessageOptions o) => go?.SendMessage(m, v, o);
         public void SendMessage(string m, SendMessageOptions o) => go?.SendMessage(m, o);
-        public void SendMessageUpwards(string m) => go?.SendMessageUpwards(m);
-        public void SendMessageUpwards(string m, object v) => go?.SendMessageUpwards(m, v);
         public void SendMessageUpwards(string m, object v, SendMessageOptions o) => go?.SendMessageUpwards(m, v, o);
-        public void SendMessageUpwards(string m, SendMessageOptions o) => go?.SendMessageUpwards(m, o);
-        public void BroadcastMessage(string m) => go?.BroadcastMessage(m);
         public void BroadcastMessage(string m, object v) => go?.BroadcastMessage(m, v);
-        public void BroadcastMessage(string m, object v, SendMessageOptions o) => go?.BroadcastMessage(m, v, o);
-        public void BroadcastMessage(string m, SendMessageOptions o) => go?.BroadcastMessage(m, o);
 
         /// <summary>Called after Instantiate copied the fields, to un-share engine-held collections.</summary>
         internal virtual void AfterClone() { }
@@ -114,24 +96,10 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public bool useGUILayout = true;
-
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public Coroutine StartCoroutine_Auto(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            var r = Engine.CallByName(this, methodName, value, value != null) as IEnumerator;
-            return r != null ? Engine.StartCoroutine(this, r, methodName) : null;
-        }
-        public void StopAllCoroutines() => Engine.StopCoroutines(this, null);
-        public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, methodName);
 
-        public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, -1f);
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate);
-        public void CancelInvoke() => Engine.CancelInvoke(this, null);
-        public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
-        public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
+        public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time);
 
         public static void print(object message) => Debug.Log(message);
     }
@@ -148,10 +116,6 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
-        public GameObject(string name, params Type[] components) : this(name, true)
-        {
-            foreach (var t in components) AddComponent(t);
-        }
         internal GameObject(string name, bool register)
         {
             this.name = name;
@@ -170,7 +134,6 @@ namespace UnityEngine
         public GUITexture guiTexture => Find<GUITexture>();
         public GUIText guiText => Find<GUIText>();
         public ParticleEmitter particleEmitter => Find<ParticleEmitter>();
-        public Camera camera => Find<Camera>();
 
         T Find<T>() where T : Component
         {
@@ -181,7 +144,6 @@ namespace UnityEngine
         public string tag { get => tagValue; set => tagValue = value ?? "Untagged"; }
         public bool CompareTag(string t) => tagValue == t;
 
-        public bool activeSelf => activeSelfFlag;
         public bool activeInHierarchy
         {
             get
@@ -190,10 +152,7 @@ namespace UnityEngine
                 return true;
             }
         }
-        /// <summary>Unity 3 style: get = active in hierarchy, set = this object only.</summary>
-        public bool active { get => activeInHierarchy; set => SetActive(value); }
-        public void SetActive(bool value) => Engine.SetActive(this, value, false);
-        public void SetActiveRecursively(bool state) => Engine.SetActive(this, state, true);
+        public void SetActiveRecursively(bool state) => Engine.SetActive(this, state);
 
         /// <summary>In the scene: alive and not under a prefab root.</summary>
         internal bool InScene
@@ -215,7 +174,6 @@ namespace UnityEngine
             if (t == null) { Debug.LogError("AddComponent: no component class named '" + className + "'"); return null; }
             return Engine.AddComponent(this, t);
         }
-        public T AddComponent<T>() where T : Component => (T)Engine.AddComponent(this, typeof(T));
 
         public Component GetComponent(Type type)
         {
@@ -233,7 +191,6 @@ namespace UnityEngine
             foreach (var c in comps) if (!c.destroyed && c is T t) return t;
             return default(T);
         }
-        public Component[] GetComponents(Type type) => comps.FindAll(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
         public Component GetComponentInChildren(Type type)
         {
             foreach (var g in Engine.Subtree(this))
@@ -243,16 +200,6 @@ namespace UnityEngine
                 if (c != null) return c;
             }
             return null;
-        }
-        public T GetComponentInChildren<T>()
-        {
-            foreach (var g in Engine.Subtree(this))
-            {
-                if (!g.activeInHierarchy) continue;
-                var c = g.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default(T);
         }
 
         // ---- lookup
@@ -282,13 +229,9 @@ namespace UnityEngine
         public void SendMessage(string m, object v) => Engine.SendMessage(this, m, v, true, SendMessageOptions.RequireReceiver);
         public void SendMessage(string m, object v, SendMessageOptions o) => Engine.SendMessage(this, m, v, true, o);
         public void SendMessage(string m, SendMessageOptions o) => Engine.SendMessage(this, m, null, false, o);
-        public void SendMessageUpwards(string m) => Engine.SendMessageUpwards(this, m, null, false, SendMessageOptions.RequireReceiver);
-        public void SendMessageUpwards(string m, object v) => Engine.SendMessageUpwards(this, m, v, true, SendMessageOptions.RequireReceiver);
         public void SendMessageUpwards(string m, object v, SendMessageOptions o) => Engine.SendMessageUpwards(this, m, v, true, o);
-        public void SendMessageUpwards(string m, SendMessageOptions o) => Engine.SendMessageUpwards(this, m, null, false, o);
         public void BroadcastMessage(string m) => Engine.BroadcastMessage(this, m, null, false, SendMessageOptions.RequireReceiver);
         public void BroadcastMessage(string m, object v) => Engine.BroadcastMessage(this, m, v, true, SendMessageOptions.RequireReceiver);
-        public void BroadcastMessage(string m, object v, SendMessageOptions o) => Engine.BroadcastMessage(this, m, v, true, o);
         public void BroadcastMessage(string m, SendMessageOptions o) => Engine.BroadcastMessage(this, m, null, false, o);
     }
 
@@ -299,7 +242,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
-        internal string methodName;
         internal object wait;          // what the last step yielded
         internal float resumeAt;       // for WaitForSeconds
         internal int lastFrame = -1;   // frame of the last step
@@ -311,7 +253,4 @@ namespace UnityEngine
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
 }

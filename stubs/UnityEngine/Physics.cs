@@ -20,27 +20,14 @@ namespace UnityEngine
         public Vector3 velocity;
         public Vector3 angularVelocity;
         public bool isKinematic;
-        public bool useGravity = true;
-        public float mass = 1f;
-        public float drag;
-        public float angularDrag = 0.05f;
-        public bool freezeRotation;
-        public bool detectCollisions = true;
         public RigidbodyConstraints constraints;
         internal float maxAngularVelocity = 7f;
         internal bool sleeping;
 
-        public Vector3 position { get => transform.position; set => transform.position = value; }
-        public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
+        public Vector3 position => transform.position;
 
         // Forces change the velocities as over one fixed step of a unit mass.
         static float Scale(ForceMode m) => m == ForceMode.Force || m == ForceMode.Acceleration ? Time.FrameDt : 1f;
-
-        public void AddForce(Vector3 f) => AddForce(f, ForceMode.Force);
-        public void AddForce(Vector3 f, ForceMode mode) { if (!isKinematic) { velocity += f * Scale(mode); sleeping = false; } }
-        public void AddForce(float x, float y, float z) => AddForce(new Vector3(x, y, z));
-        public void AddRelativeForce(Vector3 f) => AddForce(transform.rotation * f);
-        public void AddRelativeForce(float x, float y, float z) => AddRelativeForce(new Vector3(x, y, z));
 
         public void AddTorque(Vector3 t) => AddTorque(t, ForceMode.Force);
         public void AddTorque(Vector3 t, ForceMode mode)
@@ -52,11 +39,9 @@ namespace UnityEngine
         }
         public void AddTorque(float x, float y, float z) => AddTorque(new Vector3(x, y, z));
         public void AddRelativeTorque(Vector3 t) => AddTorque(transform.rotation * t);
-        public void AddRelativeTorque(Vector3 t, ForceMode mode) => AddTorque(transform.rotation * t, mode);
         public void AddRelativeTorque(float x, float y, float z) => AddRelativeTorque(new Vector3(x, y, z));
 
         /// <summary>velocity += direction from the centre × force × linear falloff over the radius (plus `upwards` lift).</summary>
-        public void AddExplosionForce(float force, Vector3 explosionPosition, float radius) => AddExplosionForce(force, explosionPosition, radius, 0f);
         public void AddExplosionForce(float force, Vector3 explosionPosition, float radius, float upwardsModifier)
         {
             if (isKinematic) return;
@@ -77,17 +62,11 @@ namespace UnityEngine
         }
         public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; sleeping = true; }
         public void WakeUp() => sleeping = false;
-        public bool IsSleeping() => sleeping;
-        public void MovePosition(Vector3 p) => position = p;
-        public void MoveRotation(Quaternion r) => rotation = r;
     }
 
     public class PhysicMaterial : Object
     {
         public float dynamicFriction = 0.6f;
-        public float staticFriction = 0.6f;
-        public float bounciness;
-        public PhysicMaterial() { }
         public PhysicMaterial(string name) { this.name = name; }
     }
 
@@ -98,7 +77,6 @@ namespace UnityEngine
         public bool enabled = true;
         PhysicMaterial mat;
         public PhysicMaterial material { get => mat ?? (mat = new PhysicMaterial("Default")); set => mat = value; }
-        public PhysicMaterial sharedMaterial { get => material; set => mat = value; }
 
         internal virtual Vector3 LocalCenter => Vector3.zero;
         internal virtual Vector3 LocalSize => Vector3.one;
@@ -146,54 +124,18 @@ namespace UnityEngine
         internal override Vector3 LocalSize => size;
     }
 
-    public class SphereCollider : Collider
-    {
-        public Vector3 center = Vector3.zero;
-        public float radius = 0.5f;
-        internal override Vector3 LocalCenter => center;
-        internal override Vector3 LocalSize => Vector3.one * (2f * radius);
-    }
-
-    public class CapsuleCollider : Collider
-    {
-        public Vector3 center = Vector3.zero;
-        public float radius = 0.5f, height = 2f;
-        public int direction = 1;
-        internal override Vector3 LocalCenter => center;
-        internal override Vector3 LocalSize
-        {
-            get
-            {
-                var v = Vector3.one * (2f * radius);
-                v[direction] = Math.Max(height, 2f * radius);
-                return v;
-            }
-        }
-    }
-
-    public class MeshCollider : Collider { }
-
     public class Joint : Component
     {
-        public Rigidbody connectedBody;
-        public Vector3 anchor = Vector3.zero;
-        public Vector3 axis = Vector3.right;
         public float breakForce = float.PositiveInfinity;
         public float breakTorque = float.PositiveInfinity;
     }
 
-    public class HingeJoint : Joint
-    {
-        public bool useLimits, useMotor, useSpring;
-    }
+    public class HingeJoint : Joint { }
 
     public struct RaycastHit
     {
         internal Collider hitCollider;
         public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
-        public float distance { get; set; }
-        public Collider collider => hitCollider;
         public Rigidbody rigidbody => hitCollider != null ? hitCollider.attachedRigidbody : null;
         /// <summary>As in Unity: the Transform of the rigidbody if the collider has one, else of the collider.</summary>
         public Transform transform
@@ -210,7 +152,6 @@ namespace UnityEngine
     public static class Physics
     {
         public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
-        public const int IgnoreRaycastLayer = 4;
         const int IgnoreRaycastLayerIndex = 2;
 
         static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
@@ -219,7 +160,6 @@ namespace UnityEngine
         static (int, int) Key(Collider a, Collider b) =>
             a.instanceId < b.instanceId ? (a.instanceId, b.instanceId) : (b.instanceId, a.instanceId);
 
-        public static void IgnoreCollision(Collider collider1, Collider collider2) => IgnoreCollision(collider1, collider2, true);
         public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore)
         {
             if (collider1 == null || collider2 == null) return;
@@ -229,13 +169,7 @@ namespace UnityEngine
 
         // ---- queries
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) => Cast(ray.origin, ray.direction, distance, out hitInfo);
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Cast(ray.origin, ray.direction, float.PositiveInfinity, out hitInfo);
-        public static bool Raycast(Ray ray, float distance) => Cast(ray.origin, ray.direction, distance, out _);
-        public static bool Raycast(Ray ray) => Cast(ray.origin, ray.direction, float.PositiveInfinity, out _);
         public static bool Raycast(Vector3 origin, Vector3 direction, float distance) => Cast(origin, direction, distance, out _);
-        public static bool Raycast(Vector3 origin, Vector3 direction) => Cast(origin, direction, float.PositiveInfinity, out _);
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance) => Cast(origin, direction, distance, out hitInfo);
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) => Cast(origin, direction, float.PositiveInfinity, out hitInfo);
 
         /// <summary>Nearest box along the ray (slab test); rays starting inside a box do not hit it; layer 2 is ignored.</summary>
         static bool Cast(Vector3 origin, Vector3 direction, float maxDistance, out RaycastHit hit)
@@ -248,21 +182,18 @@ namespace UnityEngine
             {
                 if (!c.Live || c.go.layer == IgnoreRaycastLayerIndex) continue;
                 var b = c.bounds;
-                if (!Slab(origin, dir, b.min, b.max, out float tEnter, out int axis)) continue;
+                if (!Slab(origin, dir, b.min, b.max, out float tEnter)) continue;
                 if (tEnter < 0 || tEnter > maxDistance || tEnter >= best) continue;
                 best = tEnter;
-                var n = Vector3.zero;
-                n[axis] = dir[axis] > 0 ? -1f : 1f;
-                hit = new RaycastHit { hitCollider = c, point = origin + dir * tEnter, normal = n, distance = tEnter };
+                hit = new RaycastHit { hitCollider = c, point = origin + dir * tEnter };
             }
             return hit.hitCollider != null;
         }
 
-        static bool Slab(Vector3 o, Vector3 d, Vector3 min, Vector3 max, out float tEnter, out int axis)
+        static bool Slab(Vector3 o, Vector3 d, Vector3 min, Vector3 max, out float tEnter)
         {
             tEnter = float.NegativeInfinity;
             float tExit = float.PositiveInfinity;
-            axis = 0;
             for (int i = 0; i < 3; i++)
             {
                 if (Math.Abs(d[i]) < 1e-9f)
@@ -272,7 +203,7 @@ namespace UnityEngine
                 }
                 float t1 = (min[i] - o[i]) / d[i], t2 = (max[i] - o[i]) / d[i];
                 if (t1 > t2) { var tmp = t1; t1 = t2; t2 = tmp; }
-                if (t1 > tEnter) { tEnter = t1; axis = i; }
+                if (t1 > tEnter) tEnter = t1;
                 if (t2 < tExit) tExit = t2;
                 if (tEnter > tExit) return false;
             }

@@ -7,12 +7,11 @@ using System.Globalization;
 namespace UnityScript.Lang
 {
     /// <summary>UnityScript's dynamic Array: writing past the end grows it; reading past the end gives null.</summary>
-    public class Array : IEnumerable
+    public class Array
     {
         readonly List<object> items = new List<object>();
 
         public Array() { }
-        public Array(params object[] values) { if (values != null) items.AddRange(values); }
 
         public object this[int index]
         {
@@ -23,29 +22,11 @@ namespace UnityScript.Lang
                 items[index] = value;
             }
         }
-
-        public int length { get => items.Count; set { while (items.Count < value) items.Add(null); if (items.Count > value) items.RemoveRange(value, items.Count - value); } }
-        public int Count => items.Count;
-        public void Add(object value) => items.Add(value);
-        public int Push(object value) { items.Add(value); return items.Count; }
-        public int push(object value) => Push(value);
-        public void Clear() => items.Clear();
-        public void RemoveAt(int index) => items.RemoveAt(index);
-        public object[] ToBuiltin(Type type) => items.ToArray();
-        public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 
     public static class UnityBuiltins
     {
         public static float parseFloat(int value) => value;
-        public static float parseFloat(float value) => value;
-        public static float parseFloat(double value) => (float)value;
-        public static float parseFloat(string value) =>
-            float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : float.NaN;
-        public static int parseInt(float value) => (int)value;
-        public static int parseInt(int value) => value;
-        public static int parseInt(string value) =>
-            int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i) ? i : 0;
     }
 
     public static class UnityRuntimeServices

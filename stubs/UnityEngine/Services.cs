@@ -7,11 +7,6 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform
-    {
-        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13,
-    }
-
     public static class Application
     {
         static string dataDir;
@@ -30,18 +25,6 @@ namespace UnityEngine
                 return dataDir;
             }
         }
-        public static string dataPath => AppContext.BaseDirectory;
-        public static string temporaryCachePath => persistentDataPath;
-        public static RuntimePlatform platform => RuntimePlatform.Android;
-        public static bool isEditor => false;
-        public static bool isPlaying => true;
-        public static bool isLoadingLevel => Engine.PendingLevel.HasValue || Engine.PendingLevelName != null;
-        public static int loadedLevel => Engine.LoadedLevel;
-        public static string loadedLevelName => Engine.LoadedLevelName;
-        public static int levelCount => Engine.Scenes.Count;
-        public static string unityVersion => "4.3.4f1 (stand-in)";
-        public static bool runInBackground { get; set; }
-        public static int targetFrameRate { get; set; } = -1;
 
         /// <summary>Logged now, performed at the end of the frame.</summary>
         public static void LoadLevel(int index)
@@ -156,8 +139,6 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) => Set(key, value);
         public static void SetString(string key, string value) => Set(key, value ?? "");
         public static bool HasKey(string key) => key != null && Prefs.ContainsKey(key);
-        public static void DeleteKey(string key) { if (key != null && Prefs.Remove(key)) Write(); }
-        public static void DeleteAll() { Prefs.Clear(); Write(); }
         public static void Save() { }
 
         internal static void Reset() => prefs = null;
@@ -167,8 +148,6 @@ namespace UnityEngine
     {
         readonly string content;
         internal TextAsset(string name, string content) { this.name = name; this.content = content ?? ""; }
-        public string text => content;
-        public byte[] bytes => Encoding.UTF8.GetBytes(content);
         public override string ToString() => content;
     }
 
@@ -196,11 +175,6 @@ namespace UnityEngine
             }
             return Engine.Prefabs.TryGetValue(path, out var prefab) && !prefab.destroyed ? prefab : null;
         }
-        public static Object Load(string path, Type systemTypeInstance)
-        {
-            var o = Load(path);
-            return o != null && systemTypeInstance.IsInstanceOfType(o) ? o : null;
-        }
 
         static string FindFile(string relative)
         {
@@ -222,34 +196,18 @@ namespace UnityEngine
             }
             return dir;
         }
-
-        public static void UnloadUnusedAssets() { }
     }
 
     public static class Debug
     {
         static string Text(object message) => message == null ? "Null" : message.ToString();
         public static void Log(object message) => Engine.Log(Text(message));
-        public static void Log(object message, Object context) => Engine.Log(Text(message));
-        public static void LogWarning(object message) => Engine.Log("Warning: " + Text(message));
-        public static void LogWarning(object message, Object context) => Engine.Log("Warning: " + Text(message));
         public static void LogError(object message) => Engine.Log("Error: " + Text(message));
-        public static void LogError(object message, Object context) => Engine.Log("Error: " + Text(message));
-        public static void LogException(Exception exception) => Engine.LogException(exception, null, "script");
         public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void Break() { }
-        public static bool isDebugBuild => true;
     }
 
     public static class SystemInfo
     {
         public static string deviceUniqueIdentifier => "stand-in-device";
-        public static string deviceModel => "Stand-in Device";
-        public static string deviceName => "stand-in";
-        public static string operatingSystem => "Android OS (stand-in)";
     }
 }

@@ -15,9 +15,6 @@ namespace UnityEngine
         internal readonly List<(string name, byte[] data, string fileName, string mime)> files = new List<(string, byte[], string, string)>();
 
         public void AddField(string fieldName, string value) => fields.Add((fieldName, value ?? ""));
-        public void AddField(string fieldName, int i) => fields.Add((fieldName, i.ToString(System.Globalization.CultureInfo.InvariantCulture)));
-        public void AddBinaryData(string fieldName, byte[] contents) => AddBinaryData(fieldName, contents, "file.dat", "application/octet-stream");
-        public void AddBinaryData(string fieldName, byte[] contents, string fileName) => AddBinaryData(fieldName, contents, fileName, "application/octet-stream");
         public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType) =>
             files.Add((fieldName, contents ?? new byte[0], fileName ?? "file.dat", mimeType ?? "application/octet-stream"));
 
@@ -47,10 +44,9 @@ namespace UnityEngine
         static string Quote(string s) => "\"" + (s ?? "").Replace("\"", "'") + "\"";
     }
 
-    public class WWW : IDisposable
+    public class WWW
     {
         static readonly HttpClient client = new HttpClient { Timeout = Timeout.InfiniteTimeSpan };
-        internal static int pending;
 
         volatile bool done;
         string err;
@@ -61,8 +57,6 @@ namespace UnityEngine
         public string error => done ? err : null;
         public byte[] bytes => done ? body : new byte[0];
         public string text => done ? Encoding.UTF8.GetString(body) : "";
-        public float progress => done ? 1f : 0f;
-        public Dictionary<string, string> responseHeaders { get; } = new Dictionary<string, string>();
 
         public WWW(string url) : this(url, (WWWForm)null) { }
 
@@ -70,7 +64,6 @@ namespace UnityEngine
         {
             this.url = Redirect(url ?? "");
             Engine.Log((form == null ? "WWW GET " : "WWW POST ") + this.url);
-            Interlocked.Increment(ref pending);
             _ = Run(form);
         }
 
@@ -95,7 +88,6 @@ namespace UnityEngine
                 if (form != null) request.Content = form.Build();
                 using var response = await client.SendAsync(request, cts.Token).ConfigureAwait(false);
                 body = await response.Content.ReadAsByteArrayAsync(cts.Token).ConfigureAwait(false);
-                foreach (var h in response.Headers) responseHeaders[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
                 if (!response.IsSuccessStatusCode) err = (int)response.StatusCode + " " + response.ReasonPhrase;
             }
             catch (OperationCanceledException) { err = "Request timeout"; }
@@ -103,13 +95,7 @@ namespace UnityEngine
             finally
             {
                 done = true;
-                Interlocked.Decrement(ref pending);
             }
         }
-
-        public static string EscapeURL(string s) => Uri.EscapeDataString(s ?? "").Replace("%20", "+");
-        public static string UnEscapeURL(string s) => Uri.UnescapeDataString((s ?? "").Replace("+", " "));
-
-        public void Dispose() { }
     }
 }
