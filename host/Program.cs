@@ -1,4 +1,4 @@
-// The host: does Unity's part. It registers the two scenes and the prefabs, loads scene 0, then reads one command a line
+// The host: does Unity's part. It registers the scenes and the prefabs, loads scene 0, then reads one command a line
 // from standard input, runs frames and prints what happened.
 using System;
 using System.Globalization;
@@ -15,6 +15,7 @@ public static class HostSession
 		Prefabs.Register();
 		EngineHost.RegisterScene(0, "Start", Scene0.Build);
 		EngineHost.RegisterScene(1, "Level", Scene1.Build);
+		EngineHost.RegisterScene(2, "Tournament", Scene1.BuildTournament);
 	}
 
 	public static void Start()
@@ -103,6 +104,9 @@ public static class HostSession
 				EngineHost.SetKey(key, false);
 				EngineHost.Step(1);
 				break;
+			case "pad":
+				Pad(a);
+				break;
 			case "tilt":
 				EngineHost.SetAcceleration(new Vector3(0, F(a[1]), 0));
 				EngineHost.Step(1);
@@ -144,6 +148,43 @@ public static class HostSession
 		return true;
 	}
 
+	// The MOGA pad's buttons (Input2): each press lasts one frame; A and B are also held for that frame.
+	static readonly System.Collections.Generic.Dictionary<string, Action<bool>> PadButtons = new System.Collections.Generic.Dictionary<string, Action<bool>>
+	{
+		{ "A", v => Input2.mAPress = Input2.aDown = v }, { "B", v => Input2.mBPress = Input2.bDown = v },
+		{ "X", v => Input2.mXPress = v }, { "Y", v => Input2.mYPress = v }, { "start", v => Input2.mStartPress = v },
+		{ "up", v => Input2.mUp = v }, { "down", v => Input2.mDown = v }, { "left", v => Input2.mLeft = v }, { "right", v => Input2.mRight = v },
+		{ "rt", v => Input2.mRTPress = v }, { "lt", v => Input2.mLTPress = v },
+	};
+
+	// pad moga|pro|off connects a MOGA, a MOGA Pro or nothing; pad BUTTON presses; pad stick X; pad trigger R L.
+	static void Pad(string[] a)
+	{
+		if (a[1] == "moga" || a[1] == "pro" || a[1] == "off")
+		{
+			Input2.mogaActive = Input2.padActive = a[1] != "off";
+			Input2.mogaPro = a[1] == "pro";
+		}
+		else if (a[1] == "stick") Input2.mAxisX = F(a[2]);
+		else if (a[1] == "trigger")
+		{
+			Input2.mPadData.rightBottom = F(a[2]);
+			Input2.mPadData.leftBottom = F(a[3]);
+		}
+		else if (PadButtons.TryGetValue(a[1], out var press))
+		{
+			press(true);
+			EngineHost.Step(1);
+			press(false);
+		}
+		else
+		{
+			Console.WriteLine("pad: no pad button " + a[1]);
+			return;
+		}
+		EngineHost.Step(1);
+	}
+
 	static bool IsGui(GameObject o)
 	{
 		return o && (o.guiTexture || o.guiText);
@@ -157,8 +198,12 @@ public static class HostSession
 		foreach (Transform c in o.transform)
 			if (IsGui(c.gameObject) && c.gameObject.activeInHierarchy)
 				marks.Add(c.guiText ? c.guiText.text : c.name.Replace("(Clone)", ""));
+		// A texture other than its own (a medal, a star, a pad letter, the active sort).
+		var texture = o.guiTexture ? o.guiTexture.texture : null;
+		if (texture != null && texture.name != "" && texture.name != o.name) marks.Add(texture.name);
 		// Lit white by a highlighter (ButtonPress*) under the finger or the gamepad's cursor.
 		if (o.guiTexture && o.guiTexture.color.r == 1 && o.guiTexture.color.g == 1 && o.guiTexture.color.b == 1) marks.Add("lit");
+		if (o.guiTexture && o.guiTexture.color.a < 0.5f) marks.Add("dim");
 		return o.name + (marks.Count > 0 ? " [" + string.Join(" ", marks) + "]" : "");
 	}
 

@@ -11,7 +11,7 @@ public static class Scene0
 		var startGUI = Make.Add<StartGUI>(cam);
 		startGUI.sliderNumber = 3;
 		startGUI.sliderNumberPro = 1;
-		startGUI.Loading = new Texture();
+		startGUI.Loading = new Texture { name = "Loading" };
 		Make.Add<Pause2>(cam).StartScreen = true;
 		Make.Add<IABUIManager>(cam);
 		Make.Add<OpenFeintController>(cam);
@@ -49,11 +49,12 @@ public static class Scene0
 		PageButtons(menu2, true);
 		var slots = Make.Obj("Slider1", menu2, 0.5f, 0.5f);
 		for (int i = 0; i < 10; i++)
-			Make.Tex("S" + (i + 1).ToString("00"), slots, -0.3f + 0.15f * (i % 5), 0.15f - 0.3f * (i / 5), 0.12f, 0.2f);
+			Make.Add<ButtonPress>(Make.Tex("S" + (i + 1).ToString("00"), slots, -0.3f + 0.15f * (i % 5), 0.15f - 0.3f * (i / 5), 0.12f, 0.2f));
+		Cursor(menu2, new float[] { 0.2f, 0.35f, 0.5f, 0.65f, 0.8f }, new float[] { 0.65f, 0.35f }, 0);
 
 		var menu3 = Make.Obj("Menu3", menus);
 		PageButtons(menu3, true);
-		OptionsPage(menu3);
+		OptionsPage(menu3).StartMenu = true;
 		var upload = Make.Tex("Upload Scores", menu3, 0.85f, 0.2f, 0.2f, 0.1f);
 		var uploadScores = Make.Add<UploadScores>(upload);
 		uploadScores.gui1 = Make.Text("UploadText1", upload, 0, 0.1f, "Upload Scores", 0, 0).guiText;
@@ -70,6 +71,9 @@ public static class Scene0
 		var menu6 = Make.Obj("Menu6", menus);
 		PageButtons(menu6, false);
 		LevelSliders(menu6, new int[] { 0 }, new int[] { 10 });
+		var proCursor = Cursor(menu6, new float[] { 0.1886f, 0.3443f, 0.5f, 0.6557f, 0.8114f }, new float[] { 0.7833f, 0.5333f }, 0);
+		proCursor.slider = true;
+		proCursor.sliderNumber = 1;
 
 		var messages = Make.Obj("Messages", null);
 		var unlock31 = Make.Obj("Unlock31", messages);
@@ -146,18 +150,27 @@ public static class Scene0
 		}
 	}
 
-	// The options page, the same toggles on the start screen and in the pause menu.
-	public static void OptionsPage(GameObject page)
+	// The options page, the same toggles on the start screen and in the pause menu, laid out for the gamepad cursor's
+	// options rows (XperiaMouse.Options: rows 2 to 4 one toggle each, rows 3 and 4 at x 0.68, row 5 from x 0.44).
+	public static XperiaMouse OptionsPage(GameObject page)
 	{
-		foreach (var b in new (string name, float x, float y)[] { ("B1", 0.25f, 0.75f), ("B2", 0.5f, 0.75f), ("B3", 0.75f, 0.75f),
-			("SB1", 0.15f, 0.35f), ("XB1", 0.35f, 0.35f), ("HB1", 0.55f, 0.35f), ("HB2", 0.75f, 0.35f), ("HB3", 0.5f, 0.2f) })
-		{
-			Make.Add<TickScript>(Make.Tex(b.name, page, b.x, b.y, 0.12f, 0.1f));
-			// The frame that lights over the toggle under the finger or the gamepad cursor.
-			Make.Add<ButtonPressTickBox>(Make.Tex(b.name + "Frame", page, b.x, b.y, 0.14f, 0.12f));
-		}
 		var b1Off = Make.Obj("B1Off", page);
-		Make.Tex("B11", b1Off, 0.35f, 0.55f, 0.12f, 0.1f);
-		Make.Tex("B12", b1Off, 0.65f, 0.55f, 0.12f, 0.1f);
+		foreach (var b in new (string name, float x, float y)[] { ("B1", 0.25f, 0.75f), ("B2", 0.6f, 0.75f), ("B3", 0.85f, 0.75f),
+			("B11", 0.25f, 0.62f), ("B12", 0.6f, 0.62f), ("SB1", 0.25f, 0.49f), ("XB1", 0.68f, 0.36f), ("HB1", 0.68f, 0.23f),
+			("HB2", 0.44f, 0.1f), ("HB3", 0.6f, 0.1f) })
+		{
+			var parent = b.name.Length == 3 && b.name.StartsWith("B1") ? b1Off : page;
+			var toggle = Make.Tex(b.name, parent, b.x, b.y, 0.12f, 0.1f);
+			if (parent == page) Make.Add<TickScript>(toggle);
+			// The frame that lights over the toggle under the finger or the gamepad cursor.
+			var frame = Make.Tex(b.name + "Frame", parent, b.x, b.y, 0.14f, 0.12f);
+			frame.guiTexture.color = new Color(1, 1, 1, 0);
+			Make.Add<ButtonPressTickBox>(frame);
+		}
+		var cursor = Make.Add<XperiaMouse>(Make.Obj("XperiaM", page));
+		cursor.Options = true;
+		cursor.columns = new float[] { 0.25f, 0.6f, 0.85f };
+		cursor.rows = new float[] { 0.75f, 0.62f, 0.49f, 0.36f, 0.23f, 0.1f };
+		return cursor;
 	}
 }

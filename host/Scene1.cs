@@ -30,6 +30,31 @@ public static class Scene1
 		Make.Add<Xperia>(Make.Obj("Xperia", null));
 	}
 
+	// The tournament scene, loaded by the tournament SDK when a player joins a match: the level-play scene with the bike
+	// in tournament mode (SkillzOn, Timer.SkillZMode) and the tournament level (Levels/Level1) already in place. Its
+	// camera's level loader is off, set for level play (the pause menu reads it); LevelBuildHack holds the level and
+	// the tap-to-continue prompt a crash shows.
+	public static void BuildTournament()
+	{
+		Build();
+		var cam = GameObject.Find("Main Camera");
+		var build = cam.GetComponent<LevelBuildGUI>();
+		build.enabled = false;
+		build.LevMode = true;
+		build.BOn = false;
+		var hack = Make.Add<LevelBuildHack>(cam);
+		hack.tapToContinue = Make.Text("TapToContinue", null, 0.5f, 0.6f, "Tap to continue", 0.4f);
+		hack.LevMode = true;
+		hack.LOn = GameObject.Find("LevelObjects");
+		hack.LOp = GameObject.Find("LevelObjectsP");
+		hack.Load("Level1");
+		hack.Load("p", "Level1");
+		hack.SetGUIMenu(10);
+		var bike = GameObject.Find("Bike");
+		bike.GetComponent<BikeControllerstickbike>().SkillzOn = true;
+		bike.GetComponent<Timer>().SkillZMode = true;
+	}
+
 	// ---------------------------------------------------------------- camera and bike
 
 	static GameObject MainCamera()
@@ -85,6 +110,12 @@ public static class Scene1
 		controller.BWCube = Part("BWCube", bike, 0, 0.0262804f, -0.05781686f, 0);
 		controller.FWCube = Part("FWCube", bike, 0, 0, 2.39722f, 338.6955f);
 		controller.Body = Part("Body", bike, 0, 0.743986f, 1.394613f, 320);
+		// The wheels' colliders (Ignore Raycast: a builder tap picks a level object, not a wheel).
+		foreach (var wheel in new GameObject[] { controller.BW, controller.FW })
+		{
+			Make.Add<BoxCollider>(wheel).size = new Vector3(0.3f, 1.3f, 1.3f);
+			wheel.layer = 2;
+		}
 
 		// The rider: RiderOn stays active (a crash hides only Rider, the restart re-activates RiderOn).
 		var riderOn = Make.Obj("RiderOn", bike, 0, 0, 0);
@@ -106,6 +137,9 @@ public static class Scene1
 		sensor.size = new Vector3(0.4f, 0.4f, 0.4f);
 		sensor.isTrigger = true;
 		Make.Add<Crash>(crash);
+		// The sensor never meets the bike's own wheels.
+		Make.Add<IgnoreCollision>(crash).wheel = controller.BW;
+		Make.Add<IgnoreCollision>(crash).wheel = controller.FW;
 		return bike;
 	}
 
@@ -162,10 +196,10 @@ public static class Scene1
 
 		// The object buttons LevelBuildMover.Start looks up for every object it edits, also while menu 10 (test
 		// play) hides Menu0: so they sit directly under GUIControls, which is never hidden.
-		// (Dimmed as LevelBuildMover leaves them while no object is being edited.)
+		// (Hidden until LevelBuildMover shows them for the object being edited.)
 		string[] objectButtons = { "Physics", "Delete", "Minus", "Plus" };
 		for (int i = 0; i < objectButtons.Length; i++)
-			Strip(objectButtons[i], controls, 0.95f, i + 1).guiTexture.color = new Color(0.5f, 0.5f, 0.5f, 0.2f);
+			Strip(objectButtons[i], controls, 0.95f, i + 1).guiTexture.color = Clear;
 
 		// Riding controls (hidden in the builder's menus). The bike reads screen quarters, these only show them:
 		// Left/Right lean (on-screen buttons mode), Analog (analog mode; the bike moves the knob AnalogB), Brake/Gas.
@@ -230,7 +264,7 @@ public static class Scene1
 		var pmenu2 = Make.Obj("PMenu2", pmenus);
 		Make.Tex("Back", pmenu2, 0.07f, 0.94f, 0.1f, 0.08f);
 		Make.Tex("RemoveAds", pmenu2, 0.93f, 0.94f, 0.1f, 0.08f);
-		Scene0.OptionsPage(pmenu2);
+		Scene0.OptionsPage(pmenu2).PauseMenu = true;
 
 		Make.Off(pmenu1);
 		Make.Off(pmenu2);
@@ -274,7 +308,9 @@ public static class Scene1
 			{
 				var button = Make.Tex(buttons[row, col], finished, 0.2f + 0.2f * col, 0.38f - 0.16f * row, 0.16f, 0.12f);
 				if (button.name == "HighScores") Make.Add<HighScoreOn>(button).start = true;
+				if (button.name != "RemoveAds") Make.Add<ButtonPress2>(button);
 			}
+		Cursor(finished, new float[] { 0.2f, 0.4f, 0.6f, 0.8f }, new float[] { 0.38f, 0.22f }).CrashMenu = true;
 		// The lock drawn over NextLevel until the level has been finished under the bronze time.
 		Make.Tex("Lock", finished, 0.4f, 0.38f, 0.05f, 0.07f);
 		// Rating of a downloaded level (re-rating reports the change).
@@ -283,8 +319,9 @@ public static class Scene1
 
 		var quit = Make.Obj("CMenu3", cmenu);
 		Make.Text("QuitText", quit, 0.5f, 0.65f, "Quit to the menu?");
-		Make.Tex("Yes", quit, 0.35f, 0.45f, 0.2f, 0.12f);
-		Make.Tex("No", quit, 0.65f, 0.45f, 0.2f, 0.12f);
+		Make.Add<ButtonPress2>(Make.Tex("Yes", quit, 0.35f, 0.45f, 0.2f, 0.12f));
+		Make.Add<ButtonPress2>(Make.Tex("No", quit, 0.65f, 0.45f, 0.2f, 0.12f));
+		Cursor(quit, new float[] { 0.35f, 0.65f }, new float[] { 0.45f }).CrashMenu = true;
 
 		// First rating of a downloaded level: the finish menu waits for it.
 		var rate = Make.Obj("CMenu4", cmenu);
@@ -305,9 +342,12 @@ public static class Scene1
 		var expertCrash = Make.Obj("CMenu6", cmenu);
 		Make.Text("GUIScore1", expertCrash, 0.5f, 0.75f);
 		Make.Text("GUIScore2", expertCrash, 0.5f, 0.65f);
-		Make.Tex("Retry", expertCrash, 0.3f, 0.4f, 0.18f, 0.12f);
-		Make.Add<HighScoreOn>(Make.Tex("HighScores", expertCrash, 0.5f, 0.4f, 0.18f, 0.12f)).start = true;
-		Make.Tex("Exit", expertCrash, 0.7f, 0.4f, 0.18f, 0.12f);
+		Make.Add<ButtonPress2>(Make.Tex("Retry", expertCrash, 0.3f, 0.4f, 0.18f, 0.12f));
+		var expertScores = Make.Tex("HighScores", expertCrash, 0.5f, 0.4f, 0.18f, 0.12f);
+		Make.Add<HighScoreOn>(expertScores).start = true;
+		Make.Add<ButtonPress2>(expertScores);
+		Make.Add<ButtonPress2>(Make.Tex("Exit", expertCrash, 0.7f, 0.4f, 0.18f, 0.12f));
+		Cursor(expertCrash, new float[] { 0.3f, 0.5f, 0.7f }, new float[] { 0.4f }).CrashMenu = true;
 		Make.Tex("RemoveAds", expertCrash, 0.5f, 0.22f, 0.18f, 0.12f);
 
 		foreach (string page in new string[] { "CMenu1", "CMenu2", "CMenu3", "CMenu4", "CMenu5", "CMenu6" })
@@ -331,8 +371,8 @@ public static class Scene1
 
 	static void Stars(GameObject parent, float y, bool first)
 	{
-		var on = new Texture();
-		var off = new Texture();
+		var on = new Texture { name = "StarOn" };
+		var off = new Texture { name = "StarOff" };
 		for (int i = 1; i <= 5; i++)
 		{
 			var star = Make.Add<RatingStars>(Make.Tex("Star" + i, parent, 0.3f + 0.1f * (i - 1), y, 0.08f, 0.1f));
@@ -396,6 +436,9 @@ public static class Scene1
 		Make.Text("ErrorMessage", shareOff, 0.5f, 0.75f, "", 0.8f);
 		Make.Tex("Cancel", shareOff, 0.35f, 0.2f, 0.2f, 0.12f);
 		var submit = Make.Tex("Submit", shareOff, 0.65f, 0.2f, 0.2f, 0.12f);
+		var submitPress = Make.Add<ButtonPressSliderSubmit>(submit);
+		submitPress.SliderB = new Texture { name = "Submit" };
+		submitPress.SliderBP = new Texture { name = "Pressed" };
 		Make.Tex("SubmitCover", submit, 0, 0, 1, 1).guiTexture.color = Clear;
 		var register = Make.Obj("RegisterPanel", shareOff);
 		Make.Text("RegisterTitle", register, 0.5f, 0.6f, "Register a user name", 0.6f);
@@ -456,17 +499,18 @@ public static class Scene1
 		{
 			var sort = Make.Add<ButtonPressLevelSort>(Make.Tex(orders[k - 1], buttons, 0.6f + 0.1f * (k - 1), 0.94f, 0.09f, 0.08f));
 			sort.ObjectNum = k;
-			sort.B = new Texture();
-			sort.BP = new Texture();
+			sort.B = new Texture { name = orders[k - 1] };
+			sort.BP = new Texture { name = "Active" };
 			sort.isActive = k == 1;
+			sort.guiTexture.texture = sort.isActive ? sort.BP : sort.B;
 		}
 
 		// The scrolling list: nine recycled rows 0.11 apart, row 1 in the "current" band [0.74, 0.85).
 		var menu = Make.Obj("DownloadMenu", downloadOff);
-		var bronze = new Texture();
-		var silver = new Texture();
-		var gold = new Texture();
-		var tick = new Texture();
+		var bronze = new Texture { name = "Bronze" };
+		var silver = new Texture { name = "Silver" };
+		var gold = new Texture { name = "Gold" };
+		var tick = new Texture { name = "Tick" };
 		for (int k = 1; k <= 9; k++)
 		{
 			float y = 0.75f - 0.11f * (k - 1);

@@ -1,4 +1,4 @@
-// Stand-in for the MOGA gamepad facade (a device): no pad is connected unless a host or test sets this state.
+// Stand-in for the MOGA gamepad facade (a device): no pad is connected unless the host's pad command or a test sets this state.
 public class Input2
 {
 	public class PadData

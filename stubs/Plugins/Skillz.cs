@@ -1,4 +1,5 @@
-// Stand-in for the Skillz tournament SDK: enabled only by the setting SKILLZ_ENABLED; logs each call.
+// Stand-in for the Skillz tournament SDK: enabled only by the setting SKILLZ_ENABLED; logs each call; opening the
+// tournaments while enabled joins a match, which loads the game's tournament scene.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -14,6 +15,7 @@ public class Skillz
 	public static void StartSkillzActivity()
 	{
 		Debug.Log("Tournaments opened");
+		if (IsSkillzEnabled()) Application.LoadLevel("Tournament");
 	}
 
 	public static void ReportFinalScore(Dictionary<string, string> score)

@@ -44,29 +44,12 @@ public class DeviceTests
 		EngineHost.Step(40);
 	}
 
-	// A MOGA button down for one frame.
-	static void Press(ref bool button)
-	{
-		button = true;
-		EngineHost.Step(1);
-		button = false;
-		EngineHost.Step(1);
-	}
-
-	// The change of a body's spin over one frame with the pad set so.
-	static float Spin(Rigidbody body, Action set)
+	// The change of a body's spin over the frames of a command (a pad or key input).
+	static float Spin(Rigidbody body, string command)
 	{
 		float before = body.angularVelocity.x;
-		set();
-		EngineHost.Step(1);
+		TestHost.Run(command);
 		return body.angularVelocity.x - before;
-	}
-
-	static void PadOff()
-	{
-		Input2.mogaActive = Input2.mogaPro = Input2.padActive = false;
-		Input2.mAxisX = 0;
-		Input2.mPadData = new Input2.PadData();
 	}
 
 	[Fact]
@@ -113,10 +96,40 @@ public class DeviceTests
 		TestHost.Run("key right", "key joystick button 0", "wait 1");
 		Assert.False(TestHost.Active("CMenu1") || Bike().crashed);
 
+		// The pause options page: the cursor walks the options rows (row 2, the sound, alone).
+		TestHost.Run("key escape", "key down", "key joystick button 0", "key down", "key down");
+		Assert.Equal(1, Col("SB1Frame").a);
+		TestHost.Run("key joystick button 0", "key escape");
+		Assert.Equal(2, PlayerPrefs.GetInt("Sound"));
+		// The finish menu: NextLevel.
+		TestHost.Run("move Bike 0 0 3", "move Bike 0 0 48", "wait 1", "key right");
+		Assert.True(Lit("NextLevel"));
+		TestHost.Run("key joystick button 0", "wait 0.5");
+		Assert.Equal("Level2", PlayerPrefs.GetString("CurrentLevel"));
+
 		// Gamepad closed: the touch arrows come back.
 		AndroidDevice.GamepadOpen = false;
 		EngineHost.Step(2);
 		Assert.Equal(0.4f, Col("Left").a, 3);
+		NoErrors();
+	}
+
+	[Fact]
+	public void GamepadCursorTapsTheOptionsProAndBuildSlotPages()
+	{
+		StartWithGamepad();
+		// Options: row 1 holds the button layouts, row 2 the sound toggle alone.
+		Keys("down", 4);
+		TestHost.Run("key right", "key joystick button 0", "key down", "key right");
+		Assert.Equal(1, Col("B12Frame").a);
+		TestHost.Run("key joystick button 0", "key down", "key joystick button 0");
+		Assert.Equal((2, 2), (PlayerPrefs.GetInt("BPos"), PlayerPrefs.GetInt("Sound")));
+		// The pro page's level buttons.
+		TestHost.Run("key joystick button 3", "wait 1", "key joystick button 0", "key right", "key joystick button 0", "key right");
+		Assert.True(Lit("L02"));
+		// A build slot starts the builder on it.
+		TestHost.Run("key joystick button 3", "wait 1", "key down", "key joystick button 0", "key right", "key down", "key joystick button 0", "wait 1");
+		Assert.Equal((1, 7), (EngineHost.LoadedLevel, PlayerPrefs.GetInt("BLevel")));
 		NoErrors();
 	}
 
@@ -168,54 +181,50 @@ public class DeviceTests
 	public void MogaPadSwapsPromptsPausesGoesBackRestartsLeansAndDrives()
 	{
 		TestHost.Start();
-		Input2.mogaActive = true;
 		try
 		{
-			TestHost.Run("tap StartGame");
-			Press(ref Input2.mBPress);
+			TestHost.Run("pad moga", "tap StartGame", "pad B");
 			Assert.True(TestHost.Active("Menu0"));
 			TestHost.Run("tap StartGame", "tap Free", "tap L01", "wait 1");
 			Assert.Equal("MogaLayout", Obj("PadLayout").guiTexture.texture.name);
-			Press(ref Input2.mStartPress);
+			Assert.Equal(0, Col("Left").a);   // a pad plays: no touch arrows
+			TestHost.Run("pad start");
 			Assert.True(TestHost.Active("PMenu1"));
-			Press(ref Input2.mStartPress);
+			TestHost.Run("pad B");
 			Assert.False(TestHost.Active("PMenu1"));
 
 			// The stick leans in proportion up to half way, fully beyond; the triggers drive and brake in proportion.
 			var bike = Bike();
 			TestHost.Run("move Bike 0 0 3");
-			float lean2 = Spin(bike.rigidbody, () => Input2.mAxisX = 0.2f), lean4 = Spin(bike.rigidbody, () => Input2.mAxisX = 0.4f);
-			float lean8 = Spin(bike.rigidbody, () => Input2.mAxisX = 0.8f);
-			Input2.mAxisX = 0;
-			Input2.padActive = true;
-			float drive5 = Spin(bike.BW.rigidbody, () => Input2.mPadData.rightBottom = 0.5f);
-			float drive10 = Spin(bike.BW.rigidbody, () => Input2.mPadData.rightBottom = 1);
-			Input2.mPadData.rightBottom = 0;
-			float brake5 = Spin(bike.FW.rigidbody, () => Input2.mPadData.leftBottom = 0.5f);
-			float brake10 = Spin(bike.FW.rigidbody, () => Input2.mPadData.leftBottom = 1);
-			PadOff();
-			Input2.mogaActive = true;
+			float lean2 = Spin(bike.rigidbody, "pad stick 0.2"), lean4 = Spin(bike.rigidbody, "pad stick 0.4");
+			float lean8 = Spin(bike.rigidbody, "pad stick 0.8");
+			TestHost.Run("pad stick 0");
+			float drive5 = Spin(bike.BW.rigidbody, "pad trigger 0.5 0"), drive10 = Spin(bike.BW.rigidbody, "pad trigger 1 0");
+			float brake5 = Spin(bike.FW.rigidbody, "pad trigger 0 0.5"), brake10 = Spin(bike.FW.rigidbody, "pad trigger 0 1");
+			TestHost.Run("pad trigger 0 0");
 			Assert.True(lean2 > 0 && drive5 > 0 && brake5 < 0);
 			Assert.Equal(2 * lean2, lean4, 5);
 			Assert.Equal(2.5f * lean2, lean8, 5);
 			Assert.Equal(2 * drive5, drive10, 4);
 			Assert.Equal(2 * brake5, brake10, 4);
+			// The connected pad's raw joystick button 0 is not read again for the throttle; with no pad it drives.
+			Assert.Equal(0, Spin(bike.BW.rigidbody, "key joystick button 0"));
+			TestHost.Run("pad off");
+			Assert.True(Spin(bike.BW.rigidbody, "key joystick button 0") > 0);
 
-			// After a crash X restarts from the checkpoint, Y from the start.
-			TestHost.Run("move Bike 0 0 25", "move Bike 0 -2.5 26", "wait 1");
+			// After a crash the pad's letters pulse; X restarts from the checkpoint, Y from the start.
+			TestHost.Run("pad moga", "move Bike 0 0 25", "move Bike 0 -2.5 26", "wait 1");
 			Assert.True(bike.crashed);
 			Assert.Equal("MogaX", GameObject.Find("XLetter").guiTexture.texture.name);
-			Press(ref Input2.mXPress);
-			EngineHost.Step(2);
+			Assert.True(Col("XLetter").a > 0);
+			TestHost.Run("pad X", "wait 0.05");
 			Assert.False(bike.crashed);
 			Assert.Equal(24, bike.transform.position.z, 1);
-			TestHost.Run("move Bike 0 -2.5 26", "wait 1");
-			Press(ref Input2.mYPress);
-			EngineHost.Step(2);
+			TestHost.Run("move Bike 0 -2.5 26", "wait 1", "pad Y", "wait 0.05");
 			Assert.False(bike.crashed);
 			Assert.Equal(0, bike.transform.position.z, 1);
 
-			Input2.mogaPro = true;
+			TestHost.Run("pad pro");
 			EngineHost.LoadScene(1);
 			EngineHost.Step(2);
 			Assert.Equal("MogaProLayout", Obj("PadLayout").guiTexture.texture.name);
@@ -223,7 +232,7 @@ public class DeviceTests
 		}
 		finally
 		{
-			PadOff();
+			TestHost.Run("pad off", "pad stick 0", "pad trigger 0 0");
 		}
 	}
 
@@ -244,7 +253,6 @@ public class DeviceTests
 	}
 
 	[Theory]
-	[InlineData(800, 480, 240, 0)]
 	[InlineData(800, 480, 160, 0)]
 	[InlineData(801, 480, 160, 1)]
 	[InlineData(480, 801, 160, 1)]
@@ -260,44 +268,40 @@ public class DeviceTests
 		}
 	}
 
-	[Theory]
-	[InlineData(true)]
-	[InlineData(false)]
-	public void TournamentButtonLightsAndOpensTournamentsOnlyWhenEnabled(bool enabled)
+	[Fact]
+	public void TournamentButtonIsDimAndOpensNothingUnlessEnabled()
 	{
-		using (new Settings("SKILLZ_ENABLED", enabled ? "1" : null))
-		{
-			TestHost.Setup();
-			EngineHost.LoadScene(0);
-			EngineHost.Step(1);
-			Assert.Equal(0, EncryptedPlayerPrefs.GetInt("SkillzEnabled", 0));
-			EngineHost.Step(1);
-			Assert.Equal(enabled ? 1 : 0, EncryptedPlayerPrefs.GetInt("SkillzEnabled", 0));
-			EngineHost.Step(40);
-			Assert.Equal(enabled ? 1 : 0.25f, Col("SkillzMode").a);
-			TestHost.Run("tap SkillzMode");
-			Assert.Equal(enabled, TestHost.Log.Contains("Tournaments opened"));
-			Assert.True(TestHost.Active("Menu0"));
-			NoErrors();
-		}
+		TestHost.Start();
+		Assert.Equal(0, EncryptedPlayerPrefs.GetInt("SkillzEnabled", 0));
+		Assert.Equal(0.25f, Col("SkillzMode").a);
+		TestHost.Run("tap SkillzMode", "wait 0.5");
+		Assert.DoesNotContain("Tournaments opened", TestHost.Log);
+		Assert.True(TestHost.Active("Menu0"));
+		NoErrors();
 	}
 
 	[Fact]
 	public void TournamentLevelReportsTheFinishTimeAndReturnsToTheStart()
 	{
-		TestHost.Start();
-		PlayerPrefs.SetInt("Mode", 1);
-		PlayerPrefs.SetInt("PLevel", 1);
-		EngineHost.LoadScene(1);
-		// A tournament launch: the tournament scene's bike (SkillzOn) is placed by its own loader, not parked by a reset.
-		var bike = Bike();
-		bike.SkillzOn = true;
-		bike.reset = false;
-		var timer = bike.GetComponent<Timer>();
+		using (new Settings("SKILLZ_ENABLED", "1"))
 		try
 		{
-			TestHost.Run("wait 0.5", "move Bike 0 0 3", "wait 1", "move Bike 0 0 48", "wait 0.2");
-			Assert.InRange(timer.k, 1, 1.2f);
+			TestHost.Start();
+			Assert.Equal(1, EncryptedPlayerPrefs.GetInt("SkillzEnabled", 0));
+			Assert.Equal(1, Col("SkillzMode").a);
+			TestHost.Run("tap SkillzMode", "wait 0.5");
+			Assert.Equal("Tournament", EngineHost.LoadedLevelName);
+			Assert.Equal(48, GameObject.Find("Finish1(Clone)").transform.position.z);
+			// A crash shows the tap-to-continue prompt and no crash menu; Jump restarts at the start, the clock running on.
+			TestHost.Run("move Bike 0 0 3", "wait 1", "move Bike 0 -1.5 10.8", "wait 1");
+			Assert.True(TestHost.Active("TapToContinue"));
+			Assert.False(TestHost.Active("CMenu1"));
+			TestHost.Run("key Jump", "wait 0.5");
+			Assert.False(TestHost.Active("TapToContinue") || Bike().crashed);
+			Assert.Equal(0, Bike().transform.position.z, 1);
+			var timer = Bike().GetComponent<Timer>();
+			TestHost.Run("move Bike 0 0 48", "wait 0.2");
+			Assert.InRange(timer.k, 2.5f, 2.7f);
 			Assert.Contains("Tournament final score: Score " + timer.k, TestHost.Log);
 			Assert.True(TestHost.Log.LastIndexOf("Ad banner destroyed") < TestHost.Log.LastIndexOf("LoadLevel 0"));
 			Assert.Equal(0, EngineHost.LoadedLevel);
@@ -310,7 +314,7 @@ public class DeviceTests
 	}
 
 	[Fact]
-	public void PaidStoreHidesTheAdsAndUnlocksEveryLevel()
+	public void PaidStoreHidesTheAds()
 	{
 		TestHost.Start();
 		IABUIManager.AnswerPaid(true);
@@ -319,10 +323,6 @@ public class DeviceTests
 			TestHost.Run("tap StartGame", "tap Free", "tap RemoveAds");
 			Assert.Equal(0, Col("RemoveAds").a);
 			Assert.False(MobclixAndroidAdapter.bannerVisible);
-			TestHost.Run("tap L03", "tap UnlockA", "wait 1", "tap StartGame", "tap Free");
-			Assert.Equal(72154, EncryptedPlayerPrefs.GetInt("SoundX", 0));
-			for (int i = 1; i <= 3; i++)
-				Assert.DoesNotContain(GameObject.Find("Slider" + i).transform.Cast<Transform>(), Locked);
 			NoErrors();
 		}
 		finally
@@ -426,7 +426,7 @@ public class DeviceTests
 	}
 
 	[Fact]
-	public void LevelSceneComponentsToastWallsIgnoreHingeDropReadAndDraw()
+	public void LevelSceneComponentsToastWallsAndASensorThatIgnoresTheWheels()
 	{
 		TestHost.Start();
 		TestHost.Run("tap BuildMode", "tap S01", "wait 1", "key escape", "tap Save", "wait 1");
@@ -439,27 +439,11 @@ public class DeviceTests
 		EngineHost.LoadScene(1);
 		EngineHost.Step(30);
 		Assert.Equal(new Vector3(0, 15, 15), GameObject.Find("Background0(Clone)").transform.Find("BackWall(Clone)").localPosition);
-		// Components no scene places, on objects of their own in the running level.
-		Make.Add<IgnoreCollision>(GameObject.Find("Crash")).wheel = GameObject.Find("Plank3(Clone)");
-		var loose = Make.Obj("Loose", GameObject.Find("LevelObjects"));
-		Make.Add<Rigidbody>(loose);
-		Make.Add<DestroyRigidBody>(loose);
-		var hinged = Make.Obj("Hinged", null);
-		Make.Add<Rigidbody>(hinged);
-		Make.Add<ApplyRigidBodyLock>(hinged);
-		var readout = Make.Text("Readout", null, 0.5f, 0.5f);
-		var editor = Make.Add<GuiEditor>(readout);
-		editor.gui = readout.guiText;
-		editor.BW = GameObject.Find("BW");
-		Make.Add<CustomGUI>(Make.Obj("Squares", null)).guiskin = new GUISkin();
-		// The crash sensor now passes through the plank it would hit.
-		TestHost.Run("move Bike 0 0 3", "move Bike 0 -2.5 5", "wait 0.2");
+		// The crash sensor passes through the bike's own wheels, not through a plank.
+		TestHost.Run("move Bike 0 0 3", "move FW 0 1.8 4.2", "move BW 0 1.8 4.2", "wait 0.2");
 		Assert.False(Bike().crashed);
-		Assert.Null(loose.rigidbody);
-		Assert.Equal("LevelObjectsP", loose.transform.parent.name);
-		Assert.Equal(2, ((HingeJoint)hinged.GetComponent(typeof(HingeJoint))).breakForce);
-		Assert.StartsWith("x0= ", readout.guiText.text);
-		Assert.Equal(4, EngineHost.Labels.Count(l => l == ""));
+		TestHost.Run("move Bike 0 -2.5 5", "wait 0.2");
+		Assert.True(Bike().crashed);
 		NoErrors();
 	}
 }

@@ -62,6 +62,10 @@ public class LevelPlayTests
 		Assert.False(TestHost.Active("Prop2(Clone)"));
 		Load("Mode", 1, "ModeP", 2, "PLevel", 1, "HideS", 2);
 		Assert.True(TestHost.Active("Prop2(Clone)"));
+		// Every level the menus offer has its own start and finish.
+		Load("Mode", 1, "PLevel", 3);
+		Assert.Equal(35, Pos("Finish1(Clone)").z);
+		Assert.True(TestHost.Active("Start1(Clone)"));
 		Clean();
 	}
 
@@ -304,16 +308,11 @@ public class LevelPlayTests
 		TestHost.Run("move Bike 0 -1.5 10.8", "wait 1");
 		Assert.Equal(Pos("RiderRagDoll(Clone)").z - 5, Pos("Main Camera").z, 3);
 
-		// The builder keeps the bike parked; the level server is not reached.
-		Environment.SetEnvironmentVariable("WWW_REDIRECT", "http://127.0.0.1:9");
-		try
-		{
-			Load("Mode", 2, "BLevel", 1);
-			TestHost.Run("drag 400 400 300 350");
-			At(14, 2.5f, 5, "Main Camera");
-			Clean();
-		}
-		finally { Environment.SetEnvironmentVariable("WWW_REDIRECT", null); }
+		// The builder keeps the bike parked.
+		Load("Mode", 2, "BLevel", 1);
+		TestHost.Run("drag 400 400 300 350");
+		At(14, 2.5f, 5, "Main Camera");
+		Clean();
 	}
 
 	[Fact]

@@ -233,7 +233,6 @@ public class SharingTests : IDisposable
 	[Fact]
 	public void WithoutAServerTheMenuAndTheUploadSayTheyCannotConnect()
 	{
-		Environment.SetEnvironmentVariable("WWW_REDIRECT", "http://127.0.0.1:" + LevelServer.FreePort());
 		TestHost.Start();
 		TestHost.Run("tap Download");
 		Until(() => TestHost.Log.Any(l => l.StartsWith("There was an error getting the version number")));

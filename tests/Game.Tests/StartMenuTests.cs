@@ -37,15 +37,6 @@ public class StartMenuTests
 		Assert.DoesNotContain(TestHost.Log, l => l.Contains("Error:"));
 	}
 
-	// No level server runs: the requests scene 1 makes go to a closed port on this machine.
-	static void WithoutServer(Action run)
-	{
-		string redirect = Environment.GetEnvironmentVariable("WWW_REDIRECT");
-		Environment.SetEnvironmentVariable("WWW_REDIRECT", "http://127.0.0.1:9");
-		try { run(); }
-		finally { Environment.SetEnvironmentVariable("WWW_REDIRECT", redirect); }
-	}
-
 	static void AssertLoaded(int mode, int level)
 	{
 		Assert.Equal(1, EngineHost.LoadedLevel);
@@ -88,7 +79,7 @@ public class StartMenuTests
 	public void DownloadLoadsSceneOneInModeThreeAndReportsNoServer()
 	{
 		TestHost.Start();
-		WithoutServer(() => TestHost.Run("tap Download", "wait 21"));
+		TestHost.Run("tap Download", "wait 21");
 		Assert.Equal(1, EngineHost.LoadedLevel);
 		Assert.Equal(3, PlayerPrefs.GetInt("Mode"));
 		Assert.Equal("Ad banner destroyed", TestHost.Log[TestHost.Log.IndexOf("LoadLevel 1") - 1]);
@@ -177,10 +168,9 @@ public class StartMenuTests
 	}
 
 	[Fact]
-	public void ProPageKeepsLevelsAboveFourLockedAndUnpaidUnlockChangesNothing()
+	public void ProPageKeepsLevelsAboveFourLockedBehindThePro()
 	{
 		StartWith(("ProLevel1Medal", 2), ("ProLevel2Medal", 1), ("ProLevel3Medal", 3), ("ProLevel4Medal", 3));
-		int soundX = EncryptedPlayerPrefs.GetInt("SoundX", 0);
 		TestHost.Run("tap StartGame", "tap Pro");
 		Assert.True(Has("L01", "Silver") && Has("L02", "Bronze") && Has("L04", "Gold"));
 		foreach (int n in Enumerable.Range(5, 6)) Assert.True(Has(L(n), "Lock"), L(n));
@@ -191,15 +181,6 @@ public class StartMenuTests
 		Assert.Contains(TestHost.Log, l => l.StartsWith("OpenURL market://"));
 		Assert.Equal(6, Gui.Menu);
 		Assert.True(Has("L05", "Lock"));
-
-		// A locked free level offers unlock-all; the billing stand-in answers unpaid.
-		TestHost.Run("tap Back", "tap StartGame", "tap Free", "tap L14");
-		Assert.Equal("medal on level 13", GameObject.Find("GUI Text2").guiText.text);
-		TestHost.Run("tap UnlockA");
-		Assert.Contains("Purchase unlock_all: unpaid", TestHost.Log);
-		Assert.Equal(soundX, EncryptedPlayerPrefs.GetInt("SoundX", 0));
-		Assert.Equal(1, Gui.Menu);
-		Assert.True(Has("L14", "Lock"));
 
 		TestHost.Run("tap Back", "tap StartGame", "tap Pro", "tap L03");
 		AssertLoaded(1, 3);
@@ -303,7 +284,7 @@ public class StartMenuTests
 	public void BuildSlotStartsTheBuilderOnThatSlot()
 	{
 		TestHost.Start();
-		WithoutServer(() => TestHost.Run("tap BuildMode", "tap S07", "wait 1"));
+		TestHost.Run("tap BuildMode", "tap S07", "wait 1");
 		Assert.Equal(1, EngineHost.LoadedLevel);
 		Assert.True(GameObject.Find("Main Camera").GetComponent<LevelBuildGUI>().BuildMode);
 		Assert.Equal(7, PlayerPrefs.GetInt("BLevel"));

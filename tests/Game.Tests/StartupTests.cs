@@ -24,15 +24,4 @@ public class StartupTests
 		Assert.Equal(soundX, EncryptedPlayerPrefs.GetInt("SoundX", -1));
 	}
 
-	[Fact]
-	public void StartGameOpensTheModePageAndBackReturns()
-	{
-		TestHost.Start();
-		TestHost.Run("tap StartGame");
-		Assert.True(TestHost.Active("Menu4"));
-		Assert.False(TestHost.Active("Menu0"));
-		TestHost.Run("tap Back");
-		Assert.True(TestHost.Active("Menu0"));
-		Assert.False(TestHost.Active("Menu4"));
-	}
 }

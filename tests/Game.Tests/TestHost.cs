@@ -17,6 +17,9 @@ public static class TestHost
 		DataDir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(DataDir);
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
+		// No request leaves this machine: unless a test points them at its server, they go to an unused loopback port.
+		if (Environment.GetEnvironmentVariable("WWW_REDIRECT") == null)
+			Environment.SetEnvironmentVariable("WWW_REDIRECT", "http://127.0.0.1:" + LevelServer.FreePort());
 		HostSession.Setup();
 		Log.Clear();
 		EngineHost.Log = line => Log.Add(line);
