@@ -83,10 +83,10 @@ public class BikeController : MonoBehaviour {
 		
 		if(Input.GetButton("Left") || Input.acceleration.y > 0)
 			if(Input.acceleration.y < 0.5f && Input.acceleration.y > 0){
-				rigidbody.AddRelativeTorque(-torqueForceRight * Time.deltaTime * Input.acceleration.y * 2,0,0);
+				rigidbody.AddRelativeTorque(-torqueForceLeft * Time.deltaTime * Input.acceleration.y * 2,0,0);
 				animtarget = 0.5f - Input.acceleration.y;
 			} else {
-				rigidbody.AddRelativeTorque(-torqueForceRight * Time.deltaTime,0,0);
+				rigidbody.AddRelativeTorque(-torqueForceLeft * Time.deltaTime,0,0);
 				animtarget = 0;
 			}
 				

@@ -229,7 +229,10 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 			if ((UnityEngine.PlayerPrefs.GetInt("LeaveReview") == 1))
 			{
 				TouchDetect();
-				DoGUIR();
+				if (touchTap)
+				{
+					DoGUIR();
+				}
 			}
 			else
 			{
@@ -440,22 +443,21 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 					animtarget = 1;
 				}
 			}
-			// This mirrors the right-lean branch for positive y. The proportional branch uses the
-			// same expression -torqueForceRight * dt * y * 2, so its sign follows y.
-			// torqueForceLeft is not read here.
+			// This mirrors the right-lean branch for positive y with torqueForceLeft. The
+			// proportional branch uses -torqueForceLeft * dt * y * 2, so its sign follows y.
 			if ((UnityEngine.Input.GetButton("Left") || (y > 0) || RuntimeServices.ToBool(button[0]) || UnityEngine.Input.GetKey(UnityEngine.KeyCode.LeftArrow)))
 			{
 				if (((y < ((float) 0.5)) && (y > 0)))
 				{
 					if ((y > ((float) 0.025)))
 					{
-						this.rigidbody.AddRelativeTorque((((-torqueForceRight * UnityEngine.Time.deltaTime) * y) * 2), 0, 0);
+						this.rigidbody.AddRelativeTorque((((-torqueForceLeft * UnityEngine.Time.deltaTime) * y) * 2), 0, 0);
 					}
 					animtarget = (((float) 0.5) - y);
 				}
 				else
 				{
-					this.rigidbody.AddRelativeTorque((-torqueForceRight * UnityEngine.Time.deltaTime), 0, 0);
+					this.rigidbody.AddRelativeTorque((-torqueForceLeft * UnityEngine.Time.deltaTime), 0, 0);
 					animtarget = 0;
 				}
 			}
@@ -1505,13 +1507,13 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 						SetCGUI(2);
 						System.DateTime time43 = System.DateTime.Parse(UnityEngine.PlayerPrefs.GetString("Time43"));
 						int ULC = UnityEngine.PlayerPrefs.GetInt("UserLevelsCompleted");
-						// The completion counter resets when more than 12 hours have passed. ULC
-						// was read before the reset, so the old count is still incremented and
-						// written over the zero.
+						// The completion counter resets when more than 12 hours have passed, so this
+						// completion counts as the first of the new window.
 						if ((time43.AddHours(12).CompareTo(System.DateTime.Now) < 0))
 						{
 							UnityEngine.PlayerPrefs.SetString("Time43", System.DateTime.Now.ToString());
 							UnityEngine.PlayerPrefs.SetInt("UserLevelsCompleted", 0);
+							ULC = 0;
 						}
 						ULC++;
 						UnityEngine.PlayerPrefs.SetInt("UserLevelsCompleted", ULC);

@@ -142,7 +142,7 @@ public class BikeControllerstickbike2 : MonoBehaviour
             if (PlayerPrefs.GetInt("LeaveReview") == 1)
             {
                 TouchDetect();
-                DoGUIR();
+                if(touchTap)DoGUIR();
                 return;
             }
             if (PlayerPrefs.GetInt("Unlock31") == 1)
@@ -282,12 +282,12 @@ public class BikeControllerstickbike2 : MonoBehaviour
 			// negative torque and animation target 0.3. Full lean sets target 0.
 			if(y<0.5f&&y>0)
             {
-				if(y>0.025f)rigidbody.AddRelativeTorque(-torqueForceRight*Time.deltaTime*y*2,0,0);
+				if(y>0.025f)rigidbody.AddRelativeTorque(-torqueForceLeft*Time.deltaTime*y*2,0,0);
 				animtarget=0.5f-y;
 			}
 			else
 			{
-				rigidbody.AddRelativeTorque(-torqueForceRight*Time.deltaTime,0,0);
+				rigidbody.AddRelativeTorque(-torqueForceLeft*Time.deltaTime,0,0);
 					animtarget=0;
 			}
 		}
@@ -984,6 +984,7 @@ public class BikeControllerstickbike2 : MonoBehaviour
                         {
                             PlayerPrefs.SetString("Time43",System.DateTime.Now.ToString());
                             PlayerPrefs.SetInt("UserLevelsCompleted",0);
+                            ULC=0;
                         }
                     ULC++;
 					PlayerPrefs.SetInt("UserLevelsCompleted",ULC);

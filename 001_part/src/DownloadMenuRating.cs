@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 [Serializable]
@@ -50,7 +51,7 @@ public class DownloadMenuRating : MonoBehaviour
 			// "3.456" shows "3.46".
 			if((((LevelSharer)Camera.main.GetComponent(typeof(LevelSharer))).levelRatings[num].Length) > 1)
 			{
-				guiText.text = float.Parse(((LevelSharer)Camera.main.GetComponent(typeof(LevelSharer))).levelRatings[num]).ToString("F2");
+				guiText.text = float.Parse(((LevelSharer)Camera.main.GetComponent(typeof(LevelSharer))).levelRatings[num], CultureInfo.InvariantCulture).ToString("F2");
 				levelSet = true;
 			}
 			else if(((LevelSharer)(Camera.main.GetComponent(typeof(LevelSharer)))).levelRatings[currentNum] == "N")

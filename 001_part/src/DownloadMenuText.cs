@@ -70,7 +70,9 @@ public class DownloadMenuText : MonoBehaviour
 					levelSet = false;
 				}
 			}
-			else if(((LevelSharer)(Camera.main.GetComponent(typeof(LevelSharer)))).levelNames[currentNum] == "N")
+			// Past the end of a complete list: an "N" slot, or a slot that the filter maps to no level (999).
+			else if((((LevelSharer)(Camera.main.GetComponent(typeof(LevelSharer)))).levelNames[currentNum] == "N")
+				|| ((num == 999) && !((LevelSharer)(Camera.main.GetComponent(typeof(LevelSharer)))).moreLevels))
 			{
 				guiText.text = string.Empty;
 			}

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 
@@ -600,8 +601,8 @@ public class LevelBuildGUI : MonoBehaviour
 					var tvy = tempvar.y;
 					var tvz = tempvar.z;
 					var tempvarr = child.rotation;
-					prefabpositions[j] += tvx + "," + tvy + "," + tvz +"/";
-					prefabrotations[j] += tempvarr.x + "," + tempvarr.y + "," + tempvarr.z + "," + tempvarr.w +"/";
+					prefabpositions[j] += string.Format(CultureInfo.InvariantCulture, "{0},{1},{2}/", tvx, tvy, tvz);
+					prefabrotations[j] += string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},{3}/", tempvarr.x, tempvarr.y, tempvarr.z, tempvarr.w);
 				}
 			}
 		
@@ -702,8 +703,8 @@ public class LevelBuildGUI : MonoBehaviour
 							{
 								var apos = pos[j].Split(',');
 								var arot = rot[j].Split(',');
-								tempvar = new Vector3 (float.Parse(apos[0]), float.Parse(apos[1]), float.Parse(apos[2]));
-								tempvarr = new Quaternion (float.Parse(arot[0]), float.Parse(arot[1]), float.Parse(arot[2]), float.Parse(arot[3])) ;
+								tempvar = new Vector3 (float.Parse(apos[0], CultureInfo.InvariantCulture), float.Parse(apos[1], CultureInfo.InvariantCulture), float.Parse(apos[2], CultureInfo.InvariantCulture));
+								tempvarr = new Quaternion (float.Parse(arot[0], CultureInfo.InvariantCulture), float.Parse(arot[1], CultureInfo.InvariantCulture), float.Parse(arot[2], CultureInfo.InvariantCulture), float.Parse(arot[3], CultureInfo.InvariantCulture)) ;
 								
 								GameObject tempx = (GameObject) Instantiate ( Resources.Load(prefabnames[i]) , tempvar, tempvarr);
 								

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 using System.IO;
 
 [System.Serializable]
@@ -488,8 +489,8 @@ public class LevelBuildHack : MonoBehaviour {
 			{
 				if(l == prefabnames[m])
 				{
-					prefabpositions[m] += (k.position.x + "," + k.position.y + "," + k.position.z) + "/";
-					prefabrotations[m] += (k.rotation.x + "," + k.rotation.y + "," + k.rotation.z + "," + k.rotation.w) + "/";
+					prefabpositions[m] += string.Format(CultureInfo.InvariantCulture, "{0},{1},{2}/", k.position.x, k.position.y, k.position.z);
+					prefabrotations[m] += string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},{3}/", k.rotation.x, k.rotation.y, k.rotation.z, k.rotation.w);
 				}
 			}
 		}
@@ -599,10 +600,10 @@ public class LevelBuildHack : MonoBehaviour {
 						{
 							string[] terg = posArray[o].Split(","[0]);
 							string[] rerg = rotArray[o].Split(","[0]);
-							p = new Vector3(float.Parse(terg[0]), float.Parse(terg[1]), float.Parse(terg[2]));
+							p = new Vector3(float.Parse(terg[0], CultureInfo.InvariantCulture), float.Parse(terg[1], CultureInfo.InvariantCulture), float.Parse(terg[2], CultureInfo.InvariantCulture));
 							// Rotations are stored as x,y,z,w, the same order the Quaternion
 							// constructor takes.
-							r = new Quaternion(float.Parse(rerg[0]), float.Parse(rerg[1]), float.Parse(rerg[2]), float.Parse(rerg[3]));
+							r = new Quaternion(float.Parse(rerg[0], CultureInfo.InvariantCulture), float.Parse(rerg[1], CultureInfo.InvariantCulture), float.Parse(rerg[2], CultureInfo.InvariantCulture), float.Parse(rerg[3], CultureInfo.InvariantCulture));
 							GameObject obj = (GameObject)Instantiate(Resources.Load(prefabnames[n]), p, r);
 							
 							obj.transform.position = p;

@@ -63,12 +63,11 @@ public class LevelBuildMover : MonoBehaviour
                 transform.parent = GameObject.Find("LevelObjects").transform;
             }
             // A plank with exactly one child gets two PJ markers at its ends, half the collider
-            // length either side. The cast to int truncates, so a length of 3 gives markers at
-            // plus and minus 1.
+            // length either side, so a length of 5 gives markers at plus and minus 2.5.
             if (IsPlank && (transform.childCount == 1))
             {
-                int halfLength;
-                halfLength = (int) (((BoxCollider) transform.GetComponent(typeof(BoxCollider))).size.z * 0.5f);
+                float halfLength;
+                halfLength = ((BoxCollider) transform.GetComponent(typeof(BoxCollider))).size.z * 0.5f;
                 CreatePJ(halfLength);
                 CreatePJ(- halfLength);
             }
@@ -381,7 +380,7 @@ public class LevelBuildMover : MonoBehaviour
         ((LevelBuildGUI) Camera.main.GetComponent(typeof(LevelBuildGUI))).SetCO(prefab);
     }
     
-    public virtual void CreatePJ(int offset)
+    public virtual void CreatePJ(float offset)
     {
         Vector3 position;
         GameObject marker;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 using System.IO;
 
 [System.Serializable]
@@ -603,7 +604,7 @@ public IEnumerator sendRegistration(){
 		string tid = encryptPass(tempPass);
 		float aid = EncryptedPlayerPrefs.GetFloat("aid",-1);
 		var hash = Md5Script.Md5Sum(tid + wantedUsername + aid + email + secretKey );
-		var register_url = registerUrl + "tid=" + tid + "&username2=" + wantedUsername + "&aid=" + aid + "&email=" + email + "&hash=" + hash;
+		var register_url = registerUrl + "tid=" + tid + "&username2=" + System.Uri.EscapeDataString(wantedUsername) + "&aid=" + aid + "&email=" + System.Uri.EscapeDataString(email) + "&hash=" + hash;
 		WWW id_post = new WWW(register_url);
 		yield return id_post; // Wait until the download is done
 		if(!string.IsNullOrEmpty(id_post.error)) {
@@ -699,9 +700,9 @@ public void readyToUpload() {
 		GameObject.Find("RegisterPanel").SetActiveRecursively(false);
 		uploadOn = true;
 
-		gold = EncryptedPlayerPrefs.GetFloat(PlayerPrefs.GetString("CurrentLevel")+"bestH",99999).ToString();
-		silver = (EncryptedPlayerPrefs.GetFloat(PlayerPrefs.GetString("CurrentLevel")+"bestH",99999)*1.5f).ToString();
-		bronze = (EncryptedPlayerPrefs.GetFloat(PlayerPrefs.GetString("CurrentLevel")+"bestH",99999)*2.5f).ToString();
+		gold = EncryptedPlayerPrefs.GetFloat(PlayerPrefs.GetString("CurrentLevel")+"bestH",99999).ToString(CultureInfo.InvariantCulture);
+		silver = (EncryptedPlayerPrefs.GetFloat(PlayerPrefs.GetString("CurrentLevel")+"bestH",99999)*1.5f).ToString(CultureInfo.InvariantCulture);
+		bronze = (EncryptedPlayerPrefs.GetFloat(PlayerPrefs.GetString("CurrentLevel")+"bestH",99999)*2.5f).ToString(CultureInfo.InvariantCulture);
 		errorMSG = "";
 }
 
@@ -822,8 +823,8 @@ public void LoadDownloadedLevel(string level){
 						string[] positionxyz = positiontxt[j].Split(","[0]);
 						string[] rotationxyz = rotationtxt[j].Split(","[0]);
 						
-						position = new Vector3(float.Parse(positionxyz[0]),float.Parse(positionxyz[1]),float.Parse(positionxyz[2]));
-						rotation = new Quaternion(float.Parse(rotationxyz[0]),float.Parse(rotationxyz[1]),float.Parse(rotationxyz[2]), float.Parse(rotationxyz[3]));
+						position = new Vector3(float.Parse(positionxyz[0], CultureInfo.InvariantCulture),float.Parse(positionxyz[1], CultureInfo.InvariantCulture),float.Parse(positionxyz[2], CultureInfo.InvariantCulture));
+						rotation = new Quaternion(float.Parse(rotationxyz[0], CultureInfo.InvariantCulture),float.Parse(rotationxyz[1], CultureInfo.InvariantCulture),float.Parse(rotationxyz[2], CultureInfo.InvariantCulture), float.Parse(rotationxyz[3], CultureInfo.InvariantCulture));
 						GameObject newObject = (GameObject)GameObject.Instantiate(Resources.Load(prefabnames[i]), position, rotation);
 						newObject.transform.position = position;
 						newObject.transform.rotation = rotation;
@@ -939,7 +940,7 @@ public IEnumerator DoSearch(string search)
 
 		
 		var hash = Md5Script.Md5Sum(search + secretKey );
-		var hs_get = new WWW(getSDUrl + "searchterm=" + search + "&hash=" + hash);
+		var hs_get = new WWW(getSDUrl + "searchterm=" + System.Uri.EscapeDataString(search) + "&hash=" + hash);
 		yield return hs_get;
 		
 		if(!string.IsNullOrEmpty(hs_get.error)) {
@@ -1005,9 +1006,9 @@ public IEnumerator setLevelDetails(string levName, int levNum){
 			var difficulty = difficultyCalc(float.Parse(LevelDetails[levNum2].totalDownloads),float.Parse(LevelDetails[levNum2].totalRatings));
 			
 			GameObject.Find("Difficulty").guiText.text = "Difficulty: "+difNames[difficulty];
-			GameObject.Find("MGT").guiText.text = ""+float.Parse(LevelDetails[levNum2].g).ToString("F2");
-			GameObject.Find("MST").guiText.text = ""+float.Parse(LevelDetails[levNum2].s).ToString("F2");
-			GameObject.Find("MBT").guiText.text = ""+float.Parse(LevelDetails[levNum2].b).ToString("F2");
+			GameObject.Find("MGT").guiText.text = ""+float.Parse(LevelDetails[levNum2].g, CultureInfo.InvariantCulture).ToString("F2");
+			GameObject.Find("MST").guiText.text = ""+float.Parse(LevelDetails[levNum2].s, CultureInfo.InvariantCulture).ToString("F2");
+			GameObject.Find("MBT").guiText.text = ""+float.Parse(LevelDetails[levNum2].b, CultureInfo.InvariantCulture).ToString("F2");
 			GameObject.Find("LoadingLevel1").guiText.text = "";
 			GameObject.Find("LoadingLevel2").guiText.text = "";
 			
@@ -1036,9 +1037,9 @@ public IEnumerator setLevelDetails(string levName, int levNum){
 					GameObject.Find("Level Name").guiText.text = idText[1];
 					GameObject.Find("Level Maker").guiText.text = "Made by "+idText[2];
 					GameObject.Find("Downloaded").guiText.text = "Downloads: "+idText[3];
-					GameObject.Find("MGT").guiText.text = ""+float.Parse(idText[4]).ToString("F2");
-					GameObject.Find("MST").guiText.text = ""+float.Parse(idText[5]).ToString("F2");
-					GameObject.Find("MBT").guiText.text = ""+float.Parse(idText[6]).ToString("F2");
+					GameObject.Find("MGT").guiText.text = ""+float.Parse(idText[4], CultureInfo.InvariantCulture).ToString("F2");
+					GameObject.Find("MST").guiText.text = ""+float.Parse(idText[5], CultureInfo.InvariantCulture).ToString("F2");
+					GameObject.Find("MBT").guiText.text = ""+float.Parse(idText[6], CultureInfo.InvariantCulture).ToString("F2");
 					
 					var difficulty2 = difficultyCalc(float.Parse(LevelDetails[levNum2].totalDownloads),float.Parse(LevelDetails[levNum2].totalRatings));
 					
@@ -1060,7 +1061,11 @@ public IEnumerator downloadAndRun(string levName){
 	downloading = true;
 	WWW www = new WWW(downloadUrl+levName+".txt");
 	yield return www;
-	if (downloading == true){
+	if (!string.IsNullOrEmpty(www.error)){
+		Debug.Log("There was an error downloading the level: " + www.error);
+		GameObject.Find("LoadingLevel").guiTexture.color = new Color(GameObject.Find("LoadingLevel").guiTexture.color.r,GameObject.Find("LoadingLevel").guiTexture.color.g,GameObject.Find("LoadingLevel").guiTexture.color.b,0);
+	}
+	else if (downloading == true){
 		bigFCNew = System.Text.Encoding.UTF8.GetString(www.bytes);
 		Debug.Log("Level Downloaded");
 		

@@ -222,10 +222,10 @@ public class Pause3 : MonoBehaviour
 							{
 								Bike.GetComponent<BikeControllerstickbike>().CisS();
 								Bike.GetComponent<BikeControllerstickbike>().reset = true;
-								// Hands control to the download menu coroutine. Menu 5 is set on
-								// Pause2, not on this component.
+								// Hands control to the download menu coroutine. Menu 5 stops this
+								// menu from reading taps meanwhile.
 								Camera.main.GetComponent<LevelSharer>().StartCoroutine_Auto(Camera.main.GetComponent<LevelSharer>().turnDownloadMenuOn());
-								Camera.main.GetComponent<Pause2>().Menu = 5;
+								Menu = 5;
 							}
 						}
 					}

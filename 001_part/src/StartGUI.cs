@@ -127,19 +127,19 @@ if(touchDown)
 	// The slider position is saved at touch-down. Each drag frame is applied relative to this
 	// saved position.
 	slidePos = GameObject.Find("Sliders").transform.position.x;
-	lfPosx = (int)Input.GetTouch(0).position.x;
+	lfPosx = (int)Input.mousePosition.x;
 	lfTime = Time.time;
 	}
 if(touchDown2 && (!touchDown))
 	{
 	lfPosx2 = lfPosx;
 	lfTime2 = lfTime;
-	lfPosx = (int)Input.GetTouch(0).position.x;
+	lfPosx = (int)Input.mousePosition.x;
 	lfTime = Time.time;
 	// The drag offset is measured from the touch-down point, not from the last frame. It is
 	// applied to the position saved at touch-down, so a small error in one frame never builds up
 	// over the drag.
-	sliderAmount = touchPos.x - Input.GetTouch(0).position.x;
+	sliderAmount = touchPos.x - Input.mousePosition.x;
 	sPos = sliderAmount/w;
 	float f = slidePos - sPos;
 	Vector3 v = GameObject.Find("Sliders").transform.position;
@@ -564,8 +564,8 @@ else if (Menu == 6)
 		}
 		}
 	}
-// This is a separate if rather than an else, so it is checked after the menu branches above.
-if(Menu == 5)
+// Checked only when the tap began on menu 5, so the tap that opens a popup does not also press its buttons.
+else if(Menu == 5)
 	{
 		if(GameObject.Find("UnlockAllOff"))
 			if(GameObject.Find("Cancel").guiTexture.HitTest(touchPos) || Input2.mBPress)

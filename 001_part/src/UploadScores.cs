@@ -83,6 +83,10 @@ public class UploadScores : MonoBehaviour {
 				gui2.text = "Successful.";
 			}
 		}
+		if(gui1.text == "Uploading...") {
+			gui1.text = "Upload Scores";
+			gui2.text = "Please Try again later.";
+		}
 	}
 	
 	public virtual string AddEFloat(string name) {

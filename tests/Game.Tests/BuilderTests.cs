@@ -178,6 +178,8 @@ public class BuilderTests
 		TestHost.Run("touch 400 300");
 		Assert.Equal(0.2f, GameObject.Find("Minus").guiTexture.color.a);
 		Assert.Equal(1f, GameObject.Find("Plus").guiTexture.color.a);
+		// The dragged plank's join markers sit at its ends, also for the odd length 5.
+		Assert.Equal(new[] { -2.5f, 2.5f }, Obj("Plank1").transform.Cast<Transform>().Where(c => c.name.StartsWith("PJ")).Select(c => c.localPosition.z).OrderBy(z => z));
 		TestHost.Run("release", "wait 0.1");
 
 		Press(400, 300, "Plus");
@@ -321,6 +323,9 @@ public class BuilderTests
 		TestHost.Run("key escape", "tap Load", "wait 0.1");
 		Assert.Equal(before, layout());
 		Assert.Equal("Temp", Builder.fileName);
+		// The same on a device that writes numbers with a decimal comma.
+		using (new DeviceCulture("de-DE")) TestHost.Run("key escape", "tap Save", "key escape", "tap Load", "wait 0.1");
+		Assert.Equal(before, layout());
 		NoErrors();
 	}
 

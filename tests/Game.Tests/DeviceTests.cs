@@ -283,6 +283,8 @@ public class DeviceTests
 	[Fact]
 	public void TournamentLevelReportsTheFinishTimeAndReturnsToTheStart()
 	{
+		// On a device that writes numbers with a decimal comma: the level still reads the crate at y -0.25.
+		using (new DeviceCulture("de-DE"))
 		using (new Settings("SKILLZ_ENABLED", "1"))
 		try
 		{
@@ -292,6 +294,7 @@ public class DeviceTests
 			TestHost.Run("tap SkillzMode", "wait 0.5");
 			Assert.Equal("Tournament", EngineHost.LoadedLevelName);
 			Assert.Equal(48, GameObject.Find("Finish1(Clone)").transform.position.z);
+			Assert.Equal(-0.25f, GameObject.Find("Crate2(Clone)").transform.position.y);
 			// A crash shows the tap-to-continue prompt and no crash menu; Jump restarts at the start, the clock running on.
 			TestHost.Run("move Bike 0 0 3", "wait 1", "move Bike 0 -1.5 10.8", "wait 1");
 			Assert.True(TestHost.Active("TapToContinue"));

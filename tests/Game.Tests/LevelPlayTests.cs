@@ -66,6 +66,9 @@ public class LevelPlayTests
 		Load("Mode", 1, "PLevel", 3);
 		Assert.Equal(35, Pos("Finish1(Clone)").z);
 		Assert.True(TestHost.Active("Start1(Clone)"));
+		// A device that writes numbers with a decimal comma reads the level files the same.
+		using (new DeviceCulture("de-DE")) Load("Mode", 1, "PLevel", 1);
+		At(0, -0.25f, 12, "Crate2(Clone)");
 		Clean();
 	}
 
@@ -79,8 +82,12 @@ public class LevelPlayTests
 		Assert.True(Bike.FW.rigidbody.angularVelocity.x < -3);
 		TestHost.Run("touch 100 100", "wait 0.5", "release");
 		Assert.True(GameObject.Find("Bike").rigidbody.angularVelocity.x < -0.2f);
-		TestHost.Run("hold Right 60");
-		Assert.True(GameObject.Find("Bike").rigidbody.angularVelocity.x > 0.2f);
+		// Half a second each way: the left lean turns the bike twice as fast as the right one (100 against 50).
+		float before = GameObject.Find("Bike").rigidbody.angularVelocity.x;
+		TestHost.Run("hold Left 30");
+		float left = GameObject.Find("Bike").rigidbody.angularVelocity.x - before;
+		TestHost.Run("hold Right 30");
+		Assert.Equal(left / -2, GameObject.Find("Bike").rigidbody.angularVelocity.x - before - left, 3);
 		Clean();
 
 		Load("Mode", 1, "PLevel", 1, "CMode", 2);

@@ -60,6 +60,8 @@ public class SharingTests : IDisposable
 	[Fact]
 	public void UploadRegistersAFreeNameThenSendsStatsAndFile()
 	{
+		// On a device that writes numbers with a decimal comma: the medal times still go out as 37.5.
+		using var culture = new DeviceCulture("de-DE");
 		Server().AddUser("1", "bob");
 		TestHost.Start();
 		OpenBuiltSlot(200);
@@ -147,19 +149,29 @@ public class SharingTests : IDisposable
 	[Fact]
 	public void DetailsThenDownloadBuildsAndPlaysWithTheMedalTimes()
 	{
-		Server().AddLevel("Canyon Run", "bob", "20", "30", "50", Layout + "Prefabs/Crate2\n0,1,15/\n0,0,0,1/\n?\n\n\n", downloads: 7, ratingSum: 12, ratingCount: 3);
+		// On a device that writes numbers with a decimal comma, which the server's replies don't use.
+		using var culture = new DeviceCulture("de-DE");
+		Server().AddLevel("Canyon Run", "bob", "20", "30.5", "50", Layout + "Prefabs/Crate2\n0,1.5,15/\n0,0,0,1/\n?\n\n\n", downloads: 7, ratingSum: 12, ratingCount: 3);
+		server.AddLevel("Lost File", "bob", "20", "30", "50");
 		TestHost.Start();
 		TestHost.Run("tap Download");
-		Until(() => Text("LevelText1") == "Canyon Run");
+		Until(() => Text("LevelText2") == "Lost File");
+		Assert.Equal("4,00", Text("LevelRating1"));
+		// A level whose file the server has lost: the list stays, and the Download button works again.
+		TestHost.Run("tap LevelText2", "tap Download");
+		Until(() => GameObject.Find("LoadingLevel").guiTexture.color.a == 0);
+		Assert.True(TestHost.Active("DownloadOff"));
+		Assert.NotEqual("Download_Lost File", PlayerPrefs.GetString("CurrentLevel"));
 		TestHost.Run("tap LevelText1");
-		Assert.Equal(new[] { "Canyon Run", "Made by bob", "Downloads: 7", "Difficulty: New", "20.00", "30.00", "50.00" },
+		Assert.Equal(new[] { "Canyon Run", "Made by bob", "Downloads: 7", "Difficulty: New", "20,00", "30,50", "50,00" },
 			new[] { "Level Name", "Level Maker", "Downloaded", "Difficulty", "MGT", "MST", "MBT" }.Select(Text));
 
 		TestHost.Run("tap Download");
 		Until(() => !TestHost.Active("DownloadOff") && server.Levels["Canyon Run"].Downloads == 8);
 		var bike = GameObject.Find("Bike").GetComponent<BikeControllerstickbike>();
-		Assert.Equal((20f, 30f, 50f), (bike.dG, bike.dS, bike.dB));
+		Assert.Equal((20f, 30.5f, 50f), (bike.dG, bike.dS, bike.dB));
 		Assert.Equal(5, GameObject.Find("LevelObjects").transform.childCount);
+		Assert.Equal(1.5f, GameObject.Find("Crate2(Clone)").transform.position.y);
 		Assert.Equal(1, Time.timeScale);
 		Assert.Equal("Download_Canyon Run", PlayerPrefs.GetString("CurrentLevel"));
 		Assert.Equal(-1, PlayerPrefs.GetInt("Download_Canyon RunMedal"));
@@ -191,11 +203,14 @@ public class SharingTests : IDisposable
 	{
 		var s = Server();
 		s.AddLevel("Canyon Run", "bob", "20", "30", "50", Layout + "?", ratingSum: 5, ratingCount: 1);
-		s.AddLevel("Loop", "bob", "20", "30", "50", Layout + "?", ratingSum: 4, ratingCount: 1);
+		s.AddLevel("Loop", "bob", "20", "30", "50", Layout + "?", downloads: 900, ratingSum: 4, ratingCount: 1);
 		s.AddLevel("Canyon Drop", "bob", "20", "30", "50", Layout + "?", ratingSum: 3, ratingCount: 1);
 		TestHost.Start();
 		TestHost.Run("tap Download");
-		Until(() => Text("LevelText1") == "Canyon Run");
+		Until(() => Text("LevelText3") == "Canyon Drop");
+		// A filter (BD6 hides the most downloaded band) leaves the rows past the filtered list empty.
+		TestHost.Run("tap BD6");
+		Assert.Equal(new[] { "Canyon Run", "Canyon Drop", "" }, new[] { "LevelText1", "LevelText2", "LevelText3" }.Select(Text));
 		TestHost.Run("tap Search");
 		Assert.Equal("Enter Search Here", Text("LevelText1"));
 
@@ -234,7 +249,11 @@ public class SharingTests : IDisposable
 	public void WithoutAServerTheMenuAndTheUploadSayTheyCannotConnect()
 	{
 		TestHost.Start();
-		TestHost.Run("tap Download");
+		// A failed score upload gives the button back.
+		TestHost.Run("tap Options", "tap Upload Scores");
+		Until(() => TestHost.Log.Any(l => l.StartsWith("Error submitting Level")));
+		Assert.Equal(("Upload Scores", "Please Try again later."), (Text("UploadText1"), Text("UploadText2")));
+		TestHost.Run("tap Back", "tap Download");
 		Until(() => TestHost.Log.Any(l => l.StartsWith("There was an error getting the version number")));
 		EngineHost.Step(1250);
 		Assert.Equal(("Could not connect to Server.", "Please Try again later."), (Text("LoadingLevel1"), Text("LoadingLevel2")));

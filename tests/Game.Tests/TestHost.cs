@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 
@@ -41,4 +42,12 @@ public static class TestHost
 	{
 		return GameObject.Find(name) != null;
 	}
+}
+
+// A device whose number format writes 1.5 as "1,5" (e.g. "de-DE") for the length of a using block.
+public sealed class DeviceCulture : IDisposable
+{
+	readonly CultureInfo old = CultureInfo.CurrentCulture;
+	public DeviceCulture(string name) { CultureInfo.CurrentCulture = new CultureInfo(name); }
+	public void Dispose() { CultureInfo.CurrentCulture = old; }
 }
