@@ -1262,13 +1262,13 @@ public class BikeControllerstickbike2 : MonoBehaviour
             {
                 touchDown = true;touchDown2 = true;
             }
-            touchLPos = Input.GetTouch(0).position;
+            touchLPos = Input.mousePosition;
         }
         if (touchDown)
         {
             // The start position and time are captured only on the first frame of a press.
             // touchLPos keeps updating while the press is held.
-            touchPos = Input.GetTouch(0).position;
+            touchPos = Input.mousePosition;
             touchTime = Time.time;
         }
         // A release counts as a tap only if the press lasted under 1.5 seconds and ended less than

@@ -1169,17 +1169,17 @@ public void SlideMenu(){
 	if (touchDown){
 		slidePos = GameObject.Find("DownloadMenu").transform.position.y;
 
-	lfPosx = (int)Input.GetTouch(0).position.y;
+	lfPosx = (int)Input.mousePosition.y;
 	lfTime = Time.realtimeSinceStartup;
 	
 	}
 	
 	//If no touch has occurred in current frame
 	if(touchDown2 && !touchDown){ 
-	lfPosx = (int)Input.GetTouch(0).position.y;
+	lfPosx = (int)Input.mousePosition.y;
 	lfTime = Time.realtimeSinceStartup;
 	
-	var tempxx = (touchPos.y - Input.GetTouch(0).position.y);
+	var tempxx = (touchPos.y - Input.mousePosition.y);
 	var posOffResize = tempxx / h;
 		
 	var xPos = slidePos - posOffResize;
