@@ -81,7 +81,9 @@ public class DownloadMenuMedal : MonoBehaviour
 			// Set only for real levels, so placeholder slots are rechecked each frame.
 			levelSet=true;
 			}
-			else if(((LevelSharer)Camera.main.GetComponent("LevelSharer")).levelRatings[currentNum]=="N")
+			// Past the end of a complete list: an "N" slot, or a slot that the filter maps to no level (999).
+			else if(((LevelSharer)Camera.main.GetComponent("LevelSharer")).levelRatings[currentNum]=="N"
+				|| (num==999 && !((LevelSharer)Camera.main.GetComponent("LevelSharer")).moreLevels))
 			{
 				var _0 = 0;
 				var GTCol = guiTexture.color;

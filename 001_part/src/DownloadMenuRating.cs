@@ -54,7 +54,9 @@ public class DownloadMenuRating : MonoBehaviour
 				guiText.text = float.Parse(((LevelSharer)Camera.main.GetComponent(typeof(LevelSharer))).levelRatings[num], CultureInfo.InvariantCulture).ToString("F2");
 				levelSet = true;
 			}
-			else if(((LevelSharer)(Camera.main.GetComponent(typeof(LevelSharer)))).levelRatings[currentNum] == "N")
+			// Past the end of a complete list: an "N" slot, or a slot that the filter maps to no level (999).
+			else if((((LevelSharer)(Camera.main.GetComponent(typeof(LevelSharer)))).levelRatings[currentNum] == "N")
+				|| ((num == 999) && !((LevelSharer)(Camera.main.GetComponent(typeof(LevelSharer)))).moreLevels))
 			{
 				guiText.text = string.Empty;
 			}
