@@ -4,7 +4,7 @@ using System.Collections.Generic;
 [System.Serializable]
 public class Timer : MonoBehaviour {
 	public float i;
-	float j;
+	float currentTime;
 	public float k;
 	public float l;
 	public float preTime;
@@ -18,9 +18,9 @@ public class Timer : MonoBehaviour {
 	
 	public virtual void Update() {
 		if(timing) {
-			j = ((Time.time - i));
-			if(expertMode) j = ((j + preTime));
-			gui.text = j.ToString("F2");
+			currentTime = ((Time.time - i));
+			if(expertMode) currentTime = ((currentTime + preTime));
+			gui.text = currentTime.ToString("F2");
 		}
 		else {
 			gui.text = k.ToString("F2");
@@ -46,7 +46,7 @@ public class Timer : MonoBehaviour {
 		}	}
 	
 	public virtual void AtEnd() {
-		if(!((BikeControllerstickbike)gameObject.GetComponent(typeof(BikeControllerstickbike))).crashed) {
+		if(!gameObject.GetComponent<BikeControllerstickbike>().crashed) {
 			timing = false;
 			k = ((Time.time - i));
 			if(expertMode) {
@@ -61,8 +61,7 @@ public class Timer : MonoBehaviour {
 	
 	public virtual void ReportSkillz(float score) {
 		if(!BikeControllerstickbike.SkillzMode) return ;
-		var 
-		dict = new Dictionary<string, string>();
+		var dict = new Dictionary<string, string>();
 		dict["Score"] = score.ToString();
 		Skillz.ReportFinalScore(dict);
 		MobclixAndroidAdapter.destroyBanner();
