@@ -12,10 +12,9 @@ public class Distance : MonoBehaviour
 		if(PlayerPrefs.GetInt("Mode")==4)
 		{
 			expertMode=true;
-			var _y = 0.2f;
-			var _TP = GameObject.Find("Timer GUI").transform.position;
-			_TP.x = _y;
-			GameObject.Find("Timer GUI").transform.position=_TP;	
+			var timerPos = GameObject.Find("Timer GUI").transform.position;
+			timerPos.x = 0.2f;
+			GameObject.Find("Timer GUI").transform.position=timerPos;	
 		}
 	}
 	
