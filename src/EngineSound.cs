@@ -11,7 +11,6 @@ public class EngineSound : MonoBehaviour
 	public AudioClip gear3;
 	public AudioClip idleDown;
 	public float lastChangeTime;
-	public EngineSound() {}
 	public virtual void  Start (){}
 
 	public virtual void  Update (){}
