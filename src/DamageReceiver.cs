@@ -14,8 +14,7 @@ public class DamageReceiver : MonoBehaviour {
 	public virtual void OnTriggerEnter(Collider other) {
 		if(((((other.name == "Bike") || other.CompareTag("Explode")) || other.CompareTag("Player")) && !detonating)) {
 			detonating = true;
-			var 
-			particleEmitter = ((ParticleEmitter)GetComponentInChildren(typeof(ParticleEmitter)));
+			var particleEmitter = ((ParticleEmitter)GetComponentInChildren(typeof(ParticleEmitter)));
 			if(particleEmitter) particleEmitter.emit = true;
 			Detonate();
 		}
@@ -43,14 +42,13 @@ public class DamageReceiver : MonoBehaviour {
 			Rigidbody deadReplacementInstance;
 			if(deadReplacement) {
 				deadReplacementInstance = ((Rigidbody)Instantiate(deadReplacement, transform.position, transform.rotation));
-				if((((Rigidbody)this.rigidbody) != null)) {
-					deadReplacementInstance.rigidbody.velocity = ((Rigidbody)this.rigidbody).velocity;
-					deadReplacementInstance.angularVelocity = ((Rigidbody)this.rigidbody).angularVelocity;
+				if((this.rigidbody != null)) {
+					deadReplacementInstance.rigidbody.velocity = this.rigidbody.velocity;
+					deadReplacementInstance.angularVelocity = this.rigidbody.angularVelocity;
 				}
 				deadReplacementInstance.transform.parent = GameObject.Find("LevelObjectsP").transform;
 			}
-			var 
-			particleEmitter = ((ParticleEmitter)GetComponentInChildren(typeof(ParticleEmitter)));
+			var particleEmitter = ((ParticleEmitter)GetComponentInChildren(typeof(ParticleEmitter)));
 			if(particleEmitter) {
 				particleEmitter.emit = false;
 				particleEmitter.transform.parent = null;
