@@ -8,18 +8,14 @@ public class Explosion : MonoBehaviour {
 	public float explosionDamage = 100f;
 	public float explosionTimeout = 2f;
 	public virtual IEnumerator Start() {
-		var 
-		explosionPosition = transform.position;
-		var 
-		colliders = Physics.OverlapSphere(explosionPosition, explosionRadius);
+		var explosionPosition = transform.position;
+		var colliders = Physics.OverlapSphere(explosionPosition, explosionRadius);
 		foreach(Collider hit in colliders) {
-			var 
-			closestPoint = hit.ClosestPointOnBounds(explosionPosition);
+			var closestPoint = hit.ClosestPointOnBounds(explosionPosition);
 			float distance = Vector3.Distance(closestPoint, explosionPosition);
-			var 
-			hitPoints = (1f - Mathf.Clamp01((distance / explosionRadius)));
-			hitPoints = hitPoints * explosionDamage;
-			hit.SendMessageUpwards("ApplyDamage", hitPoints, SendMessageOptions.DontRequireReceiver);
+			var damage = (1f - Mathf.Clamp01((distance / explosionRadius)));
+			damage = damage * explosionDamage;
+			hit.SendMessageUpwards("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
 		}
 		colliders = Physics.OverlapSphere(explosionPosition, explosionRadius);
 		foreach(Collider hit in colliders) if(hit.rigidbody) hit.rigidbody.AddExplosionForce(explosionPower, explosionPosition, explosionRadius, 3f);
