@@ -9,8 +9,7 @@ public class TurnOff : MonoBehaviour {
     }
 
 	public virtual IEnumerator Deactivate() {
-		var 
-		realTime = Time.realtimeSinceStartup;
+		var realTime = Time.realtimeSinceStartup;
 		while(((realTime + seconds) > Time.realtimeSinceStartup)) {
 			yield return 1;
 		}
