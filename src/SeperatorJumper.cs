@@ -9,16 +9,14 @@ public class SeperatorJumper : MonoBehaviour {
         // Wraps y by 0.99 to stay between -0.14 and 0.85, so 0.9 becomes -0.09.
         if (yPos > 0.85f)
         {
-            var newPosY = yPos - 0.99f;
             var tempPos = transform.position;
-            tempPos.y = newPosY;
+            tempPos.y = yPos - 0.99f;
             transform.position = tempPos;
         }
         if (yPos <= -0.14f)
         {
-            var newPosY = yPos + 0.99f;
             var tempPos = transform.position;
-            tempPos.y = newPosY;
+            tempPos.y = yPos + 0.99f;
             transform.position = tempPos;
         }
     }
