@@ -45,18 +45,15 @@ public class CamFollow : MonoBehaviour
 			}
 		}
 
-		var _z = z;
-		var _ss = transform.position;
-		_ss.z = _z;
-		transform.position=_ss;
-		var _y = y;
-		var _xx = transform.position;
-		_xx.y = _y;
-		transform.position=_xx;
-		var _x = x;
-		var _xxx = transform.position;
-		_xxx.x = _x;
-		transform.position=_xxx;
+		var posZ = transform.position;
+		posZ.z = z;
+		transform.position=posZ;
+		var posY = transform.position;
+		posY.y = y;
+		transform.position=posY;
+		var posX = transform.position;
+		posX.x = x;
+		transform.position=posX;
 
 		// Pan offsets start at the chosen z and y, restored when play stops in Mode 2.
 		z1=z;
@@ -73,19 +70,16 @@ public class CamFollow : MonoBehaviour
 		{
 			if(play)
 			{
-			var _z1 = z1;
-			var _s = transform.position;
-			_s.z = _z1;
-			transform.position=_s;
-			var _y1 = y1;
-			var _ss = transform.position;
-			_ss.y = _y1;
-			transform.position=_ss;
+			var posZ = transform.position;
+			posZ.z = z1;
+			transform.position=posZ;
+			var posY = transform.position;
+			posY.y = y1;
+			transform.position=posY;
 			}
-			var _s14 = 14;
-			var _s2 = transform.position;
-			_s2.x = _s14;
-			transform.position=_s2;
+			var posX = transform.position;
+			posX.x = 14;
+			transform.position=posX;
 			play = false;
 		}
 
@@ -97,43 +91,42 @@ public class CamFollow : MonoBehaviour
 			if(((BikeControllerstickbike)GameObject.Find("Bike").GetComponent("BikeControllerstickbike")).crashed)target=GameObject.Find("RiderRagDoll(Clone)");
 			if (target) 
 			{
-				var _sEuGET = new Vector3(0, 300, 0);
-				var GTRotation = transform.rotation;
-				GTRotation.eulerAngles = _sEuGET;
-				transform.rotation = GTRotation;
+				var rot = transform.rotation;
+				rot.eulerAngles = new Vector3(0, 300, 0);
+				transform.rotation = rot;
 
 				var dx = target.transform.position.x + x;
 				var dy = target.transform.position.y + y;
 				var dz = target.transform.position.z;
-				var vector = new Vector3(dx, dy, (dz + z));
+				var rayOrigin = new Vector3(dx, dy, (dz + z));
 				
 
 				// With z of 0, the z offset is applied only when nothing lies within 5.2 units
 				// along -z from the target point.
-				if (z==0&&!Physics.Raycast(vector,new Vector3(0,0,-1),5.2f))
+				if (z==0&&!Physics.Raycast(rayOrigin,new Vector3(0,0,-1),5.2f))
 				{
 					// The applied z is the target z plus z minus 5, not the z used for the raycast
 					// point.
-					var _s2Dif = target.transform.position.z + z-5;
-					var _sMeaning = transform.position;
-					_sMeaning.z = _s2Dif;
-					transform.position = _sMeaning;
+					var newZ = target.transform.position.z + z-5;
+					var posZ = transform.position;
+					posZ.z = newZ;
+					transform.position = posZ;
 				}
 				if (z!=0) 
 				{
-					var _sIndeed = target.transform.position.z + z-5;
-					var _sPre = transform.position;
-					_sPre.z = _sIndeed;
-					transform.position = _sPre;
+					var newZ = target.transform.position.z + z-5;
+					var posZ = transform.position;
+					posZ.z = newZ;
+					transform.position = posZ;
 				}
-				var _s3 = target.transform.position.y + y;
-				var _s4 = transform.position;
-				_s4.y = _s3;
-				transform.position = _s4;
-				var _s5x = target.transform.position.x + x;
-				var _s5 = transform.position;
-				_s5.x = _s5x;
-				transform.position = _s5;
+				var newY = target.transform.position.y + y;
+				var posY = transform.position;
+				posY.y = newY;
+				transform.position = posY;
+				var newX = target.transform.position.x + x;
+				var posX = transform.position;
+				posX.x = newX;
+				transform.position = posX;
 			}
 			else
 			target=GameObject.FindGameObjectWithTag ("Player");
@@ -141,10 +134,9 @@ public class CamFollow : MonoBehaviour
 		{
 			// Pan mode: the camera faces 270 degrees and is moved by touch or mouse.
 			TouchDetect();
-			var sEuGET = new Vector3(0, 270, 0);
-			var GTRotation = transform.rotation;
-			GTRotation.eulerAngles = sEuGET;
-			transform.rotation = GTRotation;
+			var rot = transform.rotation;
+			rot.eulerAngles = new Vector3(0, 270, 0);
+			transform.rotation = rot;
 
 			// Once RActivate has been called, edge scrolling replaces drag panning until the press
 			// is released.
@@ -157,14 +149,12 @@ public class CamFollow : MonoBehaviour
 				if (Input.mousePosition.x<s5*4) if (Input.mousePosition.x>s5*3)z1-=movespeed;
 				if (Input.mousePosition.y>h-h5)y1+=movespeed;
 				if (Input.mousePosition.y<h5)y1-=movespeed;
-				var _s1z = z1;
-				var _ss = transform.position;
-				_ss.z = _s1z;
-				transform.position=_ss;
-				var _s23 = y1;
-				var _s31 = transform.position;
-				_s31.y = _s23;
-				transform.position=_s31;
+				var posZ = transform.position;
+				posZ.z = z1;
+				transform.position=posZ;
+				var posY = transform.position;
+				posY.y = y1;
+				transform.position=posY;
 			}
 			}else
 			{
@@ -188,14 +178,12 @@ public class CamFollow : MonoBehaviour
 				// Drag is scaled 0.05 per pixel; dragging 100 pixels left raises z1 by 5.
 				z1=z1S+(dx*0.05f);
 				y1=y1S+(dy*0.05f);
-				var _s1z = z1;
-				var _ss = transform.position;
-				_ss.z = _s1z;
-				transform.position=_ss;
-				var _s23 = y1;
-				var _s31 = transform.position;
-				_s31.y = _s23;
-				transform.position=_s31;
+				var posZ = transform.position;
+				posZ.z = z1;
+				transform.position=posZ;
+				var posY = transform.position;
+				posY.y = y1;
+				transform.position=posY;
 				}
 			}
 			// Spos of -1 marks no active drag.
@@ -237,8 +225,8 @@ public class CamFollow : MonoBehaviour
 	/// </summary>
 	public bool InMainSquare()
 	{
-		bool tt=false;
-		if(Input.mousePosition.x<s-s5)if(Input.mousePosition.x>s*0.15f)if(Input.mousePosition.y<h-h5)if(Input.mousePosition.y>h5)tt=true;
-		return tt;
+		bool inside=false;
+		if(Input.mousePosition.x<s-s5)if(Input.mousePosition.x>s*0.15f)if(Input.mousePosition.y<h-h5)if(Input.mousePosition.y>h5)inside=true;
+		return inside;
 	}
 }
