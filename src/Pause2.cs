@@ -160,7 +160,7 @@ using UnityEngine;
 
 	 public void OnGUI2 (){
 		if(IsGamePaused()){
-			Vector2 watch = touchLPos;
+			Vector2 touchPos = touchLPos;
 
 
 			if(Menu == 1){
@@ -168,7 +168,7 @@ using UnityEngine;
 				Camera.main.GetComponent<LevelBuildGUI>().touchDown2 = true;
 
 				if(GameObject.Find("UploadLevel")){
-					if(GameObject.Find("UploadLevel").guiTexture.HitTest(watch)){
+					if(GameObject.Find("UploadLevel").guiTexture.HitTest(touchPos)){
 						Camera.main.GetComponent<LevelSharer>().UploadLevel();
 						Menu = 5;
 						// Menu 5 hands control to the sharer, and the banner is hidden for the
@@ -177,7 +177,7 @@ using UnityEngine;
 					}
 				}
 
-				if(GameObject.Find("RemoveAds").guiTexture.HitTest( watch )) {
+				if(GameObject.Find("RemoveAds").guiTexture.HitTest( touchPos )) {
 					// RemoveAds is only active while its texture is visible. An alpha of 0 means
 					// the button is shown as gone.
 					if(GameObject.Find("RemoveAds").guiTexture.color.a != 0){ Camera.main.GetComponent<IABUIManager>().removeAds(); }
@@ -185,7 +185,7 @@ using UnityEngine;
 
 				if(Camera.main.GetComponent<LevelBuildGUI>().LevMode || !Camera.main.GetComponent<LevelBuildGUI>().BOn){
 					if(!Camera.main.GetComponent<LevelBuildGUI>().expertMode){
-						if(GameObject.Find("RestartCheckpoint").guiTexture.HitTest( watch )) {
+						if(GameObject.Find("RestartCheckpoint").guiTexture.HitTest( touchPos )) {
 							UnPauseGame();
 							Bike.GetComponent<BikeControllerstickbike>().reset = true;
 							return;
@@ -198,13 +198,13 @@ using UnityEngine;
 
 
 
-						if(GameObject.Find("RestartLevel").guiTexture.HitTest( watch )) {
+						if(GameObject.Find("RestartLevel").guiTexture.HitTest( touchPos )) {
 							UnPauseGame();
 							Bike.GetComponent<BikeControllerstickbike>().CisS();
 							Bike.GetComponent<BikeControllerstickbike>().reset = true;
 							return;
 						}else if(GameObject.Find("GetLevels")){
-							if(GameObject.Find("GetLevels").guiTexture.HitTest( watch )) {
+							if(GameObject.Find("GetLevels").guiTexture.HitTest( touchPos )) {
 								Bike.GetComponent<BikeControllerstickbike>().CisS();
 								Bike.GetComponent<BikeControllerstickbike>().reset = true;
 								Camera.main.GetComponent<LevelSharer>().StartCoroutine(Camera.main.GetComponent<LevelSharer>().turnDownloadMenuOn());
@@ -216,23 +216,23 @@ using UnityEngine;
 					}
 				}
 
-				if(GameObject.Find("Options").guiTexture.HitTest( watch )) {
+				if(GameObject.Find("Options").guiTexture.HitTest( touchPos )) {
 					SetGUIMenu(2);
 					return;
-				}else if(GameObject.Find("Exit").guiTexture.HitTest( watch )) {
+				}else if(GameObject.Find("Exit").guiTexture.HitTest( touchPos )) {
 					MobclixAndroidAdapter.destroyBanner();
 					Application.LoadLevel(0);
 				}
 
 				if(!Camera.main.GetComponent<LevelBuildGUI>().LevMode && Camera.main.GetComponent<LevelBuildGUI>().BOn){
 
-					if(GameObject.Find("TestTrack").guiTexture.HitTest( watch )) {
+					if(GameObject.Find("TestTrack").guiTexture.HitTest( touchPos )) {
 						Camera.main.GetComponent<LevelBuildGUI>().BOn = false;
 						SetControlsUp();
 						UnPauseGame();
 						return;
 					}
-					if(GameObject.Find("Load").guiTexture.HitTest( watch )) {
+					if(GameObject.Find("Load").guiTexture.HitTest( touchPos )) {
 						// The level is loaded from the slot named by BLevel, in both the "" and
 						// "p" variants. Afterwards fileName goes back to Temp so later automatic
 						// saves don't overwrite the slot.
@@ -244,7 +244,7 @@ using UnityEngine;
 						UnPauseGame();
 						return;
 					}
-					if(GameObject.Find("Save").guiTexture.HitTest( watch )) {
+					if(GameObject.Find("Save").guiTexture.HitTest( touchPos )) {
 						Camera.main.GetComponent<LevelBuildGUI>().fileName = "LevelSave" + PlayerPrefs.GetInt("BLevel");
 						// The slot is written in both variants, and the "p" data is also copied to
 						// Temp so the working copy matches the saved one.
@@ -259,7 +259,7 @@ using UnityEngine;
 				}
 
 				if(!Camera.main.GetComponent<LevelBuildGUI>().LevMode && !Camera.main.GetComponent<LevelBuildGUI>().BOn){
-					if(GameObject.Find("BuildMode").guiTexture.HitTest( watch )) {
+					if(GameObject.Find("BuildMode").guiTexture.HitTest( touchPos )) {
 						Camera.main.GetComponent<LevelBuildGUI>().BOn = true;
 						UnPauseGame();
 						GameObject.Find("Bike").GetComponent<BikeControllerstickbike>().ResetRider();
@@ -267,27 +267,27 @@ using UnityEngine;
 				}
 
 				if(GameObject.Find("Continue")){
-					if(GameObject.Find("Continue").guiTexture.HitTest( watch )) {
+					if(GameObject.Find("Continue").guiTexture.HitTest( touchPos )) {
 						UnPauseGame();
 					}
 				}
 
 			}else if(Menu == 2){
-				if(GameObject.Find("Back").guiTexture.HitTest( watch )) {
+				if(GameObject.Find("Back").guiTexture.HitTest( touchPos )) {
 					SetGUIMenu(1);
 					return;
 				}
 
-				if(GameObject.Find("RemoveAds").guiTexture.HitTest( watch )) {
+				if(GameObject.Find("RemoveAds").guiTexture.HitTest( touchPos )) {
 					if(GameObject.Find("RemoveAds").guiTexture.color.a != 0){ Camera.main.GetComponent<IABUIManager>().removeAds(); }
 				}
 
-				if(GameObject.Find("B1").guiTexture.HitTest( watch )) {
+				if(GameObject.Find("B1").guiTexture.HitTest( touchPos )) {
 					GameObject.Find("Bike").GetComponent<BikeControllerstickbike>().CMode = 1;
 					GameObject.Find("Arrows").SetActiveRecursively(true);
 					GameObject.Find("Analog").SetActiveRecursively(false);
 
-					Color savedCol = GameObject.Find("B1").guiTexture.color; savedCol.b = .51f; GameObject.Find("B1").guiTexture.color = savedCol;
+					Color b1Col = GameObject.Find("B1").guiTexture.color; b1Col.b = .51f; GameObject.Find("B1").guiTexture.color = b1Col;
 					GameObject.Find("B2").guiTexture.color = Color.gray;
 					GameObject.Find("B3").guiTexture.color = Color.gray;
 
@@ -296,14 +296,14 @@ using UnityEngine;
 					PlayerPrefs.Save();
 					SetGUIMenu(2);
 				}
-				if(GameObject.Find("B2").guiTexture.HitTest( watch )) {
+				if(GameObject.Find("B2").guiTexture.HitTest( touchPos )) {
 					GameObject.Find("Bike").GetComponent<BikeControllerstickbike>().CMode = 2;
 					GameObject.Find("Arrows").SetActiveRecursively(true);
 					GameObject.Find("Left").SetActiveRecursively(false);
 					GameObject.Find("Right").SetActiveRecursively(false);
 					GameObject.Find("Analog").SetActiveRecursively(false);
 
-					Color savedCol = GameObject.Find("B2").guiTexture.color; savedCol.b = .51f; GameObject.Find("B2").guiTexture.color = savedCol;
+					Color b2Col = GameObject.Find("B2").guiTexture.color; b2Col.b = .51f; GameObject.Find("B2").guiTexture.color = b2Col;
 
 					GameObject.Find("B1").guiTexture.color = Color.gray;
 					GameObject.Find("B3").guiTexture.color = Color.gray;
@@ -320,13 +320,13 @@ using UnityEngine;
 					SetGUIMenu(2);
 				}
 
-				if(GameObject.Find("B3").guiTexture.HitTest( watch )) {
+				if(GameObject.Find("B3").guiTexture.HitTest( touchPos )) {
 					GameObject.Find("Bike").GetComponent<BikeControllerstickbike>().CMode = 3;
 					GameObject.Find("Arrows").SetActiveRecursively(true);
 					GameObject.Find("Left").SetActiveRecursively(false);
 					GameObject.Find("Right").SetActiveRecursively(false);
 
-					Color savedCol = GameObject.Find("B3").guiTexture.color; savedCol.b = .51f; GameObject.Find("B3").guiTexture.color = savedCol;
+					Color b3Col = GameObject.Find("B3").guiTexture.color; b3Col.b = .51f; GameObject.Find("B3").guiTexture.color = b3Col;
 					GameObject.Find("B2").guiTexture.color = Color.gray;
 					GameObject.Find("B1").guiTexture.color = Color.gray;
 					PlayerPrefs.SetInt("BPos",1);
@@ -341,13 +341,13 @@ using UnityEngine;
 					SetGUIMenu(2);
 				}
 
-				if(GameObject.Find("SB1").guiTexture.HitTest( watch )) {
+				if(GameObject.Find("SB1").guiTexture.HitTest( touchPos )) {
 					// Sound flips between 1 and 2. Any other stored value leaves it unchanged, but
 					// the prefs are still saved.
 					if(PlayerPrefs.GetInt("Sound") == 2){
 						AudioListener.volume = 1;
 						PlayerPrefs.SetInt("Sound",1);
-						Color savedCol = GameObject.Find("SB1").guiTexture.color; savedCol.b = .51f; GameObject.Find("SB1").guiTexture.color = savedCol;
+						Color sb1Col = GameObject.Find("SB1").guiTexture.color; sb1Col.b = .51f; GameObject.Find("SB1").guiTexture.color = sb1Col;
 					}else if(PlayerPrefs.GetInt("Sound") == 1){
 						AudioListener.volume = 0;
 						PlayerPrefs.SetInt("Sound",2);
@@ -356,10 +356,10 @@ using UnityEngine;
 					PlayerPrefs.Save();
 				}
 
-					if(GameObject.Find("XB1").guiTexture.HitTest( watch )) {
+					if(GameObject.Find("XB1").guiTexture.HitTest( touchPos )) {
 						if(PlayerPrefs.GetInt("Explosion") == 2){
 							PlayerPrefs.SetInt("Explosion",1);
-							Color savedCol = GameObject.Find("XB1").guiTexture.color; savedCol.b = .51f; GameObject.Find("XB1").guiTexture.color = savedCol;
+							Color xb1Col = GameObject.Find("XB1").guiTexture.color; xb1Col.b = .51f; GameObject.Find("XB1").guiTexture.color = xb1Col;
 						}else if(PlayerPrefs.GetInt("Explosion") == 1){
 							PlayerPrefs.SetInt("Explosion",2);
 							GameObject.Find("XB1").guiTexture.color = Color.gray;
@@ -368,11 +368,11 @@ using UnityEngine;
 					}
 
 
-					if(GameObject.Find("HB1").guiTexture.HitTest( watch )) {
+					if(GameObject.Find("HB1").guiTexture.HitTest( touchPos )) {
 						if(PlayerPrefs.GetInt("HideA") == 2){
 							PlayerPrefs.SetInt("HideA",1);
 							GameObject.Find("Arrows").BroadcastMessage("HideArrows");
-							Color savedCol = GameObject.Find("HB1").guiTexture.color; savedCol.b = .51f; GameObject.Find("HB1").guiTexture.color = savedCol;
+							Color hb1Col = GameObject.Find("HB1").guiTexture.color; hb1Col.b = .51f; GameObject.Find("HB1").guiTexture.color = hb1Col;
 						}else if(PlayerPrefs.GetInt("HideA") == 1){
 							PlayerPrefs.SetInt("HideA",2);
 							GameObject.Find("Arrows").BroadcastMessage("HideArrows");
@@ -381,13 +381,13 @@ using UnityEngine;
 						PlayerPrefs.Save();
 					}
 
-					if(GameObject.Find("HB2").guiTexture.HitTest( watch )) {
+					if(GameObject.Find("HB2").guiTexture.HitTest( touchPos )) {
 						if(PlayerPrefs.GetInt("HideS") == 2){
 							PlayerPrefs.SetInt("HideS",1);
 							// Turning scaffolding off destroys every object tagged Scaf. Turning
 							// it back on reloads the level so the scaffolding is rebuilt.
 							DestroyScaf();
-							Color savedCol = GameObject.Find("HB2").guiTexture.color; savedCol.b = .51f; GameObject.Find("HB2").guiTexture.color = savedCol;
+							Color hb2Col = GameObject.Find("HB2").guiTexture.color; hb2Col.b = .51f; GameObject.Find("HB2").guiTexture.color = hb2Col;
 						}else if(PlayerPrefs.GetInt("HideS") == 1){
 							PlayerPrefs.SetInt("HideS",2);
 							Camera.main.GetComponent<LevelBuildGUI>().Load("");
@@ -396,10 +396,10 @@ using UnityEngine;
 						PlayerPrefs.Save();
 					}
 
-					if(GameObject.Find("HB3").guiTexture.HitTest( watch )) {
+					if(GameObject.Find("HB3").guiTexture.HitTest( touchPos )) {
 						if(PlayerPrefs.GetInt("HideZ") == 2){
 							PlayerPrefs.SetInt("HideZ",1);
-							Color savedCol = GameObject.Find("HB3").guiTexture.color; savedCol.b = .51f; GameObject.Find("HB3").guiTexture.color = savedCol;
+							Color hb3Col = GameObject.Find("HB3").guiTexture.color; hb3Col.b = .51f; GameObject.Find("HB3").guiTexture.color = hb3Col;
 						}else if(PlayerPrefs.GetInt("HideZ") == 1){
 							PlayerPrefs.SetInt("HideZ",2);
 							GameObject.Find("HB3").guiTexture.color = Color.gray;
@@ -410,9 +410,9 @@ using UnityEngine;
 				// The two button layouts can only be chosen in control mode 1. Each layout also
 				// sets its matching camera offset.
 				if(PlayerPrefs.GetInt("CMode") == 1){
-					if(GameObject.Find("B11").guiTexture.HitTest( watch )) {
+					if(GameObject.Find("B11").guiTexture.HitTest( touchPos )) {
 						PlayerPrefs.SetInt("BPos",1);
-						Color savedCol = GameObject.Find("B11").guiTexture.color; savedCol.b = .51f; GameObject.Find("B11").guiTexture.color = savedCol;
+						Color b11Col = GameObject.Find("B11").guiTexture.color; b11Col.b = .51f; GameObject.Find("B11").guiTexture.color = b11Col;
 						GameObject.Find("B12").guiTexture.color = Color.gray;
 						GameObject.Find("Arrows").BroadcastMessage("MoveArrows");
 						GetComponent<CamFollow>().z = 0;
@@ -421,9 +421,9 @@ using UnityEngine;
 
 						PlayerPrefs.Save();
 					}
-					if(GameObject.Find("B12").guiTexture.HitTest( watch )) {
+					if(GameObject.Find("B12").guiTexture.HitTest( touchPos )) {
 						PlayerPrefs.SetInt("BPos",2);
-						Color savedCol = GameObject.Find("B12").guiTexture.color; savedCol.b = .51f; GameObject.Find("B12").guiTexture.color = savedCol;
+						Color b12Col = GameObject.Find("B12").guiTexture.color; b12Col.b = .51f; GameObject.Find("B12").guiTexture.color = b12Col;
 						GameObject.Find("B11").guiTexture.color = Color.gray;
 						GameObject.Find("Arrows").BroadcastMessage("MoveArrows");
 						GetComponent<CamFollow>().z = 5;
@@ -499,12 +499,10 @@ using UnityEngine;
 					GameObject.Find("BuildMode").SetActiveRecursively(false);
 					GameObject.Find("GetLevels").SetActiveRecursively(false);
 				}else{
-					int BoolA2 = 100;
-
 					Vector3 uploadPos = GameObject.Find("UploadLevel").transform.position;
 					// GUITexture positions are in viewport units of 0..1, so x = 100 places the
 					// upload button far off screen instead of deactivating it.
-					uploadPos.x = BoolA2;
+					uploadPos.x = 100;
 					GameObject.Find("UploadLevel").transform.position = uploadPos;
 
 					GameObject.Find("TestTrack").SetActiveRecursively(false);
@@ -532,14 +530,14 @@ using UnityEngine;
 			// Selected buttons have their blue set to 0.51, and unselected ones are gray. The same
 			// convention is used for every toggle below.
 			if(PlayerPrefs.GetInt("CMode") == 1){ //Set button color as last played
-				Color savedCol = GameObject.Find("B1").guiTexture.color; savedCol.b = 0.51f; GameObject.Find("B1").guiTexture.color = savedCol;
+				Color b1Col = GameObject.Find("B1").guiTexture.color; b1Col.b = 0.51f; GameObject.Find("B1").guiTexture.color = b1Col;
 				if(PlayerPrefs.GetInt("BPos") == 1){
-					Color savedCol2 = GameObject.Find("B11").guiTexture.color; savedCol2.b = 0.51f; GameObject.Find("B11").guiTexture.color = savedCol2;
+					Color b11Col = GameObject.Find("B11").guiTexture.color; b11Col.b = 0.51f; GameObject.Find("B11").guiTexture.color = b11Col;
 				}else{
 					GameObject.Find("B11").guiTexture.color = Color.gray;
 				}
 				if(PlayerPrefs.GetInt("BPos") == 2){
-					Color savedCol3 = GameObject.Find("B12").guiTexture.color; savedCol3.b = 0.51f; GameObject.Find("B12").guiTexture.color = savedCol3;
+					Color b12Col = GameObject.Find("B12").guiTexture.color; b12Col.b = 0.51f; GameObject.Find("B12").guiTexture.color = b12Col;
 				}else{
 					GameObject.Find("B12").guiTexture.color = Color.gray;
 				}
@@ -548,42 +546,42 @@ using UnityEngine;
 			}
 
 			if(PlayerPrefs.GetInt("CMode") == 2){
-				Color savedCol = GameObject.Find("B2").guiTexture.color; savedCol.b = 0.51f; GameObject.Find("B2").guiTexture.color = savedCol;
+				Color b2Col = GameObject.Find("B2").guiTexture.color; b2Col.b = 0.51f; GameObject.Find("B2").guiTexture.color = b2Col;
 				// B1Off is hidden whenever a mode other than 1 is active.
 				GameObject.Find("B1Off").SetActiveRecursively(false);
 			}else{
 				GameObject.Find("B2").guiTexture.color = Color.gray;
 			}
 			if(PlayerPrefs.GetInt("CMode") == 3){
-				Color savedCol = GameObject.Find("B3").guiTexture.color; savedCol.b = 0.51f; GameObject.Find("B3").guiTexture.color = savedCol;
+				Color b3Col = GameObject.Find("B3").guiTexture.color; b3Col.b = 0.51f; GameObject.Find("B3").guiTexture.color = b3Col;
 				GameObject.Find("B1Off").SetActiveRecursively(false);
 			}else{
 				GameObject.Find("B3").guiTexture.color = Color.gray;
 			}
 
 			if(PlayerPrefs.GetInt("Sound") == 1){
-				Color savedCol = GameObject.Find("SB1").guiTexture.color; savedCol.b = 0.51f; GameObject.Find("SB1").guiTexture.color = savedCol;
+				Color sb1Col = GameObject.Find("SB1").guiTexture.color; sb1Col.b = 0.51f; GameObject.Find("SB1").guiTexture.color = sb1Col;
 			}else{
 				GameObject.Find("SB1").guiTexture.color = Color.gray;
 			}
 
 					if(PlayerPrefs.GetInt("Explosion") == 1){
-						Color savedCol2 = GameObject.Find("XB1").guiTexture.color; savedCol2.b = 0.51f; GameObject.Find("XB1").guiTexture.color = savedCol2;
+						Color xb1Col = GameObject.Find("XB1").guiTexture.color; xb1Col.b = 0.51f; GameObject.Find("XB1").guiTexture.color = xb1Col;
 					}else{
 						GameObject.Find("XB1").guiTexture.color = Color.gray;
 					}
 					if(PlayerPrefs.GetInt("HideA") == 1){
-						Color savedCol2 = GameObject.Find("HB1").guiTexture.color; savedCol2.b = 0.51f; GameObject.Find("HB1").guiTexture.color = savedCol2;
+						Color hb1Col = GameObject.Find("HB1").guiTexture.color; hb1Col.b = 0.51f; GameObject.Find("HB1").guiTexture.color = hb1Col;
 					}else{
 						GameObject.Find("HB1").guiTexture.color = Color.gray;
 					}
 					if(PlayerPrefs.GetInt("HideS") == 1){
-						Color savedCol2 = GameObject.Find("HB2").guiTexture.color; savedCol2.b = 0.51f; GameObject.Find("HB2").guiTexture.color = savedCol2;
+						Color hb2Col = GameObject.Find("HB2").guiTexture.color; hb2Col.b = 0.51f; GameObject.Find("HB2").guiTexture.color = hb2Col;
 					}else{
 						GameObject.Find("HB2").guiTexture.color = Color.gray;
 					}
 					if(PlayerPrefs.GetInt("HideZ") == 1){
-						Color savedCol2 = GameObject.Find("HB3").guiTexture.color; savedCol2.b = 0.51f; GameObject.Find("HB3").guiTexture.color = savedCol2;
+						Color hb3Col = GameObject.Find("HB3").guiTexture.color; hb3Col.b = 0.51f; GameObject.Find("HB3").guiTexture.color = hb3Col;
 					}else{
 						GameObject.Find("HB3").guiTexture.color = Color.gray;
 					}
@@ -617,11 +615,11 @@ using UnityEngine;
 	 /// This destroys everything currently tagged Scaf. When none exist, the loop does nothing.
 	 /// </summary>
 	 public void DestroyScaf() {
-		GameObject[] findGos;
-        findGos = GameObject.FindGameObjectsWithTag( "Scaf" );
+		GameObject[] scaffolds;
+        scaffolds = GameObject.FindGameObjectsWithTag( "Scaf" );
 
-        foreach (GameObject copyGo in findGos){
-			Destroy(copyGo);
+        foreach (GameObject scaffold in scaffolds){
+			Destroy(scaffold);
 		}
     }
 }
