@@ -141,12 +141,12 @@ public class Pause3 : MonoBehaviour
 	{
 		if (showfps)
 		{
-			string text = fps.ToString("#,##0 fps");
+			string fpsString = fps.ToString("#,##0 fps");
 			// The colour fraction is clamped by Lerp to 0..1. For example, 40 fps with limits 30
 			// and 50 gives 0.5, halfway between red and green. If lowFPS equals highFPS the
 			// divisor is zero.
 			GUI.color = Color.Lerp(lowFPSColor, highFPSColor, (fps - lowFPS) / (highFPS - lowFPS));
-			GUILayout.Label(text);
+			GUILayout.Label(fpsString);
 		}
 	}
 
@@ -224,7 +224,7 @@ public class Pause3 : MonoBehaviour
 								Bike.GetComponent<BikeControllerstickbike>().reset = true;
 								// Hands control to the download menu coroutine. Menu 5 stops this
 								// menu from reading taps meanwhile.
-								Camera.main.GetComponent<LevelSharer>().StartCoroutine_Auto(Camera.main.GetComponent<LevelSharer>().turnDownloadMenuOn());
+								Camera.main.GetComponent<LevelSharer>().StartCoroutine(Camera.main.GetComponent<LevelSharer>().turnDownloadMenuOn());
 								Menu = 5;
 							}
 						}
