@@ -6,7 +6,6 @@ using UnityScript.Lang;
 public class IgnoreCollision : MonoBehaviour
 {
 	public GameObject wheel;
-	public IgnoreCollision() {}
 	/// <summary>
 	/// Requires both objects to have colliders, as wheel.collider is used directly.
 	/// </summary>
