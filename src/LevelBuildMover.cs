@@ -1,8 +1,5 @@
 using System;
-using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Per-object editor behaviour. While activate is set, finger 0 drags the object and finger 1
@@ -33,8 +30,6 @@ public class LevelBuildMover : MonoBehaviour
     
     public virtual void Update()
     {
-        bool vp;
-        vp = true;
         // Lifting every finger ends the drag, so the release branch runs on the next frame.
         if (Input.touchCount < 1) 
             activate = false;
@@ -49,7 +44,7 @@ public class LevelBuildMover : MonoBehaviour
             addtempx = 0;
             // Physics mode adds a kinematic body frozen to the editing plane and moves the object
             // under LevelObjectsP; leaving the mode removes it and moves it back.
-            if ((((LevelBuildGUI) Camera.main.GetComponent(typeof(LevelBuildGUI))).PMode == vp) && (gameObject.rigidbody == null))
+            if ((Camera.main.GetComponent<LevelBuildGUI>().PMode == true) && (gameObject.rigidbody == null))
             {
                 Rigidbody body;
                 body = (Rigidbody) gameObject.AddComponent(typeof(Rigidbody));
@@ -57,7 +52,7 @@ public class LevelBuildMover : MonoBehaviour
                 body.isKinematic = true;
                 transform.parent = GameObject.Find("LevelObjectsP").transform;
             }
-            if ((!((LevelBuildGUI) Camera.main.GetComponent(typeof(LevelBuildGUI))).PMode) && (gameObject.rigidbody != null))
+            if ((!Camera.main.GetComponent<LevelBuildGUI>().PMode) && (gameObject.rigidbody != null))
             {
                 UnityEngine.Object.Destroy(rigidbody);
                 transform.parent = GameObject.Find("LevelObjects").transform;
@@ -67,19 +62,19 @@ public class LevelBuildMover : MonoBehaviour
             if (IsPlank && (transform.childCount == 1))
             {
                 float halfLength;
-                halfLength = ((BoxCollider) transform.GetComponent(typeof(BoxCollider))).size.z * 0.5f;
+                halfLength = transform.GetComponent<BoxCollider>().size.z * 0.5f;
                 CreatePJ(halfLength);
                 CreatePJ(- halfLength);
             }
             // Marks that a drag happened, so the release branch runs once afterwards.
             wactivate = true;
-            int level;
+            int size;
             // Parses that trailing size digit; a path ending in a non-digit throws here. Minus
             // shows only above 1 and Plus only below 3, so sizes stay between 1 and 3.
-            level = int.Parse(original.Substring(original.Length - 1, 1));
-            if (level > 1)
+            size = int.Parse(original.Substring(original.Length - 1, 1));
+            if (size > 1)
                 SetAlpha(Minus, 1);
-            if (level < 3)
+            if (size < 3)
                 SetAlpha(Plus, 1);
             SetAlpha(Delete, 1);
             SetAlpha(Physicsb, 1);
@@ -100,25 +95,25 @@ public class LevelBuildMover : MonoBehaviour
                     UnityEngine.Object.Destroy(gameObject);
                 }
                 if (Physicsb.HitTest(startpoint)) 
-                    ((LevelBuildGUI) Camera.main.GetComponent(typeof(LevelBuildGUI))).PModePressed();
-                if (level > 1)
+                    Camera.main.GetComponent<LevelBuildGUI>().PModePressed();
+                if (size > 1)
                 {
                     SetAlpha(Minus, 1);
                     if (Minus.HitTest(startpoint))
                     {
                         PressButton("Minus");
                         UnityEngine.Object.Destroy(gameObject);
-                        Create(original.Substring(0, original.Length - 1) + (level - 1).ToString());
+                        Create(original.Substring(0, original.Length - 1) + (size - 1).ToString());
                     }
                 }
-                if (level < 3)
+                if (size < 3)
                 {
                     SetAlpha(Plus, 1);
                     if (Plus.HitTest(startpoint))
                     {
                         PressButton("Plus");
                         UnityEngine.Object.Destroy(gameObject);
-                        Create(original.Substring(0, original.Length - 1) + (level + 1).ToString());
+                        Create(original.Substring(0, original.Length - 1) + (size + 1).ToString());
                     }
                 }
             }
@@ -131,16 +126,16 @@ public class LevelBuildMover : MonoBehaviour
                 // Each pixel of horizontal finger travel shifts depth by 0.05; 100 pixels move it
                 // 5 units.
                 addtempz = (Input.GetTouch(1).position.x - startpoint.x)*0.05f;
-                if (((LevelBuildGUI) Camera.main.GetComponent(typeof(LevelBuildGUI))).RMode)
+                if (Camera.main.GetComponent<LevelBuildGUI>().RMode)
                 {
                     rotatedist = Mathf.Abs(startpoint.y - Input.GetTouch(1).position.y);
                     // Rotation grows linearly with vertical travel and stops at 45 degrees at 30%
                     // of screen height; 15% gives 22.5 degrees, and dragging down makes it
                     // negative.
-                    if (rotatedist > (0.3f)*Screen.height)
+                    if (rotatedist > 0.3f*Screen.height)
                         rotateamount = 45;
                     else
-                        rotateamount = rotatedist/((0.3f)*Screen.height)*45;
+                        rotateamount = rotatedist/(0.3f*Screen.height)*45;
                     if (startpoint.y > Input.GetTouch(1).position.y)
                         rotateamount =- rotateamount;
                 }
@@ -174,14 +169,14 @@ public class LevelBuildMover : MonoBehaviour
             position = transform.position;
             position.y = Camera.main.ScreenPointToRay(pos).GetPoint(distance).y;
             transform.position = position;
-            if (touchDown2 && ((LevelBuildGUI) Camera.main.GetComponent(typeof(LevelBuildGUI))).RMode)
+            if (touchDown2 && Camera.main.GetComponent<LevelBuildGUI>().RMode)
             {
                 Vector3 angles;
                 angles = transform.eulerAngles;
                 angles.x = totalrotation;
                 transform.eulerAngles = angles;
             }
-            if (((LevelBuildGUI) Camera.main.GetComponent(typeof(LevelBuildGUI))).GridLock)
+            if (Camera.main.GetComponent<LevelBuildGUI>().GridLock)
             {
                 position = transform.position;
                 // Grid lock floors each axis to a multiple of 0.5; 1.74 becomes 1.5 and -0.2
@@ -194,7 +189,7 @@ public class LevelBuildMover : MonoBehaviour
                 position = transform.position;
                 position.z = Mathf.Floor(transform.position.z*2)*0.5f;
                 transform.position = position;
-                if (touchDown2 && ((LevelBuildGUI) Camera.main.GetComponent(typeof(LevelBuildGUI))).RMode)
+                if (touchDown2 && Camera.main.GetComponent<LevelBuildGUI>().RMode)
                 {
                     Vector3 angles;
                     angles = transform.eulerAngles;
@@ -209,7 +204,7 @@ public class LevelBuildMover : MonoBehaviour
             Rigidbody body;
             GameObject child;
             GameObject joint;
-            ((LevelBuildGUI) Camera.main.GetComponent(typeof(LevelBuildGUI))).SetCR(transform.rotation);
+            Camera.main.GetComponent<LevelBuildGUI>().SetCR(transform.rotation);
             // Barrel3 always ends up with a kinematic body under LevelObjectsP when released, even
             // outside physics mode.
             if (original == "Prefabs/Barrel3")
@@ -228,27 +223,18 @@ public class LevelBuildMover : MonoBehaviour
             // last stored CChild is used.
             if (PJT)
             {
-                CreatePJ2(PJTran, ((BoxCollider) PJTran.GetComponent(typeof(BoxCollider))).size.z*0.5f);
-                CreatePJ2(PJTran, - ((BoxCollider) PJTran.GetComponent(typeof(BoxCollider))).size.z*0.5f);
+                CreatePJ2(PJTran, PJTran.GetComponent<BoxCollider>().size.z*0.5f);
+                CreatePJ2(PJTran, - PJTran.GetComponent<BoxCollider>().size.z*0.5f);
                 float closest;
                 Vector3 jointPoint;
                 closest = 1000;
                 jointPoint = new Vector3();
-                var enumerator = ((IEnumerable) transform).GetEnumerator();
-                while (enumerator.MoveNext())
+                foreach (Transform childTransform in transform)
                 {
-                    Transform childTransform;
-                    childTransform = (Transform) RuntimeServices.Coerce(enumerator.Current, typeof(Transform));
                     child = childTransform.gameObject;
-                    UnityRuntimeServices.Update(enumerator, childTransform);
-                    IEnumerator jointEnumerator = default(IEnumerator);
-                    jointEnumerator = UnityRuntimeServices.GetEnumerator(PJTran);
-                    while (jointEnumerator.MoveNext())
+                    foreach (Transform jointTransform in PJTran)
                     {
-                        Transform jointTransform;
-                        jointTransform = (Transform) RuntimeServices.Coerce(jointEnumerator.Current, typeof(Transform));
                         joint = jointTransform.gameObject;
-                        UnityRuntimeServices.Update(jointEnumerator, jointTransform);
                         if ((Vector3.Distance(child.transform.position, joint.transform.position) < closest))
                         {
                             closest = Vector3.Distance(child.transform.position, joint.transform.position);
@@ -258,18 +244,13 @@ public class LevelBuildMover : MonoBehaviour
                     }
                 }
                 transform.position = transform.position - (CChild - jointPoint);
-                IEnumerator cleanupEnumerator = default(IEnumerator);
-                cleanupEnumerator = UnityRuntimeServices.GetEnumerator(PJTran);
-                while (cleanupEnumerator.MoveNext())
+                foreach (Transform marker in PJTran)
                 {
-                    Transform marker;
-                    marker = (Transform) RuntimeServices.Coerce(cleanupEnumerator.Current, typeof(Transform));
                     // Any target child whose name starts with PJ is removed once the join is made;
                     // a child name shorter than two characters throws here.
                     if ((marker.name.Substring(0, 2) == "PJ"))
                     {
                         UnityEngine.Object.Destroy(marker.gameObject);
-                        UnityRuntimeServices.Update(cleanupEnumerator, marker);
                     }
                 }
             }
@@ -280,15 +261,11 @@ public class LevelBuildMover : MonoBehaviour
             wactivate = false;
             // This object's own end markers are removed on release, so the next drag makes new
             // ones.
-            var enumerator_1 = ((IEnumerable) transform).GetEnumerator();
-            while (enumerator_1.MoveNext())
+            foreach (Transform ownMarker in transform)
             {
-                Transform ownMarker;
-                ownMarker = (Transform) RuntimeServices.Coerce(enumerator_1.Current, typeof(Transform));
                 if ((ownMarker.name.Substring(0, 2) == "PJ"))
                 {
                     UnityEngine.Object.Destroy(ownMarker.gameObject);
-                    UnityRuntimeServices.Update(enumerator_1, ownMarker);
                 }
             }
         }
@@ -312,14 +289,14 @@ public class LevelBuildMover : MonoBehaviour
     /// </summary>
     public virtual void RActivate()
     {
-        ((LevelBuildGUI) Camera.main.GetComponent(typeof(LevelBuildGUI))).PMode = false;
+        Camera.main.GetComponent<LevelBuildGUI>().PMode = false;
         activate = true;
         tempz = 0;
         tempx = transform.position.x;
-        ((LevelBuildGUI) Camera.main.GetComponent(typeof(LevelBuildGUI))).SetCO(original);
+        Camera.main.GetComponent<LevelBuildGUI>().SetCO(original);
         if (gameObject.rigidbody != null)
-            ((LevelBuildGUI) Camera.main.GetComponent(typeof(LevelBuildGUI))).PMode = true;
-        ((LevelBuildGUI) Camera.main.GetComponent(typeof(LevelBuildGUI))).SetGUIMenu(0);
+            Camera.main.GetComponent<LevelBuildGUI>().PMode = true;
+        Camera.main.GetComponent<LevelBuildGUI>().SetGUIMenu(0);
     }
     
     public virtual void DActivate()
@@ -375,9 +352,9 @@ public class LevelBuildMover : MonoBehaviour
         created.transform.position = position;
         created.transform.rotation = transform.rotation;
         created.transform.parent = transform.parent;
-        ((LevelBuildMover) created.GetComponent(typeof(LevelBuildMover))).SetPrefab(prefab);
+        created.GetComponent<LevelBuildMover>().SetPrefab(prefab);
         created.SendMessage("RActivate");
-        ((LevelBuildGUI) Camera.main.GetComponent(typeof(LevelBuildGUI))).SetCO(prefab);
+        Camera.main.GetComponent<LevelBuildGUI>().SetCO(prefab);
     }
     
     public virtual void CreatePJ(float offset)
