@@ -86,19 +86,19 @@ public class LevelBuildGUI : MonoBehaviour
 			expertMode = true;
 		}
 		
-		string txt = Resources.Load("Levels/"+"BSG").ToString();
-		string[] para = txt.Split('\n');
-		for(int i=0; i<para.Length-1; i++)
+		string bsgText = Resources.Load("Levels/"+"BSG").ToString();
+		string[] lines = bsgText.Split('\n');
+		for(int i=0; i<lines.Length-1; i++)
 		{
-			string[] items = para[i].Split(',');
+			string[] items = lines[i].Split(',');
 			LevelBSG[i] = new BSG(items[0],items[1],items[2]);
 		}
 		
-		txt = Resources.Load("Levels/"+"BSGPro").ToString();
-		para = txt.Split('\n');
-		for(int i=0; i<para.Length-1; i++)
+		bsgText = Resources.Load("Levels/"+"BSGPro").ToString();
+		lines = bsgText.Split('\n');
+		for(int i=0; i<lines.Length-1; i++)
 		{
-			string[] items = para[i].Split(',');
+			string[] items = lines[i].Split(',');
 			LevelBSGPro[i] = new BSG(items[0],items[1],items[2]);
 		}
 		
@@ -596,13 +596,10 @@ public class LevelBuildGUI : MonoBehaviour
 			{
 				if(prefabname == prefabnames[j])
 				{
-					var tempvar = child.position;
-					var tvx = tempvar.x;
-					var tvy = tempvar.y;
-					var tvz = tempvar.z;
-					var tempvarr = child.rotation;
-					prefabpositions[j] += string.Format(CultureInfo.InvariantCulture, "{0},{1},{2}/", tvx, tvy, tvz);
-					prefabrotations[j] += string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},{3}/", tempvarr.x, tempvarr.y, tempvarr.z, tempvarr.w);
+					var position = child.position;
+					var rotation = child.rotation;
+					prefabpositions[j] += string.Format(CultureInfo.InvariantCulture, "{0},{1},{2}/", position.x, position.y, position.z);
+					prefabrotations[j] += string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},{3}/", rotation.x, rotation.y, rotation.z, rotation.w);
 				}
 			}
 		
@@ -672,13 +669,13 @@ public class LevelBuildGUI : MonoBehaviour
 		if(data != string.Empty)
 		{
 		
-			string[] para = data.Split('\n');
+			string[] lines = data.Split('\n');
 			
-			for(int i=0; i<para.Length/3; i++)
+			for(int i=0; i<lines.Length/3; i++)
 			{
-				prefabnames[i] = para[3*i+0];
-				prefabpositions[i] = para[3*i+1];
-				prefabrotations[i] = para[3*i+2];
+				prefabnames[i] = lines[3*i+0];
+				prefabpositions[i] = lines[3*i+1];
+				prefabrotations[i] = lines[3*i+2];
 			}
 			
 			foreach (Transform child in LO.transform) 
@@ -692,8 +689,8 @@ public class LevelBuildGUI : MonoBehaviour
 				{
 					var pos = prefabpositions[i].Split('/');
 					var rot = prefabrotations[i].Split('/');
-					var tempvar = new Vector3 ();
-					var tempvarr = new Quaternion ();
+					var position = new Vector3 ();
+					var rotation = new Quaternion ();
 					
 					if(!(PlayerPrefs.GetInt("HideS")==1 && prefabnames[i]=="Prefabs/Prop2"))
 					{
@@ -703,30 +700,30 @@ public class LevelBuildGUI : MonoBehaviour
 							{
 								var apos = pos[j].Split(',');
 								var arot = rot[j].Split(',');
-								tempvar = new Vector3 (float.Parse(apos[0], CultureInfo.InvariantCulture), float.Parse(apos[1], CultureInfo.InvariantCulture), float.Parse(apos[2], CultureInfo.InvariantCulture));
-								tempvarr = new Quaternion (float.Parse(arot[0], CultureInfo.InvariantCulture), float.Parse(arot[1], CultureInfo.InvariantCulture), float.Parse(arot[2], CultureInfo.InvariantCulture), float.Parse(arot[3], CultureInfo.InvariantCulture)) ;
+								position = new Vector3 (float.Parse(apos[0], CultureInfo.InvariantCulture), float.Parse(apos[1], CultureInfo.InvariantCulture), float.Parse(apos[2], CultureInfo.InvariantCulture));
+								rotation = new Quaternion (float.Parse(arot[0], CultureInfo.InvariantCulture), float.Parse(arot[1], CultureInfo.InvariantCulture), float.Parse(arot[2], CultureInfo.InvariantCulture), float.Parse(arot[3], CultureInfo.InvariantCulture)) ;
 								
-								GameObject tempx = (GameObject) Instantiate ( Resources.Load(prefabnames[i]) , tempvar, tempvarr);
+								GameObject instance = (GameObject) Instantiate ( Resources.Load(prefabnames[i]) , position, rotation);
 								
-						        tempx.transform.position = tempvar;
-						        tempx.transform.rotation = tempvarr;
-								tempx.transform.parent = LO.transform;
+						        instance.transform.position = position;
+						        instance.transform.rotation = rotation;
+								instance.transform.parent = LO.transform;
 								
 								if(!LevMode)
 								{
-									tempx.AddComponent("LevelBuildMover");
-									tempx.GetComponent<LevelBuildMover>().SetPrefab(prefabnames[i]);
+									instance.AddComponent("LevelBuildMover");
+									instance.GetComponent<LevelBuildMover>().SetPrefab(prefabnames[i]);
 								}
 								
 								if(suffix=="p"){
-									tempx.layer = 0;
-									foreach(Transform child2 in tempx.transform) 
+									instance.layer = 0;
+									foreach(Transform child in instance.transform) 
 									{
-										child2.gameObject.layer = 0;
+										child.gameObject.layer = 0;
 									}
-									Rigidbody tempy = (Rigidbody) tempx.AddComponent(typeof(Rigidbody));
-									tempy.constraints = RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ;
-									tempy.isKinematic = true;
+									Rigidbody body = (Rigidbody) instance.AddComponent(typeof(Rigidbody));
+									body.constraints = RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ;
+									body.isKinematic = true;
 								}
 								else
 									levelChanged = false;
