@@ -312,66 +312,66 @@ public class LevelBuildHack : MonoBehaviour {
 	//	############ CREATE ############
 	//	###########################################################
 	public 
-	void Create(string a, bool b)
+	void Create(string path, bool keepRotation)
 	{
 		levelChanged = true;
 		var mousePos = Input.mousePosition;
-		var obj = (GameObject)Instantiate(Resources.Load(a));
-		Ray ray2 = Camera.main.ScreenPointToRay(Input.mousePosition);
-        // The distance along the ray to the x = 0 plane, so GetPoint(dis2) lands on the build
+		var gameobject = (GameObject)Instantiate(Resources.Load(path));
+		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+        // The distance along the ray to the x = 0 plane, so GetPoint(xdist) lands on the build
         // plane; a camera at x = -10 looking along +x gives a distance of 10.
-        float dis2 = ray2.origin.x / Mathf.Abs(ray2.direction.x);
-		obj.AddComponent("LevelBuildMover");
+        float xdist = ray.origin.x / Mathf.Abs(ray.direction.x);
+		gameobject.AddComponent("LevelBuildMover");
 
-		if(b) obj.transform.rotation = currentRotation;
+		if(keepRotation) gameobject.transform.rotation = currentRotation;
 		
-		obj.transform.position = new Vector3(0, Camera.main.ScreenPointToRay(mousePos).GetPoint(dis2).y, Camera.main.ScreenPointToRay(mousePos).GetPoint(dis2).z);
+		gameobject.transform.position = new Vector3(0, Camera.main.ScreenPointToRay(mousePos).GetPoint(xdist).y, Camera.main.ScreenPointToRay(mousePos).GetPoint(xdist).z);
 		
-		obj.transform.parent = LOn.transform;	
+		gameobject.transform.parent = LOn.transform;	
 
 		
-		((LevelBuildMover) obj.GetComponent(typeof(LevelBuildMover))).SetPrefab(a);
+		gameobject.GetComponent<LevelBuildMover>().SetPrefab(path);
 		
 		
-		obj.SendMessage("RActivate");
+		gameobject.SendMessage("RActivate");
 		
 		
 		
-		 ((CamFollow) Camera.main.GetComponent(typeof(CamFollow))).RActivate();
+		 Camera.main.GetComponent<CamFollow>().RActivate();
 		
-		currentObject = a;
+		currentObject = path;
 		// Objects with a Rigidbody are made kinematic and moved under LOp, so physics props are
 		// saved in the "p" file and stay still while editing.
-		if(obj.GetComponent<Rigidbody>()!= null)
+		if(gameobject.GetComponent<Rigidbody>()!= null)
 		{
-			obj.GetComponent<Rigidbody>().isKinematic = true;
-			obj.transform.parent = LOp.transform;
+			gameobject.GetComponent<Rigidbody>().isKinematic = true;
+			gameobject.transform.parent = LOp.transform;
 		}
 	}
 	
 	public 
-	void Create(string a)
+	void Create(string path)
 	{
-		Create(a, false);
+		Create(path, false);
 	}
 	
 	//	###########################################################
 	//	############ CREATEB ############
 	//	###########################################################
 	public 
-	void CreateB(string a)
+	void CreateB(string path)
 	{
 		levelChanged = true;
 		var mousePos = Input.mousePosition;
-		var obj = (GameObject)Instantiate(Resources.Load(a));
-		obj.AddComponent("LevelBuildMover");
+		var gameobject = (GameObject)Instantiate(Resources.Load(path));
+		gameobject.AddComponent("LevelBuildMover");
 		
 		// Backgrounds snap to the 30-unit grid worked out above, offset by -1 in y and -5 in z,
 		// and sit at x = -5, behind the x = 0 build plane.
-		obj.transform.position = new Vector3(-5, BPosy*30-1, BPosz*30-5);
-		obj.transform.parent = LOn.transform;	
+		gameobject.transform.position = new Vector3(-5, BPosy*30-1, BPosz*30-5);
+		gameobject.transform.parent = LOn.transform;	
 	
-		((LevelBuildMover) obj.GetComponent(typeof(LevelBuildMover))).SetPrefab(a);
+		gameobject.GetComponent<LevelBuildMover>().SetPrefab(path);
 		
 	}	
 	
@@ -438,9 +438,9 @@ public class LevelBuildHack : MonoBehaviour {
 	//	#######################################################
 	
 	public 
-	void Save(string a)
+	void Save(string suffix)
 	{
-		if(a == "p")
+		if(suffix == "p")
 		{
 			LO = LOp;
 		}
@@ -451,7 +451,7 @@ public class LevelBuildHack : MonoBehaviour {
 		
 		// An empty suffix marks a save of the main layout, which resets both best-score records
 		// for the current level to 99999.
-		if(a == "")
+		if(suffix == "")
 		{
 			PlayerPrefs.SetFloat(PlayerPrefs.GetString("CurrentLevel")+"best", 99999);
 			EncryptedPlayerPrefs.SetFloat(PlayerPrefs.GetString("CurrentLevel")+"bestH", 99999);
@@ -467,46 +467,46 @@ public class LevelBuildHack : MonoBehaviour {
 			prefabrotations[i] = "";
 		}
 		
-		// j counts the distinct prefab names seen, so each slot groups every placement of one
-		// prefab; prefabnames[0..j) never holds duplicates.
-		int j = 0;
-		foreach(Transform k in LO.transform) {
+		// length counts the distinct prefab names seen, so each slot groups every placement of one
+		// prefab; prefabnames[0..length) never holds duplicates.
+		int length = 0;
+		foreach(Transform child in LO.transform) {
 			bool hasBeen = false;
-			string l = ((LevelBuildMover) k.gameObject.GetComponent(typeof(LevelBuildMover))).GetPrefab();
-			for(int m=0; m<j; m++)
+			string prefabname = child.gameObject.GetComponent<LevelBuildMover>().GetPrefab();
+			for(int j=0; j<length; j++)
 			{
-				if(l == prefabnames[m])
+				if(prefabname == prefabnames[j])
 					hasBeen = true;
 			}
 			
 			if(!hasBeen)
 			{
-				prefabnames[j] = l;
-				j++;
+				prefabnames[length] = prefabname;
+				length++;
 			}
 			
-			for(int m=0; m<j; m++)
+			for(int j=0; j<length; j++)
 			{
-				if(l == prefabnames[m])
+				if(prefabname == prefabnames[j])
 				{
-					prefabpositions[m] += string.Format(CultureInfo.InvariantCulture, "{0},{1},{2}/", k.position.x, k.position.y, k.position.z);
-					prefabrotations[m] += string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},{3}/", k.rotation.x, k.rotation.y, k.rotation.z, k.rotation.w);
+					prefabpositions[j] += string.Format(CultureInfo.InvariantCulture, "{0},{1},{2}/", child.position.x, child.position.y, child.position.z);
+					prefabrotations[j] += string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},{3}/", child.rotation.x, child.rotation.y, child.rotation.z, child.rotation.w);
 				}
 			}
 		}
 		// The suffix "p" saves the physics layer into its own file next to the regular one, such
 		// as "Levelp.txt" beside "Level.txt".
-		string filePath = Application.persistentDataPath + "/" + FileName + a + ".txt";
-		var sr = File.CreateText(filePath);
+		string filePath = Application.persistentDataPath + "/" + FileName + suffix + ".txt";
+		var writer = File.CreateText(filePath);
 		// All Asize slots are written, including empty ones, so each file always has 3*Asize
 		// lines, for example 180 when Asize is 60.
 		for(int i=0; i<Asize; i++)
 		{
-			sr.WriteLine (prefabnames[i]);
-			sr.WriteLine (prefabpositions[i]);
-			sr.WriteLine (prefabrotations[i]);
+			writer.WriteLine (prefabnames[i]);
+			writer.WriteLine (prefabpositions[i]);
+			writer.WriteLine (prefabrotations[i]);
 		}
-		sr.Close();
+		writer.Close();
 	}
 	
 	//	#######################################################
@@ -520,9 +520,9 @@ public class LevelBuildHack : MonoBehaviour {
 	}                               
 	
 	public 
-	void Load(string a, string fileName)
+	void Load(string suffix, string fileName)
 	{
-		if(a == "p")
+		if(suffix == "p")
 		{
 			LO = LOp;
 		}
@@ -538,93 +538,93 @@ public class LevelBuildHack : MonoBehaviour {
 			prefabrotations[i] = "";
 		}
 		
-		string str = "";
+		string data = "";
 		
 		// LevMode reads bundled levels only; download mode reads from persistent storage even
 		// inside LevMode.
 		if(LevMode && !downloadMode)
 		{
-			if (Resources.Load("Levels/" + fileName + a))
-				str = Resources.Load("Levels/" + fileName + a).ToString();
+			if (Resources.Load("Levels/" + fileName + suffix))
+				data = Resources.Load("Levels/" + fileName + suffix).ToString();
 		}
 		else
 		{
 			print("loadlevel");
-			if(File.Exists(Application.persistentDataPath + "/" + fileName + a + ".txt")) {
-				StreamReader reader = new StreamReader(Application.persistentDataPath + "/" + fileName + a + ".txt");
-				str = reader.ReadToEnd();
+			if(File.Exists(Application.persistentDataPath + "/" + fileName + suffix + ".txt")) {
+				StreamReader reader = new StreamReader(Application.persistentDataPath + "/" + fileName + suffix + ".txt");
+				data = reader.ReadToEnd();
 				reader.Close();
 			}
 			else {
 				// When no saved file exists, the bundled DLevel layout for the same suffix is
 				// loaded instead.
-				str = Resources.Load("Levels/" + "DLevel" + a).ToString();
+				data = Resources.Load("Levels/" + "DLevel" + suffix).ToString();
 			}
 		}
 		
-		if(str != "")
+		if(data != "")
 		{
 			// The file holds three lines per prefab slot: name, then "/"-terminated positions,
 			// then "/"-terminated rotations, matching what Save writes.
-			string[] stra = str.Split("\n"[0]);
+			string[] lines = data.Split("\n"[0]);
 			
 			// Integer division drops any trailing partial group, so a final empty line from the
 			// last WriteLine does not create a slot.
-			for (int i=0; i < stra.Length/3; i++)
+			for (int i=0; i < lines.Length/3; i++)
 				{
-					prefabnames[i] = stra[3*i];
-					prefabpositions[i] = stra[3*i+1];
-					prefabrotations[i] = stra[3*i+2];
+					prefabnames[i] = lines[3*i];
+					prefabpositions[i] = lines[3*i+1];
+					prefabrotations[i] = lines[3*i+2];
 				}
 				
 			// Existing children are destroyed only when the file text is not empty, so a missing
 			// bundled level keeps the current layout.
-			foreach (Transform k in LO.transform)
+			foreach (Transform child in LO.transform)
 			{
-				Destroy (k.gameObject);
+				Destroy (child.gameObject);
 			}
-			for(int n=0; n<Asize; n++)
+			for(int i=0; i<Asize; i++)
 			{
-				if(prefabnames[n] != null)
+				if(prefabnames[i] != null)
 				{
-					string[] posArray = prefabpositions[n].Split("/"[0]);
-					string[] rotArray = prefabrotations[n].Split("/"[0]);
+					string[] posArray = prefabpositions[i].Split("/"[0]);
+					string[] rotArray = prefabrotations[i].Split("/"[0]);
 					Vector3 p = new Vector3();
 					Quaternion r = new Quaternion();
 
 					// With HideS set to 1, every Prop2 entry is skipped on load, and in expert
 					// mode every Gate2 entry is skipped as well.
-					if(!(PlayerPrefs.GetInt("HideS") == 1 && prefabnames[n] == "Prefabs/Prop2"))
-						if(!expertMode || (expertMode && prefabnames[n] != "Prefabs/Gate2"))
-						for(int o=0; o<posArray.Length-1; o++)
+					if(!(PlayerPrefs.GetInt("HideS") == 1 && prefabnames[i] == "Prefabs/Prop2"))
+						if(!expertMode || (expertMode && prefabnames[i] != "Prefabs/Gate2"))
+						for(int j=0; j<posArray.Length-1; j++)
 						{
-							string[] terg = posArray[o].Split(","[0]);
-							string[] rerg = rotArray[o].Split(","[0]);
-							p = new Vector3(float.Parse(terg[0], CultureInfo.InvariantCulture), float.Parse(terg[1], CultureInfo.InvariantCulture), float.Parse(terg[2], CultureInfo.InvariantCulture));
+							string[] apos = posArray[j].Split(","[0]);
+							string[] arot = rotArray[j].Split(","[0]);
+							p = new Vector3(float.Parse(apos[0], CultureInfo.InvariantCulture), float.Parse(apos[1], CultureInfo.InvariantCulture), float.Parse(apos[2], CultureInfo.InvariantCulture));
 							// Rotations are stored as x,y,z,w, the same order the Quaternion
 							// constructor takes.
-							r = new Quaternion(float.Parse(rerg[0], CultureInfo.InvariantCulture), float.Parse(rerg[1], CultureInfo.InvariantCulture), float.Parse(rerg[2], CultureInfo.InvariantCulture), float.Parse(rerg[3], CultureInfo.InvariantCulture));
-							GameObject obj = (GameObject)Instantiate(Resources.Load(prefabnames[n]), p, r);
+							r = new Quaternion(float.Parse(arot[0], CultureInfo.InvariantCulture), float.Parse(arot[1], CultureInfo.InvariantCulture), float.Parse(arot[2], CultureInfo.InvariantCulture), float.Parse(arot[3], CultureInfo.InvariantCulture));
+							GameObject instance = (GameObject)Instantiate(Resources.Load(prefabnames[i]), p, r);
 							
-							obj.transform.position = p;
-							obj.transform.rotation = r;
-							obj.transform.parent = LO.transform;
+							instance.transform.position = p;
+							instance.transform.rotation = r;
+							instance.transform.parent = LO.transform;
 							
-							InfoOnObject aloo = (InfoOnObject) obj.AddComponent(typeof(InfoOnObject));
-							aloo.prefabName = prefabnames[n];
+							InfoOnObject info = (InfoOnObject) instance.AddComponent(typeof(InfoOnObject));
+							info.prefabName = prefabnames[i];
 							
 							// The "p" set is rebuilt on layer 0 with a kinematic Rigidbody held on
 							// the X plane and allowed to rotate only about X, so it stays frozen
 							// until UnFreeze runs.
-							if(a == "p"){
-							obj.layer = 0;
-							foreach (Transform k in obj.transform){
-								k.gameObject.layer = 0;
+							if(suffix == "p"){
+							instance.layer = 0;
+							foreach (Transform child in instance.transform){
+								child.gameObject.layer = 0;
 							}
 
-							Rigidbody eer = (Rigidbody) obj.AddComponent(typeof(Rigidbody));
-							eer.constraints = RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ | RigidbodyConstraints.FreezePositionX;
-							eer.isKinematic = true;
+							Rigidbody body = (Rigidbody) instance.AddComponent(typeof(Rigidbody));
+							body.constraints = RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ | RigidbodyConstraints.FreezePositionX;
+							body.isKinematic = true;
 							}
 							else
 								levelChanged = false;
