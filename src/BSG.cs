@@ -13,13 +13,10 @@ public class BSG
 	/// conversion.
 	/// </summary>
 	public BSG(object B, object S, object G) {
-		this.
-		b = (B as string) ?? (string)RuntimeServices.Coerce(B, typeof(string));
+		this.b = (B as string) ?? (string)RuntimeServices.Coerce(B, typeof(string));
 
-		this.
-		s = (S as string) ?? (string)RuntimeServices.Coerce(S, typeof(string));
+		this.s = (S as string) ?? (string)RuntimeServices.Coerce(S, typeof(string));
 
-		this.
-		g = (G as string) ?? (string)RuntimeServices.Coerce(G, typeof(string));
+		this.g = (G as string) ?? (string)RuntimeServices.Coerce(G, typeof(string));
 	}
 }
