@@ -31,7 +31,7 @@ public class RatingStars : MonoBehaviour {
 
                 // With first set, the rating is only saved locally and not reported.
                 if(!first)
-                    (Camera.main.GetComponent(typeof(LevelSharer)) as LevelSharer).StartCoroutine((Camera.main.GetComponent(typeof(LevelSharer)) as LevelSharer).UpdateRateLevel(PlayerPrefs.GetString("CurrentLevelDownload"),amount));
+                    Camera.main.GetComponent<LevelSharer>().StartCoroutine(Camera.main.GetComponent<LevelSharer>().UpdateRateLevel(PlayerPrefs.GetString("CurrentLevelDownload"),amount));
             }
         }
     }
