@@ -9,11 +9,11 @@ public class ButtonPressLevelSort : MonoBehaviour
 	
 	void Update ()
 	{	
-		Vector2 v=new Vector2(0,0);
+		Vector2 pressPos=new Vector2(0,0);
 		// Only tests on the frame the button goes down, so holding does not resend the selection.
-		if(Input.GetMouseButtonDown(0))v=Input.mousePosition;
+		if(Input.GetMouseButtonDown(0))pressPos=Input.mousePosition;
 				
-		if (guiTexture.HitTest(v))
+		if (guiTexture.HitTest(pressPos))
 		{
 			// Every sibling gets SetActive, so exactly the matching ObjectNum shows the pressed
 			// texture.
