@@ -8,7 +8,6 @@ public class DownloadMenuRating : MonoBehaviour
 	public int startNum;
 	private int currentNum;
 	public bool levelSet;
-	public DownloadMenuRating() {}
 	/// <summary>
 	/// Shows nothing until Update finds a rating for the row's slot.
 	/// </summary>
@@ -19,7 +18,7 @@ public class DownloadMenuRating : MonoBehaviour
 
 	public virtual void  Update (){
 		var yPos = transform.position.y;
-		int num;
+		int levelIndex;
 		Vector3 pos;
 
 		// Rows recycle: passing above 0.84 moves the row down 0.99 and advances nine slots, as if
@@ -46,17 +45,17 @@ public class DownloadMenuRating : MonoBehaviour
 		{
 			// Slots map through filtered to a level index, so currentNum must stay within
 			// filtered's bounds.
-			num = ((LevelSharer)Camera.main.GetComponent(typeof(LevelSharer))).filtered[currentNum];
+			levelIndex = Camera.main.GetComponent<LevelSharer>().filtered[currentNum];
 			// Only ratings longer than one character are shown, formatted to two decimals, e.g.
 			// "3.456" shows "3.46".
-			if((((LevelSharer)Camera.main.GetComponent(typeof(LevelSharer))).levelRatings[num].Length) > 1)
+			if((Camera.main.GetComponent<LevelSharer>().levelRatings[levelIndex].Length) > 1)
 			{
-				guiText.text = float.Parse(((LevelSharer)Camera.main.GetComponent(typeof(LevelSharer))).levelRatings[num], CultureInfo.InvariantCulture).ToString("F2");
+				guiText.text = float.Parse(Camera.main.GetComponent<LevelSharer>().levelRatings[levelIndex], CultureInfo.InvariantCulture).ToString("F2");
 				levelSet = true;
 			}
 			// Past the end of a complete list: an "N" slot, or a slot that the filter maps to no level (999).
-			else if((((LevelSharer)(Camera.main.GetComponent(typeof(LevelSharer)))).levelRatings[currentNum] == "N")
-				|| ((num == 999) && !((LevelSharer)(Camera.main.GetComponent(typeof(LevelSharer)))).moreLevels))
+			else if((Camera.main.GetComponent<LevelSharer>().levelRatings[currentNum] == "N")
+				|| ((levelIndex == 999) && !Camera.main.GetComponent<LevelSharer>().moreLevels))
 			{
 				guiText.text = string.Empty;
 			}

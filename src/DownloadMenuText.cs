@@ -15,7 +15,6 @@ public class DownloadMenuText : MonoBehaviour
 	public Vector2 touchLPos;
 	public Touch touch1;
 	public bool levelSet;
-	public DownloadMenuText() {}
 	public virtual void  Start (){
 		currentNum = startNum;
 		guiText.text = ("Loading Level " + currentNum) + "...";
@@ -26,7 +25,7 @@ public class DownloadMenuText : MonoBehaviour
 	/// </summary>
 	public virtual void  Update (){
 		var yPos = transform.position.y;
-		int num;
+		int levelIndex;
 		Vector3 pos;
 
 		// Thresholds differ slightly from DownloadMenuRating's (0.85 and -0.14 against 0.84 and
@@ -53,16 +52,16 @@ public class DownloadMenuText : MonoBehaviour
 		if(((yPos < 0.85F)
 			&& (yPos >= 0.74F)))
 		{
-			((LevelSharer)(Camera.main.GetComponent(typeof(LevelSharer)))).currentLevel = currentNum;
-			((LevelSharer)(Camera.main.GetComponent(typeof(LevelSharer)))).currentLevelMenu = startNum;
+			Camera.main.GetComponent<LevelSharer>().currentLevel = currentNum;
+			Camera.main.GetComponent<LevelSharer>().currentLevelMenu = startNum;
 		}
 		if(!(levelSet))
 		{
-			num = ((LevelSharer)(Camera.main.GetComponent(typeof(LevelSharer)))).filtered[currentNum];
+			levelIndex = Camera.main.GetComponent<LevelSharer>().filtered[currentNum];
 			// Names of two characters or fewer are treated as not yet loaded.
-			if((((LevelSharer)(Camera.main.GetComponent(typeof(LevelSharer)))).levelNames[num].Length) > 2)
+			if((Camera.main.GetComponent<LevelSharer>().levelNames[levelIndex].Length) > 2)
 			{
-				guiText.text = ((LevelSharer)(Camera.main.GetComponent(typeof(LevelSharer)))).levelNames[num];
+				guiText.text = Camera.main.GetComponent<LevelSharer>().levelNames[levelIndex];
 				levelSet = true;
 				// Placeholder search messages stay unset so they cannot be tapped to load a level.
 				if(((guiText.text == "Enter Search Here") || (guiText.text == "No Results Found")))
@@ -71,8 +70,8 @@ public class DownloadMenuText : MonoBehaviour
 				}
 			}
 			// Past the end of a complete list: an "N" slot, or a slot that the filter maps to no level (999).
-			else if((((LevelSharer)(Camera.main.GetComponent(typeof(LevelSharer)))).levelNames[currentNum] == "N")
-				|| ((num == 999) && !((LevelSharer)(Camera.main.GetComponent(typeof(LevelSharer)))).moreLevels))
+			else if((Camera.main.GetComponent<LevelSharer>().levelNames[currentNum] == "N")
+				|| ((levelIndex == 999) && !Camera.main.GetComponent<LevelSharer>().moreLevels))
 			{
 				guiText.text = string.Empty;
 			}
@@ -84,15 +83,15 @@ public class DownloadMenuText : MonoBehaviour
 			&& guiText.HitTest(touchLPos)))
 		{
 			Debug.Log(("Sending Level " + guiText.text));
-			((LevelSharer)(Camera.main.GetComponent(typeof(LevelSharer)))).StartCoroutine(((LevelSharer)(Camera.main.GetComponent(typeof(LevelSharer)))).setLevelDetails(guiText.text, currentNum));
+			Camera.main.GetComponent<LevelSharer>().StartCoroutine(Camera.main.GetComponent<LevelSharer>().setLevelDetails(guiText.text, currentNum));
 		}
 		// Same action for a selection made through the highlighter object.
 		if(((levelSet
-			&& ((XperiaDownloadMenu)((GameObject.Find("XperiaHighlighter")).GetComponent(typeof(XperiaDownloadMenu)))).xTap)
-			&& guiText.HitTest(((XperiaDownloadMenu)((GameObject.Find("XperiaHighlighter")).GetComponent(typeof(XperiaDownloadMenu)))).xPos)))
+			&& (GameObject.Find("XperiaHighlighter")).GetComponent<XperiaDownloadMenu>().xTap)
+			&& guiText.HitTest((GameObject.Find("XperiaHighlighter")).GetComponent<XperiaDownloadMenu>().xPos)))
 		{
 			Debug.Log(("Sending Level " + guiText.text));
-			((LevelSharer)(Camera.main.GetComponent(typeof(LevelSharer)))).StartCoroutine(((LevelSharer)(Camera.main.GetComponent(typeof(LevelSharer)))).setLevelDetails(guiText.text, currentNum));
+			Camera.main.GetComponent<LevelSharer>().StartCoroutine(Camera.main.GetComponent<LevelSharer>().setLevelDetails(guiText.text, currentNum));
 		}
 	}
 
