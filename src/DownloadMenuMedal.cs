@@ -17,9 +17,8 @@ public class DownloadMenuMedal : MonoBehaviour
 	void Start ()
 	{
 		currentNum=startNum;
-		var _0 = 0;
 		var GTCol = guiTexture.color;
-		GTCol.a = _0;
+		GTCol.a = 0;
 		guiTexture.color=GTCol;
 	}
 	
@@ -30,40 +29,35 @@ public class DownloadMenuMedal : MonoBehaviour
 		// which resets the medal.
 		if(tY>0.85f)
 		{
-			var _tY99 = tY-0.99f;
-			var _TP = transform.position;
-			_TP.y = _tY99;
-			transform.position=_TP;
+			var pos = transform.position;
+			pos.y = tY-0.99f;
+			transform.position=pos;
 			currentNum+=9;
-			var _0w = 0;
 			var GTCol = guiTexture.color;
-			GTCol.a = _0w;
+			GTCol.a = 0;
 			guiTexture.color=GTCol;
 			levelSet=false;
 		}
 		if(tY<=-0.14f)
 		{
-			var _tY99 = tY+0.99f;
-			var _TP = transform.position;
-			_TP.y = _tY99;
-			transform.position=_TP;
+			var pos = transform.position;
+			pos.y = tY+0.99f;
+			transform.position=pos;
 			currentNum-=9;
-			var _0w = 0;
 			var GTCol = guiTexture.color;
-			GTCol.a = _0w;
+			GTCol.a = 0;
 			guiTexture.color=GTCol;
 			levelSet=false;
 		}
 		if(!levelSet )
 		{
 			// currentNum indexes the filtered list, which maps to an index into levelNames.
-			var num=((LevelSharer)Camera.main.GetComponent("LevelSharer")).filtered[currentNum];
-			if(((LevelSharer)Camera.main.GetComponent("LevelSharer")).levelNames[num].Length>1)
+			var levelIndex=((LevelSharer)Camera.main.GetComponent("LevelSharer")).filtered[currentNum];
+			if(((LevelSharer)Camera.main.GetComponent("LevelSharer")).levelNames[levelIndex].Length>1)
 			{
-			var medal=PlayerPrefs.GetInt("Download_"+(((LevelSharer)Camera.main.GetComponent("LevelSharer")).levelNames[num])+"Medal");
-			var _05 = 0.5f;
+			var medal=PlayerPrefs.GetInt("Download_"+(((LevelSharer)Camera.main.GetComponent("LevelSharer")).levelNames[levelIndex])+"Medal");
 			var GTCol = guiTexture.color;
-			GTCol.a = _05;
+			GTCol.a = 0.5f;
 			guiTexture.color=GTCol;
 				// Medal -1 shows a tick, 1 to 3 bronze to gold, 0 hides it; other values keep the
 				// previous texture.
@@ -73,9 +67,8 @@ public class DownloadMenuMedal : MonoBehaviour
 				if(medal==3)guiTexture.texture=goldT;
 				if(medal==0)
 				{
-					var _0w = 0;
 					var GTColor = guiTexture.color;
-					GTColor.a = _0w;
+					GTColor.a = 0;
 					guiTexture.color=GTColor;
 				}
 			// Set only for real levels, so placeholder slots are rechecked each frame.
@@ -83,11 +76,10 @@ public class DownloadMenuMedal : MonoBehaviour
 			}
 			// Past the end of a complete list: an "N" slot, or a slot that the filter maps to no level (999).
 			else if(((LevelSharer)Camera.main.GetComponent("LevelSharer")).levelRatings[currentNum]=="N"
-				|| (num==999 && !((LevelSharer)Camera.main.GetComponent("LevelSharer")).moreLevels))
+				|| (levelIndex==999 && !((LevelSharer)Camera.main.GetComponent("LevelSharer")).moreLevels))
 			{
-				var _0 = 0;
 				var GTCol = guiTexture.color;
-				GTCol.a = _0;
+				GTCol.a = 0;
 				guiTexture.color=GTCol;
 			}
 		}
@@ -98,9 +90,8 @@ public class DownloadMenuMedal : MonoBehaviour
 	/// </summary>
 	void ResetMenuToUnset()
 	{
-		var _0 = 0;
 		var GTCol = guiTexture.color;
-		GTCol.a = _0;
+		GTCol.a = 0;
 		guiTexture.color=GTCol;
 		levelSet=false;
 	}
