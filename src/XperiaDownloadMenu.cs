@@ -26,16 +26,14 @@ public class XperiaDownloadMenu : MonoBehaviour {
 	public void Update () {								
 		// While the gamepad is closed the highlight is kept fully transparent and no input is
 		// read.
-		if((GameObject.Find("Xperia").GetComponent(typeof(Xperia)) as Xperia).XperiaOn==false)
-		{	float ia;	var tempColor = guiTexture.color;
-			ia = 0;
-			tempColor.a = ia;
+		if(GameObject.Find("Xperia").GetComponent<Xperia>().XperiaOn==false)
+		{	var tempColor = guiTexture.color;
+			tempColor.a = 0;
 			guiTexture.color = tempColor;}
 		else
 		{
-	float ia;var tempColor = guiTexture.color;
-		ia = 0.0627f;
-		tempColor.a = ia;
+	var tempColor = guiTexture.color;
+		tempColor.a = 0.0627f;
 		guiTexture.color = tempColor;
 
 		if(Input.GetKeyDown("right") || Input2.mRight)
@@ -58,26 +56,23 @@ public class XperiaDownloadMenu : MonoBehaviour {
 			column = 0;
 		if(column>1)
 			column = 1;
-	float ib;var temp1 = transform.localPosition;
+	var localPos = transform.localPosition;
 		// Each row is 0.11 lower in viewport units, so row 3 sits at 0.75 - 0.33 = 0.42.
-		ib = 0.75f-0.11f*row;
-		temp1.y = ib;
-		transform.localPosition = temp1;
+		localPos.y = 0.75f-0.11f*row;
+		transform.localPosition = localPos;
 		// Past the top or bottom edge the whole DownloadMenu shifts one row step (0.11) to bring
 		// the highlight back into view.
 		if(transform.position.y>0.75f)
 		{
-	float ic;var temp2 = GameObject.Find("DownloadMenu").transform.position;
-			ic = GameObject.Find("DownloadMenu").transform.position.y-0.11f;
-			temp2.y = ic;
-			GameObject.Find("DownloadMenu").transform.position = temp2;
+	var menuPos = GameObject.Find("DownloadMenu").transform.position;
+			menuPos.y = GameObject.Find("DownloadMenu").transform.position.y-0.11f;
+			GameObject.Find("DownloadMenu").transform.position = menuPos;
 		}
 		if(transform.position.y<0.09f)
 		{
-	float id;var temp3 = GameObject.Find("DownloadMenu").transform.position;
-			id = GameObject.Find("DownloadMenu").transform.position.y+0.11f;
-			temp3.y = id;
-			GameObject.Find("DownloadMenu").transform.position = temp3;
+	var menuPos = GameObject.Find("DownloadMenu").transform.position;
+			menuPos.y = GameObject.Find("DownloadMenu").transform.position.y+0.11f;
+			GameObject.Find("DownloadMenu").transform.position = menuPos;
 		}
 		pos = new Vector2(0,0);
 		// Hit point in pixels at the left edge of the highlight's row; column 1 replaces it with
@@ -87,10 +82,9 @@ public class XperiaDownloadMenu : MonoBehaviour {
 		if(column == 1)
 		{
 			pos = new Vector2(0.75f*w, 0.267f*h);
-	float ie;var tempColor1 = guiTexture.color;
-			ie = 0;
-			tempColor1.a = ie;
-			guiTexture.color = tempColor1;
+	var hiddenColor = guiTexture.color;
+			hiddenColor.a = 0;
+			guiTexture.color = hiddenColor;
 		}
 		TouchDetect();
 		if(touchUp)
@@ -111,11 +105,10 @@ public class XperiaDownloadMenu : MonoBehaviour {
 				if(GameObject.Find ("Level Name"))
 					if(GameObject.Find("LoadingLevel").guiTexture.color.a == 0)
 				{
-	float ig;var tempColor2 = GameObject.Find("LoadingLevel").guiTexture.color;
-					ig = 0.5f;
-					tempColor2.a = ig;
-					GameObject.Find("LoadingLevel").guiTexture.color = tempColor2;
-					(Camera.main.GetComponent(typeof(LevelSharer)) as LevelSharer).StartCoroutine((Camera.main.GetComponent(typeof(LevelSharer)) as LevelSharer).downloadAndRun(
+	var loadingColor = GameObject.Find("LoadingLevel").guiTexture.color;
+					loadingColor.a = 0.5f;
+					GameObject.Find("LoadingLevel").guiTexture.color = loadingColor;
+					Camera.main.GetComponent<LevelSharer>().StartCoroutine(Camera.main.GetComponent<LevelSharer>().downloadAndRun(
 						GameObject.Find("Level Name").guiText.text));
 					column = 0;
 				}
@@ -136,7 +129,7 @@ public class XperiaDownloadMenu : MonoBehaviour {
 			{
 				oNum++;
 				GameObject.Find("Buttons").BroadcastMessage("SetActive", oNum);
-				(Camera.main.GetComponent(typeof(LevelSharer)) as LevelSharer).SelectMode(oNum);
+				Camera.main.GetComponent<LevelSharer>().SelectMode(oNum);
 			}
 		}
 		if(Input.GetKeyDown(KeyCode.LeftShift) || Input2.mLTPress)
@@ -145,7 +138,7 @@ public class XperiaDownloadMenu : MonoBehaviour {
 			{
 				oNum--;
 				GameObject.Find("Buttons").BroadcastMessage("SetActive", oNum);
-				(Camera.main.GetComponent(typeof(LevelSharer)) as LevelSharer).SelectMode(oNum);
+				Camera.main.GetComponent<LevelSharer>().SelectMode(oNum);
 			}
 		}
 		
