@@ -31,7 +31,7 @@ public class UploadScores : MonoBehaviour {
 		FileSave = string.Empty;
 		FileSave = (FileSave + AddEFloat("ExpertbestH"));
 		var 
-		i = (int)(0);
+		i = 0;
 		while((i < 46)) {
 			if(!(PlayerPrefs.GetFloat(("Level" + i.ToString() + "bestH")) <= 0)) {
 				FileSave = (FileSave + AddEFloat(("Level" + i.ToString() + "bestH")));
@@ -40,20 +40,20 @@ public class UploadScores : MonoBehaviour {
 			i++;
 		}
 		var 
-		hs_get = new WWW(getRD100Url);
-		yield return hs_get;
-		if(!string.IsNullOrEmpty(hs_get.error)) print(("There was an error getting the Levels: " + hs_get.error)); else {
+		levels_get = new WWW(getRD100Url);
+		yield return levels_get;
+		if(!string.IsNullOrEmpty(levels_get.error)) print(("There was an error getting the Levels: " + levels_get.error)); else {
 			var 
-			levelNames2 = hs_get.text.Split(new char[]{"/"[0]});
+			levelEntries = levels_get.text.Split(new char[]{"/"[0]});
 			var 
-			j = (int)(0);
-			while((j < (levelNames2.Length - 1))) {
+			j = 0;
+			while((j < (levelEntries.Length - 1))) {
 				var 
-				tempLN = levelNames2[j].Split(new char[]{"?"[0]});
-				if(!(PlayerPrefs.GetFloat(("Download_" + tempLN[0] + "bestH")) <= 0)) {
-					FileSave = (FileSave + AddEFloat(("Download_" + tempLN[0] + "bestH")));
-					FileSave = (FileSave + AddInt(("Download_" + tempLN[0] + "Medal")));
-					FileSave = (FileSave + AddInt(("Download_" + tempLN[0] + "_Rating")));
+				entryParts = levelEntries[j].Split(new char[]{"?"[0]});
+				if(!(PlayerPrefs.GetFloat(("Download_" + entryParts[0] + "bestH")) <= 0)) {
+					FileSave = (FileSave + AddEFloat(("Download_" + entryParts[0] + "bestH")));
+					FileSave = (FileSave + AddInt(("Download_" + entryParts[0] + "Medal")));
+					FileSave = (FileSave + AddInt(("Download_" + entryParts[0] + "_Rating")));
 				}
 				j++;
 			}
@@ -71,13 +71,13 @@ public class UploadScores : MonoBehaviour {
 		var 
 		upload_url = uploadSUrl + "&aid=" + aid + "&hash=" + hash;
 		var 
-		download = new WWW(upload_url, form);
-		yield return download;
-		if(!string.IsNullOrEmpty(download.error)) print(("Error submitting Level: " + download.error)); else {
-			print(("data was successfully posted!" + download.text));
+		upload = new WWW(upload_url, form);
+		yield return upload;
+		if(!string.IsNullOrEmpty(upload.error)) print(("Error submitting Level: " + upload.error)); else {
+			print(("data was successfully posted!" + upload.text));
 			var 
-			downText = download.text.Split(new char[]{"?"[0]});
-			if((downText[1] == "true")) {
+			replyText = upload.text.Split(new char[]{"?"[0]});
+			if((replyText[1] == "true")) {
 				print("Level Uploaded Successfully.");
 				gui1.text = "Upload";
 				gui2.text = "Successful.";
