@@ -295,9 +295,8 @@ return Md5Script.Md5Sum(pass+"PASSWORD_SALT_PLACEHOLDER");
 
 public void pressDifButton(int difNum) {
 		D1[difNum] = !D1[difNum];
-		float a = 0.51f;
 		var ok = GameObject.Find("BD"+difNum).guiTexture.color;
-        ok.b = a;
+        ok.b = 0.51f;
         GameObject.Find("BD"+difNum).guiTexture.color = ok;
 		
 		if (D1[difNum]==false){
@@ -305,9 +304,8 @@ public void pressDifButton(int difNum) {
 		}
 		levelDifFilter();
 		
-		int bobpos = 0;
 	    var curPos = GameObject.Find("DownloadMenu").transform.position;
-		curPos.y = bobpos;
+		curPos.y = 0;
 		GameObject.Find("DownloadMenu").transform.position = curPos;
 		
 		slidePos = 0;
@@ -414,9 +412,8 @@ public void SelectMode(int dMode) {
 		currentMode = dMode;
 		levelDifFilter();
 		
-		int bobpos = 0;
 	    var curPos = GameObject.Find("DownloadMenu").transform.position;
-		curPos.y = bobpos;
+		curPos.y = 0;
 		GameObject.Find("DownloadMenu").transform.position = curPos;
 		
 		slidePos = 0;
@@ -437,9 +434,8 @@ public void SelectMode(int dMode) {
 			moreLevels = false;
 			filtered[1] = 1;
 			
-			int bobpos2 = 0;
 	     	var curPos2 = GameObject.Find("DownloadMenu").transform.position;
-			curPos2.y = bobpos2;
+			curPos2.y = 0;
 			GameObject.Find("DownloadMenu").transform.position = curPos2;
 			
 			slidePos = 0;
@@ -981,9 +977,8 @@ public IEnumerator DoSearch(string search)
 				filtered[1] = 1;
 			}
 				
-			int bobpos = 0;
 		    var curPos = GameObject.Find("DownloadMenu").transform.position;
-			curPos.y = bobpos;
+			curPos.y = 0;
 			GameObject.Find("DownloadMenu").transform.position = curPos;
 			GameObject.Find("DownloadMenu").BroadcastMessage("ResetMenuToUnset");
 			}
@@ -1205,9 +1200,8 @@ public void SlideMenu(){
 	}
 	
 	if (GameObject.Find("DownloadMenu").transform.position.y <= 0){
-		var bobtop = 0;
 		var tTop = GameObject.Find("DownloadMenu").transform.position;
-		tTop.y = bobtop;
+		tTop.y = 0;
 		GameObject.Find("DownloadMenu").transform.position = tTop;
 	}
 	}
@@ -1244,9 +1238,8 @@ public void SlideMenu(){
 	}
 	
 	if (GameObject.Find("DownloadMenu").transform.position.y <= 0){
-		var bobtop2 = 0;
 		var tTop2 = GameObject.Find("DownloadMenu").transform.position;
-		tTop2.y = bobtop2;
+		tTop2.y = 0;
 		GameObject.Find("DownloadMenu").transform.position = tTop2;
 	}
 		
