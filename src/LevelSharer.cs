@@ -168,11 +168,11 @@ public void Update (){
 					}
 				}
 			}
-			var m_Pos = touchLPos;
+			var pos = touchLPos;
 			if (registerOn == true){
 				if (touchTap == true){
 					if (GameObject.Find("Cancel")){
-						if (GameObject.Find("Cancel").guiTexture.HitTest(m_Pos)){
+						if (GameObject.Find("Cancel").guiTexture.HitTest(pos)){
 							GameObject.Find("ShareOff").SetActiveRecursively(false);
 							ShareOn = false;
 							UploadFailed = false;
@@ -181,7 +181,7 @@ public void Update (){
 						}
 					}
 					if (GameObject.Find("Submit")){
-						if (GameObject.Find("Submit").guiTexture.HitTest(m_Pos)){
+						if (GameObject.Find("Submit").guiTexture.HitTest(pos)){
 							if (canSubmit == true){
 								StartCoroutine(sendRegistration());
 							}
@@ -192,7 +192,7 @@ public void Update (){
 			if (uploadOn == true){
 				if (touchTap == true){
 					if (GameObject.Find("Cancel")){
-						if (GameObject.Find("Cancel").guiTexture.HitTest(m_Pos)){
+						if (GameObject.Find("Cancel").guiTexture.HitTest(pos)){
 							GameObject.Find("ShareOff").SetActiveRecursively(false);
 							ShareOn = false;
 							UploadFailed = false;
@@ -202,7 +202,7 @@ public void Update (){
 						}
 					}
 					if (GameObject.Find("Submit")){
-						if (GameObject.Find("Submit").guiTexture.HitTest(m_Pos)){
+						if (GameObject.Find("Submit").guiTexture.HitTest(pos)){
 							if (canSubmit == true){
 								submitting = true;
 								StartCoroutine(sendLevel());
@@ -295,9 +295,9 @@ return Md5Script.Md5Sum(pass+"PASSWORD_SALT_PLACEHOLDER");
 
 public void pressDifButton(int difNum) {
 		D1[difNum] = !D1[difNum];
-		var ok = GameObject.Find("BD"+difNum).guiTexture.color;
-        ok.b = 0.51f;
-        GameObject.Find("BD"+difNum).guiTexture.color = ok;
+		var buttonColor = GameObject.Find("BD"+difNum).guiTexture.color;
+        buttonColor.b = 0.51f;
+        GameObject.Find("BD"+difNum).guiTexture.color = buttonColor;
 		
 		if (D1[difNum]==false){
 		GameObject.Find("BD"+difNum).guiTexture.color = Color.gray;
@@ -434,9 +434,9 @@ public void SelectMode(int dMode) {
 			moreLevels = false;
 			filtered[1] = 1;
 			
-	     	var curPos2 = GameObject.Find("DownloadMenu").transform.position;
-			curPos2.y = 0;
-			GameObject.Find("DownloadMenu").transform.position = curPos2;
+	     	var curPos = GameObject.Find("DownloadMenu").transform.position;
+			curPos.y = 0;
+			GameObject.Find("DownloadMenu").transform.position = curPos;
 			
 			slidePos = 0;
 			
@@ -504,23 +504,23 @@ public IEnumerator checkVersion() {
 		
 		string ver = "f1.3.5";
 		var hash = Md5Script.Md5Sum(ver + secretKey );
-		var checkID_url = checkVersionUrl + "version=" + ver + "&hash=" + hash;
-		WWW id_post = new WWW(checkID_url);
-		yield return id_post; // Wait until the download is done
-		if(!string.IsNullOrEmpty(id_post.error)) {
-			Debug.Log("There was an error getting the version number: " + id_post.error);
+		var checkVersion_url = checkVersionUrl + "version=" + ver + "&hash=" + hash;
+		WWW version_post = new WWW(checkVersion_url);
+		yield return version_post; // Wait until the download is done
+		if(!string.IsNullOrEmpty(version_post.error)) {
+			Debug.Log("There was an error getting the version number: " + version_post.error);
 		} else {
-			string[] idText = id_post.text.Split("/"[0]);
+			string[] versionText = version_post.text.Split("/"[0]);
 			
-			if (idText[0] == "true"){
-				Debug.Log("Version:" + idText[1]);
+			if (versionText[0] == "true"){
+				Debug.Log("Version:" + versionText[1]);
 				versionGood = true;
 				cantConnect = false;
 			} else {
-				if (idText[0] == "false"){
+				if (versionText[0] == "false"){
 					cantConnect = false;
 				}
-				Debug.Log(id_post.text);
+				Debug.Log(version_post.text);
 			}
 		}
 		
@@ -601,21 +601,21 @@ public IEnumerator sendRegistration(){
 		float aid = EncryptedPlayerPrefs.GetFloat("aid",-1);
 		var hash = Md5Script.Md5Sum(tid + wantedUsername + aid + email + secretKey );
 		var register_url = registerUrl + "tid=" + tid + "&username2=" + System.Uri.EscapeDataString(wantedUsername) + "&aid=" + aid + "&email=" + System.Uri.EscapeDataString(email) + "&hash=" + hash;
-		WWW id_post = new WWW(register_url);
-		yield return id_post; // Wait until the download is done
-		if(!string.IsNullOrEmpty(id_post.error)) {
-			Debug.Log("There was an error registering the account: " + id_post.error);
+		WWW register_post = new WWW(register_url);
+		yield return register_post; // Wait until the download is done
+		if(!string.IsNullOrEmpty(register_post.error)) {
+			Debug.Log("There was an error registering the account: " + register_post.error);
 		} else {
-			string[] idText = id_post.text.Split("/"[0]);
-			if (idText[0] == "true"){
-				username = idText[1];
+			string[] registerText = register_post.text.Split("/"[0]);
+			if (registerText[0] == "true"){
+				username = registerText[1];
 				Debug.Log("Registered user:" + username);
 				EncryptedPlayerPrefs.SetString("tid",tid);
 				registerOn = false;
 				readyToUpload();
 			} else {
-				Debug.Log(id_post.text);
-				GameObject.Find("ErrorMessage").guiText.text = idText[1] + " taken, please select a different username.";
+				Debug.Log(register_post.text);
+				GameObject.Find("ErrorMessage").guiText.text = registerText[1] + " taken, please select a different username.";
 									
 			}
 		}
@@ -645,14 +645,14 @@ public IEnumerator sendLevelFile(){
 	form.AddField("name", "test"+".txt");
 	form.AddBinaryData("file",System.Text.Encoding.UTF8.GetBytes(bigFC), levelName+".txt", "text/plain");
 
-	var download = new WWW(uploadFUrl, form);
-	yield return download;    
-	if(!string.IsNullOrEmpty(download.error)) {
-		print( "Error submitting Level: " + download.error );
+	var upload = new WWW(uploadFUrl, form);
+	yield return upload;    
+	if(!string.IsNullOrEmpty(upload.error)) {
+		print( "Error submitting Level: " + upload.error );
 	} else {
-		print( "data was successfully posted!" + download.text);
-		string[] downText = download.text.Split("?"[0]);
-			if (downText[1] == "true"){
+		print( "data was successfully posted!" + upload.text);
+		string[] replyText = upload.text.Split("?"[0]);
+			if (replyText[1] == "true"){
 				fileUploaded = true;
 				uploadOn = false;
 				GameObject.Find("UploadPanel").SetActiveRecursively(false);
@@ -670,19 +670,19 @@ public IEnumerator sendLevelStats() {
 		var hash = Md5Script.Md5Sum(levelName + aid + bronze + silver + gold + secretKey );
 		var upload_url = uploadUrl + "levelName=" + levelName + "&aid=" + aid + "&username=" + username + "&bronze=" + bronze + "&silver=" + silver + "&gold=" + gold + "&hash=" + hash;
 		levelStatsSuccess = false;
-		WWW id_post = new WWW(upload_url);
-		yield return id_post; // Wait until the download is done
-		if(!string.IsNullOrEmpty(id_post.error)) {
-			Debug.Log("There was an error Uploading: " + id_post.error);
+		WWW stats_post = new WWW(upload_url);
+		yield return stats_post; // Wait until the download is done
+		if(!string.IsNullOrEmpty(stats_post.error)) {
+			Debug.Log("There was an error Uploading: " + stats_post.error);
 		} else {
-			string[] idText = id_post.text.Split("/"[0]);
-			if (idText[0] == "true"){
-				Debug.Log("Level Stats Uploaded:" + idText[1]);
+			string[] statsText = stats_post.text.Split("/"[0]);
+			if (statsText[0] == "true"){
+				Debug.Log("Level Stats Uploaded:" + statsText[1]);
 				levelStatsSuccess = true;
 			} else {
-				Debug.Log(id_post.text);
-				if (idText[0] == "false"){
-					GameObject.Find("ErrorMessage").guiText.text = idText[1] + " taken, please select a different Level Name.";								
+				Debug.Log(stats_post.text);
+				if (statsText[0] == "false"){
+					GameObject.Find("ErrorMessage").guiText.text = statsText[1] + " taken, please select a different Level Name.";								
 				}
 				levelStatsSuccess = false;
 			}
@@ -740,17 +740,17 @@ public void TouchDetect(){
 public void CreateFileToUpload(){
 	Debug.Log("Create Upload");
 	//Read File to String
-	var fileString = "LevelSave"+PlayerPrefs.GetInt("BLevel");
+	var saveName = "LevelSave"+PlayerPrefs.GetInt("BLevel");
 	
-	StreamReader SReader = new StreamReader((Application.persistentDataPath + "/" + fileString + ".txt")); 
-	string file2 = SReader.ReadToEnd();
+	StreamReader SReader = new StreamReader((Application.persistentDataPath + "/" + saveName + ".txt")); 
+	string mainText = SReader.ReadToEnd();
 	SReader.Close();
 	
-	StreamReader SReaderp = new StreamReader((Application.persistentDataPath + "/" + fileString + "p.txt")); 
-	string file1 = SReaderp.ReadToEnd();
+	StreamReader SReaderp = new StreamReader((Application.persistentDataPath + "/" + saveName + "p.txt")); 
+	string pText = SReaderp.ReadToEnd();
 	SReaderp.Close();
 	
-	bigFC = file2 + "?" + file1;
+	bigFC = mainText + "?" + pText;
 	
 	//createFile
 	var newFileToUpload = Application.persistentDataPath + "/" + "Upload" + ".txt";
@@ -769,11 +769,11 @@ public void LoadDownloadedLevel(string level){
 	//only use in Download Mode
 		//Save file:
 
-		string[] textToSave = level.Split("?"[0]);
+		string[] levelParts = level.Split("?"[0]);
 			
 		var pathP = Application.persistentDataPath + "/" + "Download" +"p"+ ".txt";
 		StreamWriter streamWriter = File.CreateText(pathP);
-		streamWriter.WriteLine(textToSave[1]);
+		streamWriter.WriteLine(levelParts[1]);
 		streamWriter.Close();
 		
 		string ends = "";
@@ -788,10 +788,10 @@ public void LoadDownloadedLevel(string level){
 			prefabrotations[i] =  "";
 			}
 		
-		string textToSave2 = textToSave[0];
+		string prefabText = levelParts[0];
 		
-		if (textToSave2 != ""){
-		string[] lines = textToSave2.Split("\n"[0]);
+		if (prefabText != ""){
+		string[] lines = prefabText.Split("\n"[0]);
 		for (var i = 0; i < lines.Length/3; i++) {
 			prefabnames[i] =  lines[0+(3*i)];
 			prefabpositions[i] =  lines[1+(3*i)];
@@ -801,8 +801,8 @@ public void LoadDownloadedLevel(string level){
 		
 		
 	    //destroy old level
-	    foreach (Transform form in LO.transform) {
-			  Destroy(form.gameObject);
+	    foreach (Transform child in LO.transform) {
+			  Destroy(child.gameObject);
 		}
 		//Create New Level
 			 for (var i = 0; i < Asize; i++) {
@@ -844,31 +844,31 @@ public IEnumerator setDownloadMenu() {
 	{
 		gettingMenu = true;
 		int levelMany = ((levelLoaded) / 20) + 1;
-		var hs_get = new WWW(getDownloadUrl + "startLevel=" + levelLoaded.ToString() + "&levelMany=" + levelMany);
-		yield return hs_get;
+		var levels_get = new WWW(getDownloadUrl + "startLevel=" + levelLoaded.ToString() + "&levelMany=" + levelMany);
+		yield return levels_get;
 		
-		if(!string.IsNullOrEmpty(hs_get.error)) {
-			print("There was an error getting the Levels: " + hs_get.error);
+		if(!string.IsNullOrEmpty(levels_get.error)) {
+			print("There was an error getting the Levels: " + levels_get.error);
 		} else {
-			string[] levelNames2 = hs_get.text.Split("/"[0]);
-			for (var i = 0; i < levelNames2.Length - 1; i++) {
-				string[] tempLN = levelNames2[i].Split("?"[0]);
+			string[] levelEntries = levels_get.text.Split("/"[0]);
+			for (var i = 0; i < levelEntries.Length - 1; i++) {
+				string[] entryParts = levelEntries[i].Split("?"[0]);
 				
 				var level = i + levelLoaded;
 				
-				levelNames[level] = tempLN[0];
+				levelNames[level] = entryParts[0];
 				
-				if (tempLN[1].Length == 1)
-					tempLN[1] = tempLN[1] + ".00";
-				if (tempLN[1].Length == 3)
-					tempLN[1] = tempLN[1] + "0";
+				if (entryParts[1].Length == 1)
+					entryParts[1] = entryParts[1] + ".00";
+				if (entryParts[1].Length == 3)
+					entryParts[1] = entryParts[1] + "0";
 				
-				levelRatings[level] = tempLN[1];
-				LevelDetails[level] = new LDetails( "", tempLN[2], "", "", "", tempLN[3] );
+				levelRatings[level] = entryParts[1];
+				LevelDetails[level] = new LDetails( "", entryParts[2], "", "", "", entryParts[3] );
 
 			}
-				if (levelNames2.Length - 1 < 20){
-					for (var i2 = levelNames2.Length - 1 ; i2 < 30; i2++) {
+				if (levelEntries.Length - 1 < 20){
+					for (var i2 = levelEntries.Length - 1 ; i2 < 30; i2++) {
 						var level = i2 + levelLoaded;
 						
 						levelNames[level] = "N";
@@ -877,7 +877,7 @@ public IEnumerator setDownloadMenu() {
 					moreLevels = false;
 				}
 				
-			levelLoaded = levelLoaded + levelNames2.Length - 1;
+			levelLoaded = levelLoaded + levelEntries.Length - 1;
 			levelDifFilter();
 		}
 		
@@ -890,32 +890,32 @@ public IEnumerator setDownloadMenu() {
 public IEnumerator setDownloadMenuTop100() {
 	print("Getting top 100");
 		gettingMenu = true;
-		var hs_get = new WWW(getDownload100Url);
-		yield return hs_get;
+		var levels_get = new WWW(getDownload100Url);
+		yield return levels_get;
 		
-		if(!string.IsNullOrEmpty(hs_get.error)) {
-			print("There was an error getting the Levels: " + hs_get.error);
+		if(!string.IsNullOrEmpty(levels_get.error)) {
+			print("There was an error getting the Levels: " + levels_get.error);
 			print("URL: " + getDownload100Url);
 		} else {
-			string[] levelNames2 = hs_get.text.Split("/"[0]);
-			for (var i = 0; i < levelNames2.Length - 1; i++) {
-				string[] tempLN = levelNames2[i].Split("?"[0]);
+			string[] levelEntries = levels_get.text.Split("/"[0]);
+			for (var i = 0; i < levelEntries.Length - 1; i++) {
+				string[] entryParts = levelEntries[i].Split("?"[0]);
 				
 				var level = i + levelLoaded;
 				
-				levelNames[level] = tempLN[0];
+				levelNames[level] = entryParts[0];
 				
-				if (tempLN[1].Length == 1)
-					tempLN[1] = tempLN[1] + ".00";
-				if (tempLN[1].Length == 3)
-					tempLN[1] = tempLN[1] + "0";
+				if (entryParts[1].Length == 1)
+					entryParts[1] = entryParts[1] + ".00";
+				if (entryParts[1].Length == 3)
+					entryParts[1] = entryParts[1] + "0";
 				
-				levelRatings[level] = tempLN[1];
-				LevelDetails[level] = new LDetails( tempLN[2], tempLN[3], tempLN[4], tempLN[5], tempLN[6], tempLN[7] );
+				levelRatings[level] = entryParts[1];
+				LevelDetails[level] = new LDetails( entryParts[2], entryParts[3], entryParts[4], entryParts[5], entryParts[6], entryParts[7] );
 
 			}
-				if (levelNames2.Length - 1 < 100){
-					for (var i2 = levelNames2.Length - 1 ; i2 < 30; i2++) {
+				if (levelEntries.Length - 1 < 100){
+					for (var i2 = levelEntries.Length - 1 ; i2 < 30; i2++) {
 						var level = i2 + levelLoaded;
 						
 						levelNames[level] = "N";
@@ -924,7 +924,7 @@ public IEnumerator setDownloadMenuTop100() {
 					moreLevels = false;
 				}
 				
-			levelLoaded = levelLoaded + levelNames2.Length - 1;
+			levelLoaded = levelLoaded + levelEntries.Length - 1;
 			levelDifFilter();
 		}
 		gettingMenu = false;
@@ -936,31 +936,31 @@ public IEnumerator DoSearch(string search)
 
 		
 		var hash = Md5Script.Md5Sum(search + secretKey );
-		var hs_get = new WWW(getSDUrl + "searchterm=" + System.Uri.EscapeDataString(search) + "&hash=" + hash);
-		yield return hs_get;
+		var levels_get = new WWW(getSDUrl + "searchterm=" + System.Uri.EscapeDataString(search) + "&hash=" + hash);
+		yield return levels_get;
 		
-		if(!string.IsNullOrEmpty(hs_get.error)) {
-			print("There was an error getting the Levels: " + hs_get.error);
+		if(!string.IsNullOrEmpty(levels_get.error)) {
+			print("There was an error getting the Levels: " + levels_get.error);
 		} else {
-			string[] levelNames2 = hs_get.text.Split("/"[0]);
-			for (var i = 0; i < levelNames2.Length - 1; i++) {
-				string[] tempLN = levelNames2[i].Split("?"[0]);
+			string[] levelEntries = levels_get.text.Split("/"[0]);
+			for (var i = 0; i < levelEntries.Length - 1; i++) {
+				string[] entryParts = levelEntries[i].Split("?"[0]);
 				
 				var level = i + levelLoaded;
 				
-				levelNames[level] = tempLN[0];
+				levelNames[level] = entryParts[0];
 				
-				if (tempLN[1].Length == 1)
-					tempLN[1] = tempLN[1] + ".00";
-				if (tempLN[1].Length == 3)
-					tempLN[1] = tempLN[1] + "0";
+				if (entryParts[1].Length == 1)
+					entryParts[1] = entryParts[1] + ".00";
+				if (entryParts[1].Length == 3)
+					entryParts[1] = entryParts[1] + "0";
 				
-				levelRatings[level] = tempLN[1];
-				LevelDetails[level] = new LDetails( "", tempLN[2], "", "", "", tempLN[3] );
+				levelRatings[level] = entryParts[1];
+				LevelDetails[level] = new LDetails( "", entryParts[2], "", "", "", entryParts[3] );
 
 			}
-				if (levelNames2.Length - 1 < 20){
-					for (var i2 = levelNames2.Length - 1 ; i2 < 30; i2++) {
+				if (levelEntries.Length - 1 < 20){
+					for (var i2 = levelEntries.Length - 1 ; i2 < 30; i2++) {
 						var level = i2 + levelLoaded;
 						
 						levelNames[level] = "N";
@@ -969,7 +969,7 @@ public IEnumerator DoSearch(string search)
 					moreLevels = false;
 				}
 				
-			levelLoaded = levelLoaded + levelNames2.Length - 1;
+			levelLoaded = levelLoaded + levelEntries.Length - 1;
 			levelDifFilter();
 			
 			if (levelLoaded == 1){
@@ -988,22 +988,22 @@ public IEnumerator DoSearch(string search)
 
 public IEnumerator setLevelDetails(string levName, int levNum){
 		
-		var levNum2 = filtered[levNum];
+		var levelIndex = filtered[levNum];
 		
-		if (levNum2 < 101 && currentMode != 4){
+		if (levelIndex < 101 && currentMode != 4){
 			//item Level 
 			GameObject.Find("DownloadOn").SetActiveRecursively(true);
 			
 			GameObject.Find("Level Name").guiText.text = levName;
-			GameObject.Find("Level Maker").guiText.text = "Made by "+LevelDetails[levNum2].username;
-			GameObject.Find("Downloaded").guiText.text = "Downloads: "+LevelDetails[levNum2].totalDownloads;
+			GameObject.Find("Level Maker").guiText.text = "Made by "+LevelDetails[levelIndex].username;
+			GameObject.Find("Downloaded").guiText.text = "Downloads: "+LevelDetails[levelIndex].totalDownloads;
 			
-			var difficulty = difficultyCalc(float.Parse(LevelDetails[levNum2].totalDownloads),float.Parse(LevelDetails[levNum2].totalRatings));
+			var difficulty = difficultyCalc(float.Parse(LevelDetails[levelIndex].totalDownloads),float.Parse(LevelDetails[levelIndex].totalRatings));
 			
 			GameObject.Find("Difficulty").guiText.text = "Difficulty: "+difNames[difficulty];
-			GameObject.Find("MGT").guiText.text = ""+float.Parse(LevelDetails[levNum2].g, CultureInfo.InvariantCulture).ToString("F2");
-			GameObject.Find("MST").guiText.text = ""+float.Parse(LevelDetails[levNum2].s, CultureInfo.InvariantCulture).ToString("F2");
-			GameObject.Find("MBT").guiText.text = ""+float.Parse(LevelDetails[levNum2].b, CultureInfo.InvariantCulture).ToString("F2");
+			GameObject.Find("MGT").guiText.text = ""+float.Parse(LevelDetails[levelIndex].g, CultureInfo.InvariantCulture).ToString("F2");
+			GameObject.Find("MST").guiText.text = ""+float.Parse(LevelDetails[levelIndex].s, CultureInfo.InvariantCulture).ToString("F2");
+			GameObject.Find("MBT").guiText.text = ""+float.Parse(LevelDetails[levelIndex].b, CultureInfo.InvariantCulture).ToString("F2");
 			GameObject.Find("LoadingLevel1").guiText.text = "";
 			GameObject.Find("LoadingLevel2").guiText.text = "";
 			
@@ -1018,34 +1018,34 @@ public IEnumerator setLevelDetails(string levName, int levNum){
 				GameObject.Find("LoadingLevel1").guiText.text = "Loading Level:";
 				GameObject.Find("LoadingLevel2").guiText.text = levName;
 			var hash = Md5Script.Md5Sum(levName + secretKey );
-			var upload_url = levelDUrl + "levelName=" + levName + "&hash=" + hash;
+			var details_url = levelDUrl + "levelName=" + levName + "&hash=" + hash;
 			levelStatsSuccess = false;
-			WWW id_post = new WWW(upload_url);
-			yield return id_post; // Wait until the download is done
-			if(!string.IsNullOrEmpty(id_post.error)) {
-				Debug.Log("There was an error Uploading: " + id_post.error);
+			WWW details_post = new WWW(details_url);
+			yield return details_post; // Wait until the download is done
+			if(!string.IsNullOrEmpty(details_post.error)) {
+				Debug.Log("There was an error Uploading: " + details_post.error);
 			} else {
-				string[] idText = id_post.text.Split("/"[0]);
-				if (idText[0] == "true"){
+				string[] detailsText = details_post.text.Split("/"[0]);
+				if (detailsText[0] == "true"){
 					GameObject.Find("DownloadOn").SetActiveRecursively(true);
 					
-					GameObject.Find("Level Name").guiText.text = idText[1];
-					GameObject.Find("Level Maker").guiText.text = "Made by "+idText[2];
-					GameObject.Find("Downloaded").guiText.text = "Downloads: "+idText[3];
-					GameObject.Find("MGT").guiText.text = ""+float.Parse(idText[4], CultureInfo.InvariantCulture).ToString("F2");
-					GameObject.Find("MST").guiText.text = ""+float.Parse(idText[5], CultureInfo.InvariantCulture).ToString("F2");
-					GameObject.Find("MBT").guiText.text = ""+float.Parse(idText[6], CultureInfo.InvariantCulture).ToString("F2");
+					GameObject.Find("Level Name").guiText.text = detailsText[1];
+					GameObject.Find("Level Maker").guiText.text = "Made by "+detailsText[2];
+					GameObject.Find("Downloaded").guiText.text = "Downloads: "+detailsText[3];
+					GameObject.Find("MGT").guiText.text = ""+float.Parse(detailsText[4], CultureInfo.InvariantCulture).ToString("F2");
+					GameObject.Find("MST").guiText.text = ""+float.Parse(detailsText[5], CultureInfo.InvariantCulture).ToString("F2");
+					GameObject.Find("MBT").guiText.text = ""+float.Parse(detailsText[6], CultureInfo.InvariantCulture).ToString("F2");
 					
-					var difficulty2 = difficultyCalc(float.Parse(LevelDetails[levNum2].totalDownloads),float.Parse(LevelDetails[levNum2].totalRatings));
+					var difficulty = difficultyCalc(float.Parse(LevelDetails[levelIndex].totalDownloads),float.Parse(LevelDetails[levelIndex].totalRatings));
 					
-					GameObject.Find("Difficulty").guiText.text = "Difficulty: "+difNames[difficulty2];
+					GameObject.Find("Difficulty").guiText.text = "Difficulty: "+difNames[difficulty];
 						GameObject.Find("LoadingLevel1").guiText.text = "";
 						GameObject.Find("LoadingLevel2").guiText.text = "";
 							
-					Debug.Log("Level Stats Downloaded:" + idText[1]);
+					Debug.Log("Level Stats Downloaded:" + detailsText[1]);
 					levelStatsSuccess = true;
 				} else {
-					Debug.Log(id_post.text);
+					Debug.Log(details_post.text);
 					levelStatsSuccess = false;
 				}
 			}
@@ -1144,17 +1144,17 @@ public void turnDownloadMenuOff(){
 
 public IEnumerator addOneToDownloads(string levName) {
 		var hash = Md5Script.Md5Sum(levName + secretKey );
-		var upload_url = levelADUrl + "levelname=" + levName+ "&hash=" + hash;
-		WWW id_post = new WWW(upload_url);
-		yield return id_post; // Wait until the download is done
-		if(!string.IsNullOrEmpty(id_post.error)) {
-			Debug.Log("There was an error Uploading: " + id_post.error);
+		var addOne_url = levelADUrl + "levelname=" + levName+ "&hash=" + hash;
+		WWW addOne_post = new WWW(addOne_url);
+		yield return addOne_post; // Wait until the download is done
+		if(!string.IsNullOrEmpty(addOne_post.error)) {
+			Debug.Log("There was an error Uploading: " + addOne_post.error);
 		} else {
-			string[] idText = id_post.text.Split("/"[0]);
-			if (idText[0] == "true"){
-				Debug.Log("Level Downloaded Add One:" + idText[1]);
+			string[] addOneText = addOne_post.text.Split("/"[0]);
+			if (addOneText[0] == "true"){
+				Debug.Log("Level Downloaded Add One:" + addOneText[1]);
 			} else {
-				Debug.Log(id_post.text);
+				Debug.Log(addOne_post.text);
 			}
 		}
 }
@@ -1174,35 +1174,35 @@ public void SlideMenu(){
 	lfPosx = (int)Input.mousePosition.y;
 	lfTime = Time.realtimeSinceStartup;
 	
-	var tempxx = (touchPos.y - Input.mousePosition.y);
-	var posOffResize = tempxx / h;
+	var dragPixels = (touchPos.y - Input.mousePosition.y);
+	var dragOffset = dragPixels / h;
 		
-	var xPos = slidePos - posOffResize;
-	var renPos = GameObject.Find("DownloadMenu").transform.position;
-	renPos.y = xPos;
-	GameObject.Find("DownloadMenu").transform.position = renPos;
+	var newY = slidePos - dragOffset;
+	var menuPos = GameObject.Find("DownloadMenu").transform.position;
+	menuPos.y = newY;
+	GameObject.Find("DownloadMenu").transform.position = menuPos;
 		
 		
 		
 	if (GameObject.Find("DownloadMenu").transform.position.y >= (1.47f) + ((2.2f) * (flevelLoaded) / 20)){
-		var bobress = (1.47f) + ((2.2f) * (flevelLoaded) / 20);
-		var ts = GameObject.Find("DownloadMenu").transform.position;
-		ts.y = bobress;
-		GameObject.Find("DownloadMenu").transform.position = ts;
+		var maxY = (1.47f) + ((2.2f) * (flevelLoaded) / 20);
+		var clampedPos = GameObject.Find("DownloadMenu").transform.position;
+		clampedPos.y = maxY;
+		GameObject.Find("DownloadMenu").transform.position = clampedPos;
 	}
 			
 	if (moreLevels == false)
 	if (GameObject.Find("DownloadMenu").transform.position.y >= (0.11f) * (flevelLoaded - 2)){
-		var bobress2 = (0.11f) * (flevelLoaded - 2);
-		var ts2 = GameObject.Find("DownloadMenu").transform.position;
-		ts2.y = bobress2;
-		GameObject.Find("DownloadMenu").transform.position = ts2;
+		var endY = (0.11f) * (flevelLoaded - 2);
+		var clampedPos = GameObject.Find("DownloadMenu").transform.position;
+		clampedPos.y = endY;
+		GameObject.Find("DownloadMenu").transform.position = clampedPos;
 	}
 	
 	if (GameObject.Find("DownloadMenu").transform.position.y <= 0){
-		var tTop = GameObject.Find("DownloadMenu").transform.position;
-		tTop.y = 0;
-		GameObject.Find("DownloadMenu").transform.position = tTop;
+		var clampedPos = GameObject.Find("DownloadMenu").transform.position;
+		clampedPos.y = 0;
+		GameObject.Find("DownloadMenu").transform.position = clampedPos;
 	}
 	}
 	
@@ -1216,31 +1216,31 @@ public void SlideMenu(){
 		
 		scrollVelocity = (.95f) * scrollVelocity;
 		
-		var change2 = (scrollVelocity * (Time.realtimeSinceStartup - lfTime)) / h;
-		var xPos2 = GameObject.Find("DownloadMenu").transform.position.y + change2;
-		var renPos2 = GameObject.Find("DownloadMenu").transform.position;
-		renPos2.y = xPos2;
-		GameObject.Find("DownloadMenu").transform.position = renPos2;lfTime = Time.realtimeSinceStartup;
+		var change = (scrollVelocity * (Time.realtimeSinceStartup - lfTime)) / h;
+		var newY = GameObject.Find("DownloadMenu").transform.position.y + change;
+		var menuPos = GameObject.Find("DownloadMenu").transform.position;
+		menuPos.y = newY;
+		GameObject.Find("DownloadMenu").transform.position = menuPos;lfTime = Time.realtimeSinceStartup;
 		
 	if (GameObject.Find("DownloadMenu").transform.position.y >= (1.47f) + ((2.2f) * flevelLoaded / 20)){
-		var bobress3 = ((1.47f) + ((2.2f) * (flevelLoaded) / 20));
-		var ts3 = GameObject.Find("DownloadMenu").transform.position;
-		ts3.y = bobress3;
-		GameObject.Find("DownloadMenu").transform.position = ts3;
+		var maxY = ((1.47f) + ((2.2f) * (flevelLoaded) / 20));
+		var clampedPos = GameObject.Find("DownloadMenu").transform.position;
+		clampedPos.y = maxY;
+		GameObject.Find("DownloadMenu").transform.position = clampedPos;
 	}
 	
 	if (moreLevels == false)
 	if (GameObject.Find("DownloadMenu").transform.position.y >= (0.11f) * (flevelLoaded - 2)){
-		var bobress4 = (0.11f) * (flevelLoaded - 2);
-		var ts4 = GameObject.Find("DownloadMenu").transform.position;
-		ts4.y = bobress4;
-		GameObject.Find("DownloadMenu").transform.position = ts4;
+		var endY = (0.11f) * (flevelLoaded - 2);
+		var clampedPos = GameObject.Find("DownloadMenu").transform.position;
+		clampedPos.y = endY;
+		GameObject.Find("DownloadMenu").transform.position = clampedPos;
 	}
 	
 	if (GameObject.Find("DownloadMenu").transform.position.y <= 0){
-		var tTop2 = GameObject.Find("DownloadMenu").transform.position;
-		tTop2.y = 0;
-		GameObject.Find("DownloadMenu").transform.position = tTop2;
+		var clampedPos = GameObject.Find("DownloadMenu").transform.position;
+		clampedPos.y = 0;
+		GameObject.Find("DownloadMenu").transform.position = clampedPos;
 	}
 		
 	//if velocity is among + 0.001 or - 0.001, make velocity 0
@@ -1282,34 +1282,34 @@ public int difficultyCalc(float downloads, float ratings){
 
 public IEnumerator RateLevel(string levName, int rating) {
 		var hash = Md5Script.Md5Sum(levName + rating + secretKey );
-		var upload_url = levelRUrl + "levelname=" + levName + "&rating=" + rating +"&hash=" + hash;
-		WWW id_post = new WWW(upload_url);
-		yield return id_post; // Wait until the download is done
-		if(!string.IsNullOrEmpty(id_post.error)) {
-			Debug.Log("There was an error Uploading: " + id_post.error);
+		var rate_url = levelRUrl + "levelname=" + levName + "&rating=" + rating +"&hash=" + hash;
+		WWW rate_post = new WWW(rate_url);
+		yield return rate_post; // Wait until the download is done
+		if(!string.IsNullOrEmpty(rate_post.error)) {
+			Debug.Log("There was an error Uploading: " + rate_post.error);
 		} else {
-			string[] idText = id_post.text.Split("/"[0]);
-			if (idText[0] == "true"){
-				Debug.Log("Level Rated:" + idText[1]);
+			string[] rateText = rate_post.text.Split("/"[0]);
+			if (rateText[0] == "true"){
+				Debug.Log("Level Rated:" + rateText[1]);
 			} else {
-				Debug.Log(id_post.text);
+				Debug.Log(rate_post.text);
 			}
 		}
 }
 
 public IEnumerator UpdateRateLevel(string levName, int rating) {
 		var hash = Md5Script.Md5Sum(levName + rating + secretKey );
-		var upload_url = levelURUrl + "levelname=" + levName + "&rating=" + rating +"&hash=" + hash;
-		WWW id_post = new WWW(upload_url);
-		yield return id_post; // Wait until the download is done
-		if(!string.IsNullOrEmpty(id_post.error)) {
-			Debug.Log("There was an error Uploading: " + id_post.error);
+		var rate_url = levelURUrl + "levelname=" + levName + "&rating=" + rating +"&hash=" + hash;
+		WWW rate_post = new WWW(rate_url);
+		yield return rate_post; // Wait until the download is done
+		if(!string.IsNullOrEmpty(rate_post.error)) {
+			Debug.Log("There was an error Uploading: " + rate_post.error);
 		} else {
-			string[] idText = id_post.text.Split("/"[0]);
-			if (idText[0] == "true"){
-				Debug.Log("Level Rated:" + idText[1]);
+			string[] rateText = rate_post.text.Split("/"[0]);
+			if (rateText[0] == "true"){
+				Debug.Log("Level Rated:" + rateText[1]);
 			} else {
-				Debug.Log(id_post.text);
+				Debug.Log(rate_post.text);
 			}
 		}
 }
