@@ -1,6 +1,5 @@
 using System;
 using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 [Serializable]
 public class BikeControllerstickbike : UnityEngine.MonoBehaviour
@@ -181,8 +180,8 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 		sx = UnityEngine.Screen.width;
 		// The phone layout splits the screen width into four equal touch zones. The analog pad is
 		// centred at a quarter of the width, with a half-range of 15% of the width.
-		sxby4 = (sx * ((float) 0.25));
-		sw2 = ((sx * ((float) 0.3)) * ((float) 0.5));
+		sxby4 = (sx * 0.25f);
+		sw2 = ((sx * 0.3f) * 0.5f);
 		// The spawn transform becomes both the level start (S) and the current checkpoint (C).
 		// CisS and AtStart copy S back into C.
 		RespawnPosS = this.transform.position;
@@ -288,7 +287,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 										{
 											// The finish menu is a coroutine because UploadLevel
 											// needs to yield one frame before pausing.
-											StartCoroutine_Auto(DoGUI3());
+											StartCoroutine(DoGUI3());
 										}
 										else
 										{
@@ -324,9 +323,9 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 			// mxf3 is a third of maxForce. With maxForce 2100 it is 699 after the int cast. Above
 			// wheel spin 10 the drive drops to 1401, and above 30 it drops to 702, which caps how
 			// fast the back wheel can be spun up.
-			mxf3 = ((int) (maxForce * ((float) 0.33333)));
+			mxf3 = ((int) (maxForce * 0.33333f));
 			IsButtonPressed();
-			animtarget = ((float) 0.5);
+			animtarget = 0.5f;
 			BW.rigidbody.SetMaxAngularVelocity(100);
 			tf = maxForce;
 			if ((BW.rigidbody.angularVelocity.x > 10))
@@ -340,9 +339,9 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 			// Torque is scaled by deltaTime and truncated to int. With 2100 and a 0.02 s step this
 			// gives 42. A very small maxForce or time step truncates to zero drive.
 			tf = ((int) (tf * UnityEngine.Time.deltaTime));
-			if ((UnityEngine.Input.GetButton("Up") || (Input2.mPadData.rightBottom > ((float) 0.1)) || RuntimeServices.ToBool(button[3]) || (UnityEngine.Input.GetKey("joystick button 0") && !(ControllerSupport.PadActive)) || UnityEngine.Input.GetKey(UnityEngine.KeyCode.RightShift) || Input2.isADown()))
+			if ((UnityEngine.Input.GetButton("Up") || (Input2.mPadData.rightBottom > 0.1f) || RuntimeServices.ToBool(button[3]) || (UnityEngine.Input.GetKey("joystick button 0") && !(ControllerSupport.PadActive)) || UnityEngine.Input.GetKey(UnityEngine.KeyCode.RightShift) || Input2.isADown()))
 			{
-				if (((Input2.mPadData.rightBottom > ((float) 0.1)) && Input2.isPadActive()))
+				if (((Input2.mPadData.rightBottom > 0.1f) && Input2.isPadActive()))
 				{
 					// Trigger pressure scales the drive only when a pad is active. Other
 					// accelerate inputs apply the full tf.
@@ -358,11 +357,11 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 					audioOffOnce = true;
 					if (((this.rigidbody.velocity.magnitude > 7)))
 					{
-						GetComponent<EngineSound>().StartCoroutine_Auto((GetComponent<EngineSound>()).StartGear2());
+						GetComponent<EngineSound>().StartCoroutine(GetComponent<EngineSound>().StartGear2());
 					}
 					else
 					{
-						GetComponent<EngineSound>().StartCoroutine_Auto((GetComponent<EngineSound>()).StartGear1());
+						GetComponent<EngineSound>().StartCoroutine(GetComponent<EngineSound>().StartGear1());
 					}
 				}
 			}
@@ -372,13 +371,13 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 				{
 					audioOnOnce = true;
 					audioOffOnce = false;
-					GetComponent<EngineSound>().StartCoroutine_Auto((GetComponent<EngineSound>()).BackToIdle());
+					GetComponent<EngineSound>().StartCoroutine(GetComponent<EngineSound>().BackToIdle());
 				}
 			}
-			if ((UnityEngine.Input.GetButton("Down") || (Input2.mPadData.leftBottom > ((float) 0.1)) || RuntimeServices.ToBool(button[2]) || (UnityEngine.Input.GetKey("joystick button 3") && !(ControllerSupport.PadActive)) || UnityEngine.Input.GetKey(UnityEngine.KeyCode.LeftShift) || Input2.isBDown()))
+			if ((UnityEngine.Input.GetButton("Down") || (Input2.mPadData.leftBottom > 0.1f) || RuntimeServices.ToBool(button[2]) || (UnityEngine.Input.GetKey("joystick button 3") && !(ControllerSupport.PadActive)) || UnityEngine.Input.GetKey(UnityEngine.KeyCode.LeftShift) || Input2.isBDown()))
 			{
 				maxf = (maxForce * -1);
-				if (((Input2.mPadData.leftBottom > ((float) 0.1)) && Input2.isPadActive()))
+				if (((Input2.mPadData.leftBottom > 0.1f) && Input2.isPadActive()))
 				{
 					maxf = (Input2.mPadData.leftBottom * maxf);
 				}
@@ -391,7 +390,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 				}
 				if ((FW.rigidbody.angularVelocity.x <= 0))
 				{
-					FW.rigidbody.AddTorque(((maxf * UnityEngine.Time.deltaTime) * ((float) 0.3)), 0, 0);
+					FW.rigidbody.AddTorque(((maxf * UnityEngine.Time.deltaTime) * 0.3f), 0, 0);
 				}
 				if ((BW.rigidbody.angularVelocity.x > 0))
 				{
@@ -399,7 +398,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 				}
 				if ((BW.rigidbody.angularVelocity.x <= 0))
 				{
-					BW.rigidbody.AddTorque(((maxf * UnityEngine.Time.deltaTime) * ((float) 0.3)), 0, 0);
+					BW.rigidbody.AddTorque(((maxf * UnityEngine.Time.deltaTime) * 0.3f), 0, 0);
 				}
 			}
 			if ((CMode == 1))
@@ -429,13 +428,13 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 			// the 0..1 lean animation, so -0.3 gives 0.8.
 			if ((UnityEngine.Input.GetButton("Right") || (y < 0) || RuntimeServices.ToBool(button[1]) || UnityEngine.Input.GetKey(UnityEngine.KeyCode.RightArrow)))
 			{
-				if (((y > ((float) -0.5)) && (y < 0)))
+				if (((y > -0.5f) && (y < 0)))
 				{
-					if ((y < ((float) -0.025)))
+					if ((y < -0.025f))
 					{
 						this.rigidbody.AddRelativeTorque((((-torqueForceRight * UnityEngine.Time.deltaTime) * y) * 2), 0, 0);
 					}
-					animtarget = (((float) 0.5) - y);
+					animtarget = (0.5f - y);
 				}
 				else
 				{
@@ -447,13 +446,13 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 			// proportional branch uses -torqueForceLeft * dt * y * 2, so its sign follows y.
 			if ((UnityEngine.Input.GetButton("Left") || (y > 0) || RuntimeServices.ToBool(button[0]) || UnityEngine.Input.GetKey(UnityEngine.KeyCode.LeftArrow)))
 			{
-				if (((y < ((float) 0.5)) && (y > 0)))
+				if (((y < 0.5f) && (y > 0)))
 				{
-					if ((y > ((float) 0.025)))
+					if ((y > 0.025f))
 					{
 						this.rigidbody.AddRelativeTorque((((-torqueForceLeft * UnityEngine.Time.deltaTime) * y) * 2), 0, 0);
 					}
-					animtarget = (((float) 0.5) - y);
+					animtarget = (0.5f - y);
 				}
 				else
 				{
@@ -467,12 +466,9 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 			// bike parked.
 			if ((SkillzMode && freeze))
 			{
-				System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(t);
-				while (enumerator.MoveNext())
+				foreach (UnityEngine.Transform child in t)
 				{
-					UnityEngine.Transform tr = (UnityEngine.Transform) RuntimeServices.Coerce(enumerator.Current, typeof(UnityEngine.Transform));
-					childObject = tr.gameObject;
-					UnityRuntimeServices.Update(enumerator, tr);
+					childObject = child.gameObject;
 					if ((null != childObject.rigidbody))
 					{
 						childObject.rigidbody.isKinematic = false;
@@ -487,14 +483,11 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 			{
 				if (freeze)
 				{
-					if ((!((LevelBuildGUI) UnityEngine.Camera.main.GetComponent(typeof(LevelBuildGUI))).BOn || ((LevelBuildGUI) UnityEngine.Camera.main.GetComponent(typeof(LevelBuildGUI))).LevMode))
+					if ((!UnityEngine.Camera.main.GetComponent<LevelBuildGUI>().BOn || UnityEngine.Camera.main.GetComponent<LevelBuildGUI>().LevMode))
 					{
-						System.Collections.IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(t);
-						while (enumerator2.MoveNext())
+						foreach (UnityEngine.Transform child in t)
 						{
-							UnityEngine.Transform tr2 = (UnityEngine.Transform) RuntimeServices.Coerce(enumerator2.Current, typeof(UnityEngine.Transform));
-							childObject = tr2.gameObject;
-							UnityRuntimeServices.Update(enumerator2, tr2);
+							childObject = child.gameObject;
 							if ((null != childObject.rigidbody))
 							{
 								childObject.rigidbody.isKinematic = false;
@@ -522,7 +515,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 					reset = false;
 					if (SkillzMode)
 					{
-						((LevelBuildHack) UnityEngine.Camera.mainCamera.GetComponent(typeof(LevelBuildHack))).tapToContinue.SetActiveRecursively(false);
+						UnityEngine.Camera.mainCamera.GetComponent<LevelBuildHack>().tapToContinue.SetActiveRecursively(false);
 					}
 					// If the bike is still parked from a previous reset, the input releases it
 					// instead of resetting again.
@@ -532,12 +525,9 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 					}
 					else
 					{
-						System.Collections.IEnumerator enumerator3 = UnityRuntimeServices.GetEnumerator(t);
-						while (enumerator3.MoveNext())
+						foreach (UnityEngine.Transform child in t)
 						{
-							UnityEngine.Transform tr3 = (UnityEngine.Transform) RuntimeServices.Coerce(enumerator3.Current, typeof(UnityEngine.Transform));
-							childObject = tr3.gameObject;
-							UnityRuntimeServices.Update(enumerator3, tr3);
+							childObject = child.gameObject;
 							if ((null != childObject.rigidbody))
 							{
 								childObject.rigidbody.isKinematic = false;
@@ -553,7 +543,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 			// The rider animation state is fetched lazily from the object tagged "Player" on the
 			// first physics step. It is fetched again whenever the reference is lost, for example
 			// after the rider object is replaced.
-			if (!((bool) ast))
+			if (!ast)
 			{
 				anim = UnityEngine.GameObject.FindGameObjectWithTag("Player").animation;
 				ast = anim["NewRiderAnim"];
@@ -601,19 +591,16 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 			{
 				if (SkillzMode)
 				{
-					((LevelBuildHack) UnityEngine.Camera.mainCamera.GetComponent(typeof(LevelBuildHack))).tapToContinue.SetActiveRecursively(false);
+					UnityEngine.Camera.mainCamera.GetComponent<LevelBuildHack>().tapToContinue.SetActiveRecursively(false);
 				}
 				// TempHide 1 marks a restart, and AtEnd writes 2 on finish. The arrows read this
 				// value through HideArrows.
 				UnityEngine.PlayerPrefs.SetInt("TempHide", 1);
 				UnityEngine.GameObject.Find("Arrows").BroadcastMessage("HideArrows");
 				this.rigidbody.constraints = UnityEngine.RigidbodyConstraints.FreezePositionX | UnityEngine.RigidbodyConstraints.FreezeRotationY | UnityEngine.RigidbodyConstraints.FreezeRotationZ;
-				System.Collections.IEnumerator enumerator4 = UnityRuntimeServices.GetEnumerator(t);
-				while (enumerator4.MoveNext())
+				foreach (UnityEngine.Transform child in t)
 				{
-					UnityEngine.Transform tr4 = (UnityEngine.Transform) RuntimeServices.Coerce(enumerator4.Current, typeof(UnityEngine.Transform));
-					childObject = tr4.gameObject;
-					UnityRuntimeServices.Update(enumerator4, tr4);
+					childObject = child.gameObject;
 					if ((null != childObject.rigidbody))
 					{
 						childObject.rigidbody.constraints = UnityEngine.RigidbodyConstraints.FreezePositionX | UnityEngine.RigidbodyConstraints.FreezeRotationY | UnityEngine.RigidbodyConstraints.FreezeRotationZ;
@@ -624,7 +611,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 				// The ragdoll spawned on crash is found by its clone name. Renaming the prefab
 				// leaves ragdolls behind.
 				UnityEngine.GameObject ds = UnityEngine.GameObject.Find("RiderRagDoll(Clone)");
-				if (((bool) (UnityEngine.Object) ds))
+				if (ds)
 				{
 					UnityEngine.Object.Destroy(ds);
 				}
@@ -641,29 +628,23 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 	{
 		if (!(SkillzMode))
 		{
-			System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(UnityEngine.GameObject.Find("LevelObjectsP").transform);
-			while (enumerator.MoveNext())
+			foreach (UnityEngine.Transform child in UnityEngine.GameObject.Find("LevelObjectsP").transform)
 			{
-				UnityEngine.Transform src = (UnityEngine.Transform) RuntimeServices.Coerce(enumerator.Current, typeof(UnityEngine.Transform));
-				UnFreezeRecurse(src);
-				UnityRuntimeServices.Update(enumerator, src);
+				UnFreezeRecurse(child);
 			}
 		}
 	}
 	
 	public virtual void UnFreezeRecurse(UnityEngine.Transform src) 
 	{
-		if ((null != ((UnityEngine.GameObject) src.gameObject).rigidbody))
+		if ((null != src.gameObject.rigidbody))
 		{
-			((UnityEngine.GameObject) src.gameObject).rigidbody.isKinematic = false;
-			((UnityEngine.GameObject) src.gameObject).rigidbody.WakeUp();
+			src.gameObject.rigidbody.isKinematic = false;
+			src.gameObject.rigidbody.WakeUp();
 		}
-		System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(src);
-		while (enumerator.MoveNext())
+		foreach (UnityEngine.Transform child in src)
 		{
-			UnityEngine.Transform src2 = (UnityEngine.Transform) RuntimeServices.Coerce(enumerator.Current, typeof(UnityEngine.Transform));
-			UnFreezeRecurse(src2);
-			UnityRuntimeServices.Update(enumerator, src2);
+			UnFreezeRecurse(child);
 		}
 	}
 	
@@ -687,9 +668,9 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 		{
 			if (!(SkillzMode))
 			{
-				((MobclixAndroidAdapter) UnityEngine.GameObject.Find("MobclixAndroidBanner").GetComponent(typeof(MobclixAndroidAdapter))).HideAd(false);
+				UnityEngine.GameObject.Find("MobclixAndroidBanner").GetComponent<MobclixAndroidAdapter>().HideAd(false);
 			}
-			GetComponent<EngineSound>().StartCoroutine_Auto((GetComponent<EngineSound>()).BackToIdle());
+			GetComponent<EngineSound>().StartCoroutine(GetComponent<EngineSound>().BackToIdle());
 			if (!(SkillzMode))
 			{
 				if ((finished))
@@ -717,7 +698,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 			}
 			// The rider reference is looked up again if it was destroyed, for example after a
 			// respawn.
-			if (!(((bool) (UnityEngine.Object) Rider)))
+			if (!(Rider))
 			{
 				Rider = UnityEngine.GameObject.FindGameObjectWithTag("Player");
 			}
@@ -725,12 +706,9 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 			// Removing the constraints lets the bike tumble freely. The restart path in
 			// FixedUpdate puts them back.
 			this.rigidbody.constraints = UnityEngine.RigidbodyConstraints.None;
-			System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(t);
-			while (enumerator.MoveNext())
+			foreach (UnityEngine.Transform child in t)
 			{
-				UnityEngine.Transform tr = (UnityEngine.Transform) RuntimeServices.Coerce(enumerator.Current, typeof(UnityEngine.Transform));
-				childObject = tr.gameObject;
-				UnityRuntimeServices.Update(enumerator, tr);
+				childObject = child.gameObject;
 				if ((null != childObject.rigidbody))
 				{
 					childObject.rigidbody.constraints = UnityEngine.RigidbodyConstraints.None;
@@ -741,7 +719,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 			crashed = true;
 			if (SkillzMode)
 			{
-				((LevelBuildHack) UnityEngine.Camera.mainCamera.GetComponent(typeof(LevelBuildHack))).tapToContinue.SetActiveRecursively(true);
+				UnityEngine.Camera.mainCamera.GetComponent<LevelBuildHack>().tapToContinue.SetActiveRecursively(true);
 			}
 		}
 	}
@@ -754,20 +732,17 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 	{
 		if (!(crashed))
 		{
-			((MobclixAndroidAdapter) UnityEngine.GameObject.Find("MobclixAndroidBanner").GetComponent(typeof(MobclixAndroidAdapter))).HideAd(false);
-			GetComponent<EngineSound>().StartCoroutine_Auto((GetComponent<EngineSound>()).BackToIdle());
-			if (!(((bool) (UnityEngine.Object) Rider)))
+			UnityEngine.GameObject.Find("MobclixAndroidBanner").GetComponent<MobclixAndroidAdapter>().HideAd(false);
+			GetComponent<EngineSound>().StartCoroutine(GetComponent<EngineSound>().BackToIdle());
+			if (!(Rider))
 			{
 				Rider = UnityEngine.GameObject.FindGameObjectWithTag("Player");
 			}
 			Rider.SendMessage("OnCrash", (object) null);
 			this.rigidbody.constraints = UnityEngine.RigidbodyConstraints.None;
-			System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(t);
-			while (enumerator.MoveNext())
+			foreach (UnityEngine.Transform child in t)
 			{
-				UnityEngine.Transform tr = (UnityEngine.Transform) RuntimeServices.Coerce(enumerator.Current, typeof(UnityEngine.Transform));
-				childObject = tr.gameObject;
-				UnityRuntimeServices.Update(enumerator, tr);
+				childObject = child.gameObject;
 				if ((null != childObject.rigidbody))
 				{
 					childObject.rigidbody.constraints = UnityEngine.RigidbodyConstraints.None;
@@ -804,11 +779,11 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 			UnityEngine.GameObject.Find("CMenu6").SetActiveRecursively(false);
 			// NextLevel is hidden outside campaign levels. Downloaded levels hide scores, and
 			// other levels hide rating and download buttons.
-			if (!(((LevelBuildGUI) UnityEngine.Camera.main.GetComponent(typeof(LevelBuildGUI))).LevMode))
+			if (!(UnityEngine.Camera.main.GetComponent<LevelBuildGUI>().LevMode))
 			{
 				UnityEngine.GameObject.Find("NextLevel").SetActiveRecursively(false);
 			}
-			if (((LevelBuildGUI) UnityEngine.Camera.main.GetComponent(typeof(LevelBuildGUI))).downloadMode)
+			if (UnityEngine.Camera.main.GetComponent<LevelBuildGUI>().downloadMode)
 			{
 				UnityEngine.GameObject.Find("NextLevel").SetActiveRecursively(false);
 				UnityEngine.GameObject.Find("HighScores").SetActiveRecursively(false);
@@ -818,7 +793,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 				UnityEngine.GameObject.Find("RatingD").SetActiveRecursively(false);
 				UnityEngine.GameObject.Find("GetLevels").SetActiveRecursively(false);
 			}
-			if (!(((LevelBuildGUI) UnityEngine.Camera.main.GetComponent(typeof(LevelBuildGUI))).BuildMode))
+			if (!(UnityEngine.Camera.main.GetComponent<LevelBuildGUI>().BuildMode))
 			{
 				UnityEngine.GameObject.Find("UploadLevel").SetActiveRecursively(false);
 				UnityEngine.GameObject.Find("BuildMode").SetActiveRecursively(false);
@@ -826,7 +801,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 			else
 			{
 				// HighScores may already have been hidden by the download branch above.
-				if (((bool) (UnityEngine.Object) UnityEngine.GameObject.Find("HighScores")))
+				if (UnityEngine.GameObject.Find("HighScores"))
 				{
 					UnityEngine.GameObject.Find("HighScores").SetActiveRecursively(false);
 				}
@@ -866,7 +841,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 			GetComponent<Timer>().AtEnd();
 			// The expert best is kept in encrypted prefs, and only a higher distance replaces it.
 			// Scores are reported as distance × 100, so 12.345 becomes 1234.
-			float cd = ((Distance) UnityEngine.Camera.main.GetComponent(typeof(Distance))).currentD;
+			float cd = UnityEngine.Camera.main.GetComponent<Distance>().currentD;
 			UnityEngine.GameObject.Find("GUIScore1").guiText.text = (cd * 100).ToString("N0");
 			float bestH = EncryptedPlayerPrefs.GetFloat("ExpertbestH", 0);
 			if ((bestH < cd))
@@ -907,14 +882,11 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 		x = 0;
 		if (!(SkillzMode))
 		{
-			((MobclixAndroidAdapter) UnityEngine.GameObject.Find("MobclixAndroidBanner").GetComponent(typeof(MobclixAndroidAdapter))).HideAd(true);
+			UnityEngine.GameObject.Find("MobclixAndroidBanner").GetComponent<MobclixAndroidAdapter>().HideAd(true);
 		}
-		System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(t);
-		while (enumerator.MoveNext())
+		foreach (UnityEngine.Transform child in t)
 		{
-			UnityEngine.Transform tr = (UnityEngine.Transform) RuntimeServices.Coerce(enumerator.Current, typeof(UnityEngine.Transform));
-			childObject = tr.gameObject;
-			UnityRuntimeServices.Update(enumerator, tr);
+			childObject = child.gameObject;
 			if ((null != childObject.rigidbody))
 			{
 				childObject.rigidbody.velocity = UnityEngine.Vector3.zero;
@@ -926,10 +898,10 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 		// respawn keeps the time. Mode 4 keeps timing running.
 		if ((!(SkillzMode) && (RespawnPosC.z == RespawnPosS.z)))
 		{
-			((Timer) this.gameObject.GetComponent(typeof(Timer))).k = 0;
+			this.gameObject.GetComponent<Timer>().k = 0;
 			if ((UnityEngine.PlayerPrefs.GetInt("Mode") != 4))
 			{
-				((Timer) this.gameObject.GetComponent(typeof(Timer))).timing = false;
+				this.gameObject.GetComponent<Timer>().timing = false;
 			}
 		}
 		this.rigidbody.velocity = UnityEngine.Vector3.zero;
@@ -943,13 +915,13 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 		BW.rigidbody.transform.rotation = UnityEngine.Quaternion.identity;
 		FW.rigidbody.transform.rotation = UnityEngine.Quaternion.identity;
 		BWCube.rigidbody.transform.rotation = UnityEngine.Quaternion.identity;
-		FWCube.rigidbody.transform.rotation = UnityEngine.Quaternion.Euler(((float) 338.6955), 0, 0);
-		Body.rigidbody.transform.rotation = UnityEngine.Quaternion.Euler(((float) 320), 0, 0);
-		BW.rigidbody.transform.localPosition = new UnityEngine.Vector3(0, ((float) 0.0262804), ((float) -0.05781686));
-		FW.rigidbody.transform.localPosition = new UnityEngine.Vector3(0, 0, ((float) 2.39722));
-		BWCube.rigidbody.transform.localPosition = new UnityEngine.Vector3(0, ((float) 0.0262804), ((float) -0.05781686));
-		FWCube.rigidbody.transform.localPosition = new UnityEngine.Vector3(0, 0, ((float) 2.39722));
-		Body.rigidbody.transform.localPosition = new UnityEngine.Vector3(0, ((float) 0.743986), ((float) 1.394613));
+		FWCube.rigidbody.transform.rotation = UnityEngine.Quaternion.Euler(338.6955f, 0, 0);
+		Body.rigidbody.transform.rotation = UnityEngine.Quaternion.Euler(320f, 0, 0);
+		BW.rigidbody.transform.localPosition = new UnityEngine.Vector3(0, 0.0262804f, -0.05781686f);
+		FW.rigidbody.transform.localPosition = new UnityEngine.Vector3(0, 0, 2.39722f);
+		BWCube.rigidbody.transform.localPosition = new UnityEngine.Vector3(0, 0.0262804f, -0.05781686f);
+		FWCube.rigidbody.transform.localPosition = new UnityEngine.Vector3(0, 0, 2.39722f);
+		Body.rigidbody.transform.localPosition = new UnityEngine.Vector3(0, 0.743986f, 1.394613f);
 		freeze = true;
 		if (!(SkillzMode))
 		{
@@ -958,7 +930,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 		// The level is reloaded so that level objects return to their start state.
 		if (!(SkillzMode))
 		{
-			((LevelBuildGUI) UnityEngine.Camera.main.GetComponent(typeof(LevelBuildGUI))).Load("p");
+			UnityEngine.Camera.main.GetComponent<LevelBuildGUI>().Load("p");
 		}
 		// Level objects undo any flipped gravity. ResetRider already restored tempGravity above.
 		UnityEngine.GameObject.Find("LevelObjects").BroadcastMessage("GravityReset", UnityEngine.SendMessageOptions.DontRequireReceiver);
@@ -1023,7 +995,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 				{
 					i = i2;
 				}
-				if ((i > ((float) 0)))
+				if ((i > 0f))
 				{
 					if ((i < (0.1375f * sx)))
 					{
@@ -1053,14 +1025,14 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 				}
 			}
 		}
-		if ((i1 < (sx * ((float) 0.5))))
+		if ((i1 < (sx * 0.5f)))
 		{
 			if ((i1 > 0))
 			{
 				analogX = i1;
 			}
 		}
-		if ((i2 < (sx * ((float) 0.5))))
+		if ((i2 < (sx * 0.5f)))
 		{
 			if ((i2 > 0))
 			{
@@ -1078,9 +1050,9 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 			{
 				aX = 1;
 			}
-			float rot = ((float) 0.25 + (aX * ((float) 0.15)));
+			float rot = (0.25f + (aX * 0.15f));
 			UnityEngine.Vector3 analogPos = UnityEngine.GameObject.Find("AnalogB").transform.position;
-			analogPos.x = ((float) ((float) rot));
+			analogPos.x = rot;
 			UnityEngine.GameObject.Find("AnalogB").transform.position = analogPos;
 		}
 	}
@@ -1121,7 +1093,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 			else
 			{
 				n = i1;
-				if ((n > ((float) 0)))
+				if ((n > 0f))
 				{
 					if ((n < (0.1375f * sx)))
 					{
@@ -1151,7 +1123,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 				}
 			}
 			// The last touch in the left half of the screen drives the analog pad.
-			if ((i1 < (sx * ((float) 0.5))))
+			if ((i1 < (sx * 0.5f)))
 			{
 				if ((i1 > 0))
 				{
@@ -1173,9 +1145,9 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 			{
 				aX = 1;
 			}
-			float rot = ((float) 0.25 + (aX * ((float) 0.15)));
+			float rot = (0.25f + (aX * 0.15f));
 			UnityEngine.Vector3 analogPos = UnityEngine.GameObject.Find("AnalogB").transform.position;
-			analogPos.x = ((float) ((float) rot));
+			analogPos.x = rot;
 			UnityEngine.GameObject.Find("AnalogB").transform.position = analogPos;
 		}
 	}
@@ -1218,7 +1190,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 		UnityEngine.Vector2 pos = touchLPos;
 		// The crash menu may not be built yet. All later Find calls in this method assume Exit's
 		// siblings exist once Exit does.
-		if (!(((bool) (UnityEngine.Object) UnityEngine.GameObject.Find("Exit"))))
+		if (!(UnityEngine.GameObject.Find("Exit")))
 		{
 			return;
 		}
@@ -1248,7 +1220,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 			{
 				if (((UnityEngine.GameObject.Find("RestartLevel").guiTexture).HitTest((UnityEngine.Vector3) pos)))
 				{
-					((MobclixAndroidAdapter) UnityEngine.GameObject.Find("MobclixAndroidBanner").GetComponent(typeof(MobclixAndroidAdapter))).DisplayFullScreen();
+					UnityEngine.GameObject.Find("MobclixAndroidBanner").GetComponent<MobclixAndroidAdapter>().DisplayFullScreen();
 					resetR = 1;
 					CisS();
 				}
@@ -1259,7 +1231,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 	public virtual System.Collections.IEnumerator DoGUI3() 
 	{
 		UnityEngine.Vector2 pos = touchLPos;
-		if (((bool) (UnityEngine.Object) UnityEngine.GameObject.Find("Exit")))
+		if (UnityEngine.GameObject.Find("Exit"))
 		{
 			if (((UnityEngine.GameObject.Find("Exit").guiTexture).HitTest((UnityEngine.Vector3) pos)))
 			{
@@ -1271,7 +1243,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 			{
 				if (((UnityEngine.GameObject.Find("RestartLevel").guiTexture).HitTest((UnityEngine.Vector3) pos)))
 				{
-					((MobclixAndroidAdapter) UnityEngine.GameObject.Find("MobclixAndroidBanner").GetComponent(typeof(MobclixAndroidAdapter))).DisplayFullScreen();
+					UnityEngine.GameObject.Find("MobclixAndroidBanner").GetComponent<MobclixAndroidAdapter>().DisplayFullScreen();
 					resetR = 1;
 					CisS();
 					LocalyticsController.tagEvent("RestartFinishedLevel");
@@ -1289,7 +1261,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 					}
 					// A successful remove-ads tap ends handling for the campaign buttons. The ad
 					// button is considered present only while its alpha is non-zero.
-					if (!adsRemoved && ((((LevelBuildGUI) UnityEngine.Camera.main.GetComponent(typeof(LevelBuildGUI))).LevMode && !(((LevelBuildGUI) UnityEngine.Camera.main.GetComponent(typeof(LevelBuildGUI))).downloadMode))))
+					if (!adsRemoved && ((UnityEngine.Camera.main.GetComponent<LevelBuildGUI>().LevMode && !(UnityEngine.Camera.main.GetComponent<LevelBuildGUI>().downloadMode))))
 					{
 						if (((UnityEngine.GameObject.Find("HighScores").guiTexture).HitTest((UnityEngine.Vector3) pos)))
 						{
@@ -1318,10 +1290,10 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 										resetR = 1;
 										CisS();
 										UnityEngine.PlayerPrefs.SetInt("PLevel", (UnityEngine.PlayerPrefs.GetInt("PLevel") + 1));
-										((LevelBuildGUI) UnityEngine.Camera.main.GetComponent(typeof(LevelBuildGUI))).fileName = proTxt + "Level" + UnityEngine.PlayerPrefs.GetInt("PLevel");
+										UnityEngine.Camera.main.GetComponent<LevelBuildGUI>().fileName = proTxt + "Level" + UnityEngine.PlayerPrefs.GetInt("PLevel");
 										UnityEngine.PlayerPrefs.SetString("CurrentLevel", proTxt + "Level" + UnityEngine.PlayerPrefs.GetInt("PLevel").ToString());
-										((LevelBuildGUI) UnityEngine.Camera.main.GetComponent(typeof(LevelBuildGUI))).Load(string.Empty);
-										((LevelBuildGUI) UnityEngine.Camera.main.GetComponent(typeof(LevelBuildGUI))).Load("p");
+										UnityEngine.Camera.main.GetComponent<LevelBuildGUI>().Load(string.Empty);
+										UnityEngine.Camera.main.GetComponent<LevelBuildGUI>().Load("p");
 									}
 									else
 									{
@@ -1334,40 +1306,40 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 				}
 			}
 		}
-		if (((bool) (UnityEngine.Object) UnityEngine.GameObject.Find("BuildMode")))
+		if (UnityEngine.GameObject.Find("BuildMode"))
 		{
 			if (((UnityEngine.GameObject.Find("BuildMode").guiTexture).HitTest((UnityEngine.Vector3) pos)))
 			{
-				((LevelBuildGUI) UnityEngine.Camera.main.GetComponent(typeof(LevelBuildGUI))).BOn = true;
+				UnityEngine.Camera.main.GetComponent<LevelBuildGUI>().BOn = true;
 				resetR = 1;
 				CisS();
 			}
 		}
-		if (((bool) (UnityEngine.Object) UnityEngine.GameObject.Find("UploadLevel")))
+		if (UnityEngine.GameObject.Find("UploadLevel"))
 		{
 			if (((UnityEngine.GameObject.Find("UploadLevel").guiTexture).HitTest((UnityEngine.Vector3) pos)))
 			{
-				((LevelBuildGUI) UnityEngine.Camera.main.GetComponent(typeof(LevelBuildGUI))).BOn = true;
+				UnityEngine.Camera.main.GetComponent<LevelBuildGUI>().BOn = true;
 				resetR = 1;
 				CisS();
-				((LevelSharer) UnityEngine.Camera.main.GetComponent(typeof(LevelSharer))).UploadLevel();
+				UnityEngine.Camera.main.GetComponent<LevelSharer>().UploadLevel();
 				// One frame passes after the upload starts before the game is paused and the
 				// upload menu is shown.
 				yield return 1;
-				((Pause2) UnityEngine.Camera.main.GetComponent(typeof(Pause2))).PauseGame();
-				((Pause2) UnityEngine.Camera.main.GetComponent(typeof(Pause2))).Menu = 5;
-				((MobclixAndroidAdapter) UnityEngine.GameObject.Find("MobclixAndroidBanner").GetComponent(typeof(MobclixAndroidAdapter))).HideAd(true);
+				UnityEngine.Camera.main.GetComponent<Pause2>().PauseGame();
+				UnityEngine.Camera.main.GetComponent<Pause2>().Menu = 5;
+				UnityEngine.GameObject.Find("MobclixAndroidBanner").GetComponent<MobclixAndroidAdapter>().HideAd(true);
 			}
 		}
-		if (((bool) (UnityEngine.Object) UnityEngine.GameObject.Find("GetLevels")))
+		if (UnityEngine.GameObject.Find("GetLevels"))
 		{
 			if (((UnityEngine.GameObject.Find("GetLevels").guiTexture).HitTest((UnityEngine.Vector3) pos)))
 			{
 				resetR = 1;
 				CisS();
-				((Pause2) UnityEngine.Camera.main.GetComponent(typeof(Pause2))).PauseGame();
-				((LevelSharer) UnityEngine.Camera.main.GetComponent(typeof(LevelSharer))).StartCoroutine_Auto(((LevelSharer) UnityEngine.Camera.main.GetComponent(typeof(LevelSharer))).turnDownloadMenuOn());
-				((Pause2) UnityEngine.Camera.main.GetComponent(typeof(Pause2))).Menu = 5;
+				UnityEngine.Camera.main.GetComponent<Pause2>().PauseGame();
+				UnityEngine.Camera.main.GetComponent<LevelSharer>().StartCoroutine(UnityEngine.Camera.main.GetComponent<LevelSharer>().turnDownloadMenuOn());
+				UnityEngine.Camera.main.GetComponent<Pause2>().Menu = 5;
 				CloseCrashMenu();
 			}
 		}
@@ -1383,7 +1355,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 			if ((finished))
 			{
 				SetCGUI(2);
-				if ((((LevelBuildGUI) UnityEngine.Camera.main.GetComponent(typeof(LevelBuildGUI))).LevMode && ((bool) (UnityEngine.Object) UnityEngine.GameObject.Find("Lock"))))
+				if ((UnityEngine.Camera.main.GetComponent<LevelBuildGUI>().LevMode && UnityEngine.GameObject.Find("Lock")))
 				{
 					UnityEngine.GameObject.Find("Lock").SetActiveRecursively(false);
 				}
@@ -1419,7 +1391,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 		{
 			SetCGUI(3);
 			quit = true;
-			((MobclixAndroidAdapter) UnityEngine.GameObject.Find("MobclixAndroidBanner").GetComponent(typeof(MobclixAndroidAdapter))).DisplayFullScreen();
+			UnityEngine.GameObject.Find("MobclixAndroidBanner").GetComponent<MobclixAndroidAdapter>().DisplayFullScreen();
 		}
 		else
 		{
@@ -1433,18 +1405,18 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 			}
 			if (((UnityEngine.GameObject.Find("Retry").guiTexture).HitTest((UnityEngine.Vector3) pos)))
 			{
-				((Distance) UnityEngine.Camera.main.GetComponent(typeof(Distance))).dAtStart = 0;
+				UnityEngine.Camera.main.GetComponent<Distance>().dAtStart = 0;
 				resetR = 1;
 				CisS();
 				// Retry restarts the expert run from level 1, with the score base and preTime
 				// cleared.
 				UnityEngine.PlayerPrefs.SetInt("PLevel", 1);
-				((LevelBuildGUI) UnityEngine.Camera.main.GetComponent(typeof(LevelBuildGUI))).fileName = "Level" + UnityEngine.PlayerPrefs.GetInt("PLevel");
+				UnityEngine.Camera.main.GetComponent<LevelBuildGUI>().fileName = "Level" + UnityEngine.PlayerPrefs.GetInt("PLevel");
 				UnityEngine.PlayerPrefs.SetString("CurrentLevel", "Level" + UnityEngine.PlayerPrefs.GetInt("PLevel").ToString());
-				((LevelBuildGUI) UnityEngine.Camera.main.GetComponent(typeof(LevelBuildGUI))).Load(string.Empty);
-				((LevelBuildGUI) UnityEngine.Camera.main.GetComponent(typeof(LevelBuildGUI))).Load("p");
-				((Timer) this.GetComponent(typeof(Timer))).preTime = 0;
-				((MobclixAndroidAdapter) UnityEngine.GameObject.Find("MobclixAndroidBanner").GetComponent(typeof(MobclixAndroidAdapter))).DisplayFullScreen();
+				UnityEngine.Camera.main.GetComponent<LevelBuildGUI>().Load(string.Empty);
+				UnityEngine.Camera.main.GetComponent<LevelBuildGUI>().Load("p");
+				this.GetComponent<Timer>().preTime = 0;
+				UnityEngine.GameObject.Find("MobclixAndroidBanner").GetComponent<MobclixAndroidAdapter>().DisplayFullScreen();
 			}
 			else
 			{
@@ -1465,8 +1437,8 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 		RespawnPosC = RespawnPosS;
 		if (!(SkillzMode))
 		{
-			((Timer) this.gameObject.GetComponent(typeof(Timer))).k = 0;
-			((Timer) this.gameObject.GetComponent(typeof(Timer))).timing = false;
+			this.gameObject.GetComponent<Timer>().k = 0;
+			this.gameObject.GetComponent<Timer>().timing = false;
 		}
 	}
 	
@@ -1482,14 +1454,14 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 			// This guards against a finish trigger arriving after the rider has already crashed.
 			if (!(crashed))
 			{
-				if (((LevelBuildGUI) UnityEngine.Camera.main.GetComponent(typeof(LevelBuildGUI))).expertMode)
+				if (UnityEngine.Camera.main.GetComponent<LevelBuildGUI>().expertMode)
 				{
 					// Expert levels chain automatically, so the finish uses OnExpertCrash, which
 					// opens no crash menu.
 					finished = true;
 					OnExpertCrash();
 					SetCGUI(5);
-					StartCoroutine_Auto(ExpertNextLevel());
+					StartCoroutine(ExpertNextLevel());
 				}
 				else
 				{
@@ -1503,7 +1475,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 						{
 							yield return null;
 						}
-						yield return new UnityEngine.WaitForSeconds(((float) 0.5));
+						yield return new UnityEngine.WaitForSeconds(0.5f);
 						SetCGUI(2);
 						System.DateTime time43 = System.DateTime.Parse(UnityEngine.PlayerPrefs.GetString("Time43"));
 						int ULC = UnityEngine.PlayerPrefs.GetInt("UserLevelsCompleted");
@@ -1522,7 +1494,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 						{
 							PocketChangeAndroid.GrantReward("complete_3_user_created_levels", 1);
 						}
-						((LevelSharer) UnityEngine.Camera.main.GetComponent(typeof(LevelSharer))).StartCoroutine_Auto(((LevelSharer) UnityEngine.Camera.main.GetComponent(typeof(LevelSharer))).RateLevel(UnityEngine.PlayerPrefs.GetString("CurrentLevelDownload"), UnityEngine.PlayerPrefs.GetInt(UnityEngine.PlayerPrefs.GetString("CurrentLevel") + "_Rating")));
+						UnityEngine.Camera.main.GetComponent<LevelSharer>().StartCoroutine(UnityEngine.Camera.main.GetComponent<LevelSharer>().RateLevel(UnityEngine.PlayerPrefs.GetString("CurrentLevelDownload"), UnityEngine.PlayerPrefs.GetInt(UnityEngine.PlayerPrefs.GetString("CurrentLevel") + "_Rating")));
 					}
 					else
 					{
@@ -1530,10 +1502,10 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 					}
 					UnityEngine.PlayerPrefs.SetInt("TempHide", 2);
 					UnityEngine.GameObject.Find("Arrows").BroadcastMessage("HideArrows");
-					float cTime = ((Timer) this.gameObject.GetComponent(typeof(Timer))).k;
+					float cTime = this.gameObject.GetComponent<Timer>().k;
 					string CLevel = UnityEngine.PlayerPrefs.GetString("CurrentLevel");
 					float bestTime = EncryptedPlayerPrefs.GetFloat(CLevel + "bestH", 999999);
-					bool levelSaved = !(((LevelBuildGUI) UnityEngine.Camera.main.GetComponent(typeof(LevelBuildGUI))).levelChanged);
+					bool levelSaved = !(UnityEngine.Camera.main.GetComponent<LevelBuildGUI>().levelChanged);
 					// A run counts as a new best only if it is longer than 2 seconds. Shorter
 					// times are treated as invalid.
 					if ((((cTime <= bestTime) && (cTime > 2))))
@@ -1559,23 +1531,23 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 					{
 						UnityEngine.GameObject.Find("BestTime").guiText.text = string.Empty + bestTime.ToString("F2");
 						UnityEngine.GameObject.Find("BestTimeT").guiText.text = "BEST";
-						float rp = ((float) 0.3102818);
+						float rp = 0.3102818f;
 						UnityEngine.Vector3 bttpp = UnityEngine.GameObject.Find("BestTimeT").transform.localPosition;
-						bttpp.x = ((float) ((float) rp));
+						bttpp.x = rp;
 						UnityEngine.GameObject.Find("BestTimeT").transform.localPosition = bttpp;
 					}
 					else
 					{
 						UnityEngine.GameObject.Find("BestTime").guiText.text = string.Empty;
 						UnityEngine.GameObject.Find("BestTimeT").guiText.text = "Level Not Saved";
-						float rp = ((float) 0.5592988);
+						float rp = 0.5592988f;
 						UnityEngine.Vector3 bttpp = UnityEngine.GameObject.Find("BestTimeT").transform.localPosition;
-						bttpp.x = ((float) ((float) rp));
+						bttpp.x = rp;
 						UnityEngine.GameObject.Find("BestTimeT").transform.localPosition = bttpp;
 					}
-					if ((((LevelBuildGUI) UnityEngine.Camera.main.GetComponent(typeof(LevelBuildGUI))).LevMode))
+					if ((UnityEngine.Camera.main.GetComponent<LevelBuildGUI>().LevMode))
 					{
-						if ((((LevelBuildGUI) UnityEngine.Camera.main.GetComponent(typeof(LevelBuildGUI))).downloadMode))
+						if ((UnityEngine.Camera.main.GetComponent<LevelBuildGUI>().downloadMode))
 						{
 							float b = dB;
 							float s = dS;
@@ -1583,9 +1555,9 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 							UnityEngine.GameObject.Find("MBronze").guiText.text = string.Empty + b;
 							UnityEngine.GameObject.Find("MSilver").guiText.text = string.Empty + s;
 							UnityEngine.GameObject.Find("MGold").guiText.text = string.Empty + g;
-							UnityEngine.GameObject.Find("MG").guiTexture.color = new UnityEngine.Color(((float) 0.5), ((float) 0.5), ((float) 0.5), ((float) 0.05));
-							UnityEngine.GameObject.Find("MS").guiTexture.color = new UnityEngine.Color(((float) 0.5), ((float) 0.5), ((float) 0.5), ((float) 0.05));
-							UnityEngine.GameObject.Find("MB").guiTexture.color = new UnityEngine.Color(((float) 0.5), ((float) 0.5), ((float) 0.5), ((float) 0.05));
+							UnityEngine.GameObject.Find("MG").guiTexture.color = new UnityEngine.Color(0.5f, 0.5f, 0.5f, 0.05f);
+							UnityEngine.GameObject.Find("MS").guiTexture.color = new UnityEngine.Color(0.5f, 0.5f, 0.5f, 0.05f);
+							UnityEngine.GameObject.Find("MB").guiTexture.color = new UnityEngine.Color(0.5f, 0.5f, 0.5f, 0.05f);
 							// For downloaded levels, -1 marks the level as played without a medal,
 							// so 0 means never finished.
 							if ((UnityEngine.PlayerPrefs.GetInt(CLevel + "Medal") == 0))
@@ -1597,17 +1569,17 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 							// medal.
 							if ((cTime < dG))
 							{
-								UnityEngine.GameObject.Find("MG").guiTexture.color = new UnityEngine.Color(((float) 0.5), ((float) 0.5), ((float) 0.5), ((float) 0.5));
-								UnityEngine.GameObject.Find("MS").guiTexture.color = new UnityEngine.Color(((float) 0.5), ((float) 0.5), ((float) 0.5), ((float) 0.5));
-								UnityEngine.GameObject.Find("MB").guiTexture.color = new UnityEngine.Color(((float) 0.5), ((float) 0.5), ((float) 0.5), ((float) 0.5));
+								UnityEngine.GameObject.Find("MG").guiTexture.color = new UnityEngine.Color(0.5f, 0.5f, 0.5f, 0.5f);
+								UnityEngine.GameObject.Find("MS").guiTexture.color = new UnityEngine.Color(0.5f, 0.5f, 0.5f, 0.5f);
+								UnityEngine.GameObject.Find("MB").guiTexture.color = new UnityEngine.Color(0.5f, 0.5f, 0.5f, 0.5f);
 								UnityEngine.PlayerPrefs.SetInt(CLevel + "Medal", 3);
 							}
 							else
 							{
 								if ((cTime < dS))
 								{
-									UnityEngine.GameObject.Find("MS").guiTexture.color = new UnityEngine.Color(((float) 0.5), ((float) 0.5), ((float) 0.5), ((float) 0.5));
-									UnityEngine.GameObject.Find("MB").guiTexture.color = new UnityEngine.Color(((float) 0.5), ((float) 0.5), ((float) 0.5), ((float) 0.5));
+									UnityEngine.GameObject.Find("MS").guiTexture.color = new UnityEngine.Color(0.5f, 0.5f, 0.5f, 0.5f);
+									UnityEngine.GameObject.Find("MB").guiTexture.color = new UnityEngine.Color(0.5f, 0.5f, 0.5f, 0.5f);
 									if ((UnityEngine.PlayerPrefs.GetInt(CLevel + "Medal") < 3))
 									{
 										UnityEngine.PlayerPrefs.SetInt(CLevel + "Medal", 2);
@@ -1617,7 +1589,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 								{
 									if ((cTime < dB))
 									{
-										UnityEngine.GameObject.Find("MB").guiTexture.color = new UnityEngine.Color(((float) 0.5), ((float) 0.5), ((float) 0.5), ((float) 0.5));
+										UnityEngine.GameObject.Find("MB").guiTexture.color = new UnityEngine.Color(0.5f, 0.5f, 0.5f, 0.5f);
 										if ((UnityEngine.PlayerPrefs.GetInt(CLevel + "Medal") < 2))
 										{
 											UnityEngine.PlayerPrefs.SetInt(CLevel + "Medal", 1);
@@ -1631,26 +1603,26 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 							// Medal thresholds come from the per-level tables indexed by PLevel -
 							// 1, so PLevel must be between 1 and the table length. float.Parse
 							// throws if an entry is not numeric.
-							string b = ((string) ((LevelBuildGUI) UnityEngine.Camera.main.GetComponent(typeof(LevelBuildGUI))).LevelBSG[(UnityEngine.PlayerPrefs.GetInt("PLevel") - 1)].b);
-							string s = ((string) ((LevelBuildGUI) UnityEngine.Camera.main.GetComponent(typeof(LevelBuildGUI))).LevelBSG[(UnityEngine.PlayerPrefs.GetInt("PLevel") - 1)].s);
-							string g = ((string) ((LevelBuildGUI) UnityEngine.Camera.main.GetComponent(typeof(LevelBuildGUI))).LevelBSG[(UnityEngine.PlayerPrefs.GetInt("PLevel") - 1)].g);
+							string b = UnityEngine.Camera.main.GetComponent<LevelBuildGUI>().LevelBSG[(UnityEngine.PlayerPrefs.GetInt("PLevel") - 1)].b;
+							string s = UnityEngine.Camera.main.GetComponent<LevelBuildGUI>().LevelBSG[(UnityEngine.PlayerPrefs.GetInt("PLevel") - 1)].s;
+							string g = UnityEngine.Camera.main.GetComponent<LevelBuildGUI>().LevelBSG[(UnityEngine.PlayerPrefs.GetInt("PLevel") - 1)].g;
 							if ((proTxt == "Pro"))
 							{
-								b = ((string) ((LevelBuildGUI) UnityEngine.Camera.main.GetComponent(typeof(LevelBuildGUI))).LevelBSGPro[(UnityEngine.PlayerPrefs.GetInt("PLevel") - 1)].b);
-								s = ((string) ((LevelBuildGUI) UnityEngine.Camera.main.GetComponent(typeof(LevelBuildGUI))).LevelBSGPro[(UnityEngine.PlayerPrefs.GetInt("PLevel") - 1)].s);
-								g = ((string) ((LevelBuildGUI) UnityEngine.Camera.main.GetComponent(typeof(LevelBuildGUI))).LevelBSGPro[(UnityEngine.PlayerPrefs.GetInt("PLevel") - 1)].g);
+								b = UnityEngine.Camera.main.GetComponent<LevelBuildGUI>().LevelBSGPro[(UnityEngine.PlayerPrefs.GetInt("PLevel") - 1)].b;
+								s = UnityEngine.Camera.main.GetComponent<LevelBuildGUI>().LevelBSGPro[(UnityEngine.PlayerPrefs.GetInt("PLevel") - 1)].s;
+								g = UnityEngine.Camera.main.GetComponent<LevelBuildGUI>().LevelBSGPro[(UnityEngine.PlayerPrefs.GetInt("PLevel") - 1)].g;
 							}
 							UnityEngine.GameObject.Find("MBronze").guiText.text = string.Empty + b;
 							UnityEngine.GameObject.Find("MSilver").guiText.text = string.Empty + s;
 							UnityEngine.GameObject.Find("MGold").guiText.text = string.Empty + g;
-							UnityEngine.GameObject.Find("MG").guiTexture.color = new UnityEngine.Color(((float) 0.5), ((float) 0.5), ((float) 0.5), ((float) 0.05));
-							UnityEngine.GameObject.Find("MS").guiTexture.color = new UnityEngine.Color(((float) 0.5), ((float) 0.5), ((float) 0.5), ((float) 0.05));
-							UnityEngine.GameObject.Find("MB").guiTexture.color = new UnityEngine.Color(((float) 0.5), ((float) 0.5), ((float) 0.5), ((float) 0.05));
+							UnityEngine.GameObject.Find("MG").guiTexture.color = new UnityEngine.Color(0.5f, 0.5f, 0.5f, 0.05f);
+							UnityEngine.GameObject.Find("MS").guiTexture.color = new UnityEngine.Color(0.5f, 0.5f, 0.5f, 0.05f);
+							UnityEngine.GameObject.Find("MB").guiTexture.color = new UnityEngine.Color(0.5f, 0.5f, 0.5f, 0.05f);
 							if ((cTime < float.Parse(g)))
 							{
-								UnityEngine.GameObject.Find("MG").guiTexture.color = new UnityEngine.Color(((float) 0.5), ((float) 0.5), ((float) 0.5), ((float) 0.5));
-								UnityEngine.GameObject.Find("MS").guiTexture.color = new UnityEngine.Color(((float) 0.5), ((float) 0.5), ((float) 0.5), ((float) 0.5));
-								UnityEngine.GameObject.Find("MB").guiTexture.color = new UnityEngine.Color(((float) 0.5), ((float) 0.5), ((float) 0.5), ((float) 0.5));
+								UnityEngine.GameObject.Find("MG").guiTexture.color = new UnityEngine.Color(0.5f, 0.5f, 0.5f, 0.5f);
+								UnityEngine.GameObject.Find("MS").guiTexture.color = new UnityEngine.Color(0.5f, 0.5f, 0.5f, 0.5f);
+								UnityEngine.GameObject.Find("MB").guiTexture.color = new UnityEngine.Color(0.5f, 0.5f, 0.5f, 0.5f);
 								PocketChangeAndroid.GrantReward("race_for_gold", 1);
 								PocketChangeAndroid.GrantReward("race_for_silver", 1);
 								// Gold stores 3 unconditionally, because it is the maximum.
@@ -1660,8 +1632,8 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 							{
 								if ((cTime < float.Parse(s)))
 								{
-									UnityEngine.GameObject.Find("MS").guiTexture.color = new UnityEngine.Color(((float) 0.5), ((float) 0.5), ((float) 0.5), ((float) 0.5));
-									UnityEngine.GameObject.Find("MB").guiTexture.color = new UnityEngine.Color(((float) 0.5), ((float) 0.5), ((float) 0.5), ((float) 0.5));
+									UnityEngine.GameObject.Find("MS").guiTexture.color = new UnityEngine.Color(0.5f, 0.5f, 0.5f, 0.5f);
+									UnityEngine.GameObject.Find("MB").guiTexture.color = new UnityEngine.Color(0.5f, 0.5f, 0.5f, 0.5f);
 									PocketChangeAndroid.GrantReward("race_for_silver", 1);
 									if ((UnityEngine.PlayerPrefs.GetInt(CLevel + "Medal") < 3))
 									{
@@ -1672,7 +1644,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 								{
 									if ((cTime < float.Parse(b)))
 									{
-										UnityEngine.GameObject.Find("MB").guiTexture.color = new UnityEngine.Color(((float) 0.5), ((float) 0.5), ((float) 0.5), ((float) 0.5));
+										UnityEngine.GameObject.Find("MB").guiTexture.color = new UnityEngine.Color(0.5f, 0.5f, 0.5f, 0.5f);
 										if ((UnityEngine.PlayerPrefs.GetInt(CLevel + "Medal") < 2))
 										{
 											UnityEngine.PlayerPrefs.SetInt(CLevel + "Medal", 1);
@@ -1745,9 +1717,9 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 						UnityEngine.GameObject.Find("MBronze").guiText.text = string.Empty + "N/A";
 						UnityEngine.GameObject.Find("MSilver").guiText.text = string.Empty + "N/A";
 						UnityEngine.GameObject.Find("MGold").guiText.text = string.Empty + "N/A";
-						UnityEngine.GameObject.Find("MG").guiTexture.color = new UnityEngine.Color(((float) 0.5), ((float) 0.5), ((float) 0.5), ((float) 0.05));
-						UnityEngine.GameObject.Find("MS").guiTexture.color = new UnityEngine.Color(((float) 0.5), ((float) 0.5), ((float) 0.5), ((float) 0.05));
-						UnityEngine.GameObject.Find("MB").guiTexture.color = new UnityEngine.Color(((float) 0.5), ((float) 0.5), ((float) 0.5), ((float) 0.05));
+						UnityEngine.GameObject.Find("MG").guiTexture.color = new UnityEngine.Color(0.5f, 0.5f, 0.5f, 0.05f);
+						UnityEngine.GameObject.Find("MS").guiTexture.color = new UnityEngine.Color(0.5f, 0.5f, 0.5f, 0.05f);
+						UnityEngine.GameObject.Find("MB").guiTexture.color = new UnityEngine.Color(0.5f, 0.5f, 0.5f, 0.05f);
 					}
 					// The encrypted value (bestH) is what is read back as the best. The plain
 					// "best" key is written alongside and is checked above against 99999.
@@ -1757,7 +1729,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 						UnityEngine.PlayerPrefs.SetFloat(CLevel + "best", bestTime);
 						UnityEngine.PlayerPrefs.Save();
 					}
-					((MobclixAndroidAdapter) UnityEngine.GameObject.Find("MobclixAndroidBanner").GetComponent(typeof(MobclixAndroidAdapter))).DisplayFullScreen();
+					UnityEngine.GameObject.Find("MobclixAndroidBanner").GetComponent<MobclixAndroidAdapter>().DisplayFullScreen();
 				}
 			}
 		}
@@ -1767,7 +1739,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 	{
 		UnityEngine.GameObject.Find("GUIText1").guiText.text = "Level " + UnityEngine.PlayerPrefs.GetInt("PLevel") + " Completed";
 		UnityEngine.GameObject.Find("GUIText2").guiText.text = "Next Level in  5";
-		StartCoroutine_Auto(ExpertNextLevelAwards());
+		StartCoroutine(ExpertNextLevelAwards());
 		yield return new UnityEngine.WaitForSeconds(1);
 		UnityEngine.GameObject.Find("GUIText2").guiText.text = "Next Level in  4";
 		yield return new UnityEngine.WaitForSeconds(1);
@@ -1777,7 +1749,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 		yield return new UnityEngine.WaitForSeconds(1);
 		UnityEngine.GameObject.Find("GUIText2").guiText.text = "Next Level in  1";
 		yield return new UnityEngine.WaitForSeconds(1);
-		((Distance) UnityEngine.Camera.main.GetComponent(typeof(Distance))).dAtStart = ((Distance) UnityEngine.Camera.main.GetComponent(typeof(Distance))).currentD;
+		UnityEngine.Camera.main.GetComponent<Distance>().dAtStart = UnityEngine.Camera.main.GetComponent<Distance>().currentD;
 		resetR = 1;
 		CisS();
 		UnityEngine.PlayerPrefs.SetInt("PLevel", (UnityEngine.PlayerPrefs.GetInt("PLevel") + 1));
@@ -1786,57 +1758,57 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 		{
 			UnityEngine.PlayerPrefs.SetInt("PLevel", 1);
 		}
-		((LevelBuildGUI) UnityEngine.Camera.main.GetComponent(typeof(LevelBuildGUI))).fileName = "Level" + UnityEngine.PlayerPrefs.GetInt("PLevel");
+		UnityEngine.Camera.main.GetComponent<LevelBuildGUI>().fileName = "Level" + UnityEngine.PlayerPrefs.GetInt("PLevel");
 		UnityEngine.PlayerPrefs.SetString("CurrentLevel", "Level" + UnityEngine.PlayerPrefs.GetInt("PLevel").ToString());
-		((LevelBuildGUI) UnityEngine.Camera.main.GetComponent(typeof(LevelBuildGUI))).Load(string.Empty);
-		((LevelBuildGUI) UnityEngine.Camera.main.GetComponent(typeof(LevelBuildGUI))).Load("p");
-		((Timer) this.GetComponent(typeof(Timer))).timing = true;
-		((Timer) this.GetComponent(typeof(Timer))).i = UnityEngine.Time.time;
+		UnityEngine.Camera.main.GetComponent<LevelBuildGUI>().Load(string.Empty);
+		UnityEngine.Camera.main.GetComponent<LevelBuildGUI>().Load("p");
+		this.GetComponent<Timer>().timing = true;
+		this.GetComponent<Timer>().i = UnityEngine.Time.time;
 	}
 
 	public virtual System.Collections.IEnumerator ExpertNextLevelAwards() 
 	{
-		float tempD = ((Distance) UnityEngine.Camera.main.GetComponent(typeof(Distance))).currentD;
+		float tempD = UnityEngine.Camera.main.GetComponent<Distance>().currentD;
 		float bonus = 0;
 		UnityEngine.GUIText scoreText = UnityEngine.GameObject.Find("GUIText3").guiText;
 		scoreText.text = "Score: " + (tempD * 100).ToString("N0");
-		string b = ((LevelBuildGUI) UnityEngine.Camera.main.GetComponent(typeof(LevelBuildGUI))).LevelBSG[(UnityEngine.PlayerPrefs.GetInt("PLevel") - 1)].b;
-		string s = ((LevelBuildGUI) UnityEngine.Camera.main.GetComponent(typeof(LevelBuildGUI))).LevelBSG[(UnityEngine.PlayerPrefs.GetInt("PLevel") - 1)].s;
-		string g = ((LevelBuildGUI) UnityEngine.Camera.main.GetComponent(typeof(LevelBuildGUI))).LevelBSG[(UnityEngine.PlayerPrefs.GetInt("PLevel") - 1)].g;
+		string b = UnityEngine.Camera.main.GetComponent<LevelBuildGUI>().LevelBSG[(UnityEngine.PlayerPrefs.GetInt("PLevel") - 1)].b;
+		string s = UnityEngine.Camera.main.GetComponent<LevelBuildGUI>().LevelBSG[(UnityEngine.PlayerPrefs.GetInt("PLevel") - 1)].s;
+		string g = UnityEngine.Camera.main.GetComponent<LevelBuildGUI>().LevelBSG[(UnityEngine.PlayerPrefs.GetInt("PLevel") - 1)].g;
 		// Expert medals use the timer's l field, and the bonuses stack: beating gold also passes
 		// silver and bronze.
-		float cTime = ((Timer) this.GetComponent(typeof(Timer))).l;
-		UnityEngine.GameObject.Find("MGold2").guiTexture.color = new UnityEngine.Color(((float) 0.5), ((float) 0.5), ((float) 0.5), ((float) 0.1));
-		UnityEngine.GameObject.Find("MSilver2").guiTexture.color = new UnityEngine.Color(((float) 0.5), ((float) 0.5), ((float) 0.5), ((float) 0.1));
-		UnityEngine.GameObject.Find("MBronze2").guiTexture.color = new UnityEngine.Color(((float) 0.5), ((float) 0.5), ((float) 0.5), ((float) 0.1));
+		float cTime = this.GetComponent<Timer>().l;
+		UnityEngine.GameObject.Find("MGold2").guiTexture.color = new UnityEngine.Color(0.5f, 0.5f, 0.5f, 0.1f);
+		UnityEngine.GameObject.Find("MSilver2").guiTexture.color = new UnityEngine.Color(0.5f, 0.5f, 0.5f, 0.1f);
+		UnityEngine.GameObject.Find("MBronze2").guiTexture.color = new UnityEngine.Color(0.5f, 0.5f, 0.5f, 0.1f);
 		UnityEngine.GameObject.Find("MGold").guiText.text = string.Empty;
 		UnityEngine.GameObject.Find("MSilver").guiText.text = string.Empty;
 		UnityEngine.GameObject.Find("MBronze").guiText.text = string.Empty;
 		if ((cTime < float.Parse(b)))
 		{
-			UnityEngine.GameObject.Find("MBronze2").guiTexture.color = new UnityEngine.Color(((float) 0.5), ((float) 0.5), ((float) 0.5), ((float) 0.5));
+			UnityEngine.GameObject.Find("MBronze2").guiTexture.color = new UnityEngine.Color(0.5f, 0.5f, 0.5f, 0.5f);
 			UnityEngine.GameObject.Find("MBronze").guiText.text = "+1,000";
 			// Bonuses are stored in the unscaled distance unit, and the score is shown multiplied
 			// by 100. Adding 10 here therefore shows as "+1,000", so the label and the increment
 			// must be changed together.
 			bonus += 10;
-			yield return new UnityEngine.WaitForSeconds(((float) 0.5));
+			yield return new UnityEngine.WaitForSeconds(0.5f);
 		}
 		if ((cTime < float.Parse(s)))
 		{
-			UnityEngine.GameObject.Find("MSilver2").guiTexture.color = new UnityEngine.Color(((float) 0.5), ((float) 0.5), ((float) 0.5), ((float) 0.5));
+			UnityEngine.GameObject.Find("MSilver2").guiTexture.color = new UnityEngine.Color(0.5f, 0.5f, 0.5f, 0.5f);
 			UnityEngine.GameObject.Find("MSilver").guiText.text = "+5,000";
 			bonus += 50;
-			yield return new UnityEngine.WaitForSeconds(((float) 0.5));
+			yield return new UnityEngine.WaitForSeconds(0.5f);
 		}
 		if ((cTime < float.Parse(g)))
 		{
-			UnityEngine.GameObject.Find("MGold2").guiTexture.color = new UnityEngine.Color(((float) 0.5), ((float) 0.5), ((float) 0.5), ((float) 0.5));
+			UnityEngine.GameObject.Find("MGold2").guiTexture.color = new UnityEngine.Color(0.5f, 0.5f, 0.5f, 0.5f);
 			UnityEngine.GameObject.Find("MGold").guiText.text = "+10,000";
 			bonus += 100;
-			yield return new UnityEngine.WaitForSeconds(((float) 0.5));
+			yield return new UnityEngine.WaitForSeconds(0.5f);
 		}
-		((Distance) UnityEngine.Camera.main.GetComponent(typeof(Distance))).currentD = ((Distance) UnityEngine.Camera.main.GetComponent(typeof(Distance))).currentD + bonus;
+		UnityEngine.Camera.main.GetComponent<Distance>().currentD = UnityEngine.Camera.main.GetComponent<Distance>().currentD + bonus;
 		float tempD2 = tempD;
 		float realTime = UnityEngine.Time.realtimeSinceStartup;
 		float timeLeft = 0;
@@ -1905,7 +1877,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 			touchPos = (UnityEngine.Input.touchCount > 0) ? UnityEngine.Input.GetTouch(0).position : (UnityEngine.Vector2) UnityEngine.Input.mousePosition;
 			touchTime = UnityEngine.Time.time;
 		}
-		if (((touchUp && ((UnityEngine.Time.time - touchTime) < ((float) 1.5))) && (UnityEngine.Vector2.Distance(touchPos, touchLPos) < 40)))
+		if (((touchUp && ((UnityEngine.Time.time - touchTime) < 1.5f)) && (UnityEngine.Vector2.Distance(touchPos, touchLPos) < 40)))
 		{
 			touchTap = true;
 		}
@@ -1989,7 +1961,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 		{
 			return;
 		}
-		if (!(((Timer) this.gameObject.GetComponent(typeof(Timer))).timing))
+		if (!(this.gameObject.GetComponent<Timer>().timing))
 		{
 			if ((((!(crashed) && (UnityEngine.PlayerPrefs.GetString("CurrentLevel") == "Level1")) && (UnityEngine.PlayerPrefs.GetInt("CMode") == 1)) && (UnityEngine.PlayerPrefs.GetInt("Mode") == 1)))
 			{
@@ -2002,11 +1974,11 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 				else
 				{
 					UnityEngine.GameObject.Find("XperiaOff").SetActiveRecursively(false);
-					if (((UnityEngine.PlayerPrefs.GetInt("BPos") == 1) && ((bool) (UnityEngine.Object) UnityEngine.GameObject.Find("Layout2Off"))))
+					if (((UnityEngine.PlayerPrefs.GetInt("BPos") == 1) && UnityEngine.GameObject.Find("Layout2Off")))
 					{
 						UnityEngine.GameObject.Find("Layout2Off").SetActiveRecursively(false);
 					}
-					if (((UnityEngine.PlayerPrefs.GetInt("BPos") == 2) && ((bool) (UnityEngine.Object) UnityEngine.GameObject.Find("Layout1Off"))))
+					if (((UnityEngine.PlayerPrefs.GetInt("BPos") == 2) && UnityEngine.GameObject.Find("Layout1Off")))
 					{
 						UnityEngine.GameObject.Find("Layout1Off").SetActiveRecursively(false);
 					}
@@ -2018,11 +1990,11 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 			if (turnOffOnce)
 			{
 				turnOffOnce = false;
-				if (((bool) (UnityEngine.Object) UnityEngine.GameObject.Find("XperiaOff")))
+				if (UnityEngine.GameObject.Find("XperiaOff"))
 				{
 					UnityEngine.GameObject.Find("XperiaOff").SetActiveRecursively(false);
 				}
-				if (((bool) (UnityEngine.Object) UnityEngine.GameObject.Find("TutorialOff")))
+				if (UnityEngine.GameObject.Find("TutorialOff"))
 				{
 					UnityEngine.GameObject.Find("TutorialOff").SetActiveRecursively(false);
 				}
@@ -2032,7 +2004,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 
 	public virtual bool XperiaMode() 
 	{
-		return ((Xperia) UnityEngine.GameObject.Find("Xperia").GetComponent(typeof(Xperia))).XperiaOn;
+		return UnityEngine.GameObject.Find("Xperia").GetComponent<Xperia>().XperiaOn;
 	}
 
 	/// <summary>
