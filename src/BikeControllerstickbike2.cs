@@ -217,13 +217,13 @@ public class BikeControllerstickbike2 : MonoBehaviour
                 // Above 7 the engine sound starts in second gear, otherwise in first.
                 if (rigidbody.velocity.magnitude > 7)
                 {
-                    (GetComponent(typeof(EngineSound)) as EngineSound)
-                        .StartCoroutine((GetComponent(typeof(EngineSound)) as EngineSound).StartGear2());
+                    GetComponent<EngineSound>()
+                        .StartCoroutine(GetComponent<EngineSound>().StartGear2());
                 }
                 else
                 {
-                    (GetComponent(typeof(EngineSound)) as EngineSound)
-                       .StartCoroutine((GetComponent(typeof(EngineSound)) as EngineSound).StartGear1());
+                    GetComponent<EngineSound>()
+                       .StartCoroutine(GetComponent<EngineSound>().StartGear1());
                 }
             }
 		}
@@ -233,8 +233,8 @@ public class BikeControllerstickbike2 : MonoBehaviour
             {
                 audioOnOnce = true;
                 audioOffOnce = false;
-                (GetComponent(typeof(EngineSound)) as EngineSound)
-                            .StartCoroutine((GetComponent(typeof(EngineSound)) as EngineSound).BackToIdle());
+                GetComponent<EngineSound>()
+                            .StartCoroutine(GetComponent<EngineSound>().BackToIdle());
             }
         }
 		if(Input.GetButton("Down")||(bool)button[2]||Input.GetKey("joystick button 3")||Input.GetKey(KeyCode.LeftShift)||Input2.isBDown())
@@ -294,7 +294,7 @@ public class BikeControllerstickbike2 : MonoBehaviour
 		// After a reset the bike stays frozen (kinematic) until a step where the level builder is
 		// off or in LevMode. Then all bodies are released together, along with the level objects
 		// under LevelObjectsP.
-		if(freeze)if(!(Camera.main.GetComponent(typeof(LevelBuildGUI))as LevelBuildGUI).BOn||(Camera.main.GetComponent(typeof(LevelBuildGUI))as LevelBuildGUI).LevMode)
+		if(freeze)if(!Camera.main.GetComponent<LevelBuildGUI>().BOn||Camera.main.GetComponent<LevelBuildGUI>().LevMode)
 			{
 				// The children are copied into a list first so the transform hierarchy is not
 				// walked while bodies are being changed.
@@ -423,9 +423,9 @@ public class BikeControllerstickbike2 : MonoBehaviour
 	public void OnCrash()
 	{if(!crashed)
             {
-                (GameObject.Find("MobclixAndroidBanner").GetComponent(typeof(MobclixAndroidAdapter)) as MobclixAndroidAdapter).HideAd(false);
-                (GetComponent(typeof(EngineSound)) as EngineSound)
-                            .StartCoroutine((GetComponent(typeof(EngineSound)) as EngineSound).BackToIdle());
+                GameObject.Find("MobclixAndroidBanner").GetComponent<MobclixAndroidAdapter>().HideAd(false);
+                GetComponent<EngineSound>()
+                            .StartCoroutine(GetComponent<EngineSound>().BackToIdle());
                 // The menu depends on finished, which AtEnd sets before calling OnCrash. A
                 // finished level opens the result menu (4 in Mode 3, otherwise 2). A real crash
                 // opens the crash menu, or 6 in Mode 4.
@@ -465,9 +465,9 @@ public class BikeControllerstickbike2 : MonoBehaviour
     {
         if (!crashed)
         {
-            (GameObject.Find("MobclixAndroidBanner").GetComponent(typeof(MobclixAndroidAdapter)) as MobclixAndroidAdapter).HideAd(false);
-            (GetComponent(typeof(EngineSound)) as EngineSound)
-                        .StartCoroutine((GetComponent(typeof(EngineSound)) as EngineSound).BackToIdle());
+            GameObject.Find("MobclixAndroidBanner").GetComponent<MobclixAndroidAdapter>().HideAd(false);
+            GetComponent<EngineSound>()
+                        .StartCoroutine(GetComponent<EngineSound>().BackToIdle());
             if (!Rider) Rider = GameObject.FindGameObjectWithTag("Player");
             Rider.SendMessage("OnCrash");
             rigidbody.constraints = RigidbodyConstraints.None;
@@ -507,8 +507,8 @@ public class BikeControllerstickbike2 : MonoBehaviour
                 GameObject.Find("CMenu6").SetActiveRecursively(false);
                 // Outside LevMode there is no next level to offer. Downloaded levels swap next
                 // level and high scores for rating and browsing.
-                if(!(Camera.main.GetComponent(typeof(LevelBuildGUI))as LevelBuildGUI).LevMode)GameObject.Find("NextLevel").SetActiveRecursively(false);
-                if ((Camera.main.GetComponent(typeof(LevelBuildGUI))as LevelBuildGUI).downloadMode)
+                if(!Camera.main.GetComponent<LevelBuildGUI>().LevMode)GameObject.Find("NextLevel").SetActiveRecursively(false);
+                if (Camera.main.GetComponent<LevelBuildGUI>().downloadMode)
                 {
                     GameObject.Find("NextLevel").SetActiveRecursively(false);
                     GameObject.Find("HighScores").SetActiveRecursively(false);
@@ -520,7 +520,7 @@ public class BikeControllerstickbike2 : MonoBehaviour
                 }
                 // The upload and build buttons are shown only while building. A built level has no
                 // high-score board.
-                if (!(Camera.main.GetComponent(typeof(LevelBuildGUI)) as LevelBuildGUI).BuildMode)
+                if (!Camera.main.GetComponent<LevelBuildGUI>().BuildMode)
                 { GameObject.Find("UploadLevel").SetActiveRecursively(false);
                     GameObject.Find("BuildMode").SetActiveRecursively(false);
                 }
@@ -559,8 +559,8 @@ public class BikeControllerstickbike2 : MonoBehaviour
                     GameObject.Find("CMenu3").SetActiveRecursively(false);
                     GameObject.Find("CMenu4").SetActiveRecursively(false);
                     GameObject.Find("CMenu5").SetActiveRecursively(false);
-                    (GetComponent(typeof(Timer)) as Timer).AtEnd();
-                    float currentScore = (Camera.main.GetComponent(typeof(Distance)) as Distance).currentD;
+                    GetComponent<Timer>().AtEnd();
+                    float currentScore = Camera.main.GetComponent<Distance>().currentD;
                     GameObject.Find("GUIScore1").guiText.text = (currentScore * 100).ToString("N0");
                     float bestScore = EncryptedPlayerPrefs.GetFloat("ExpertbestH", 0);
                     if (bestScore < currentScore) bestScore = currentScore;
@@ -569,7 +569,7 @@ public class BikeControllerstickbike2 : MonoBehaviour
                     PlayerPrefs.Save();
                     // The leaderboard gets the integer score along with a display text of score
                     // and time.
-                    OpenFeintController.ReportScoreExpert((int)(currentScore * 100), (currentScore * 100).ToString("N0") + " in " + (GetComponent(typeof(Timer)) as Timer).k.ToString("F2") + " Seconds.");
+                    OpenFeintController.ReportScoreExpert((int)(currentScore * 100), (currentScore * 100).ToString("N0") + " in " + GetComponent<Timer>().k.ToString("F2") + " Seconds.");
                     break;
                 }
 		}
@@ -585,7 +585,7 @@ public class BikeControllerstickbike2 : MonoBehaviour
 	public void ResetRider()
 	{tempGravity = Gravity;
         x=0;
-		(GameObject.Find("MobclixAndroidBanner").GetComponent(typeof(MobclixAndroidAdapter)) as MobclixAndroidAdapter).HideAd(true);
+		GameObject.Find("MobclixAndroidBanner").GetComponent<MobclixAndroidAdapter>().HideAd(true);
 		foreach(Transform i in t)
         {
             childObject = i.gameObject;
@@ -602,8 +602,8 @@ public class BikeControllerstickbike2 : MonoBehaviour
         // until the rider sets off again.
         if (RespawnPosC.z == RespawnPosS.z)
         {
-            (gameObject.GetComponent(typeof(Timer)) as Timer).k = 0;
-            if (PlayerPrefs.GetInt("Mode") != 4) (gameObject.GetComponent(typeof(Timer)) as Timer).timing = false;
+            gameObject.GetComponent<Timer>().k = 0;
+            if (PlayerPrefs.GetInt("Mode") != 4) gameObject.GetComponent<Timer>().timing = false;
         }
 		rigidbody.velocity=Vector3.zero;
 		rigidbody.angularVelocity=Vector3.zero;
@@ -628,7 +628,7 @@ public class BikeControllerstickbike2 : MonoBehaviour
 		// on a later step.
 		freeze=true;
 		CloseCrashMenu();
-		(Camera.main.GetComponent(typeof(LevelBuildGUI))as LevelBuildGUI).Load("p");
+		Camera.main.GetComponent<LevelBuildGUI>().Load("p");
         GameObject.Find("LevelObjects").BroadcastMessage("GravityReset");
 	}
 	public void CloseCrashMenu()
@@ -760,7 +760,7 @@ public class BikeControllerstickbike2 : MonoBehaviour
             else
 			if(GameObject.Find("RestartLevel").guiTexture.HitTest(pos))
             {
-                (GameObject.Find("MobclixAndroidBanner").GetComponent(typeof(MobclixAndroidAdapter)) as MobclixAndroidAdapter)
+                GameObject.Find("MobclixAndroidBanner").GetComponent<MobclixAndroidAdapter>()
                     .DisplayFullScreen();
 				resetR=1;
 				CisS();
@@ -780,7 +780,7 @@ public class BikeControllerstickbike2 : MonoBehaviour
             else
 			if(GameObject.Find("RestartLevel").guiTexture.HitTest(pos))
 			    {
-				(GameObject.Find("MobclixAndroidBanner").GetComponent(typeof(MobclixAndroidAdapter)) as MobclixAndroidAdapter)
+				GameObject.Find("MobclixAndroidBanner").GetComponent<MobclixAndroidAdapter>()
 					.DisplayFullScreen();
 				resetR=1;
 				CisS();
@@ -792,7 +792,7 @@ public class BikeControllerstickbike2 : MonoBehaviour
                     (Camera.main.GetComponent(typeof(IABUIManager)) as IABUIManager).removeAds();
                 }
                 else
-                if ((Camera.main.GetComponent(typeof(LevelBuildGUI)) as LevelBuildGUI).LevMode && !(Camera.main.GetComponent(typeof(LevelBuildGUI)) as LevelBuildGUI).downloadMode)
+                if (Camera.main.GetComponent<LevelBuildGUI>().LevMode && !Camera.main.GetComponent<LevelBuildGUI>().downloadMode)
                 { 
 			    if(GameObject.Find("HighScores").guiTexture.HitTest(pos))
                 {
@@ -822,10 +822,10 @@ public class BikeControllerstickbike2 : MonoBehaviour
                             resetR = 1;
                             CisS();
                             PlayerPrefs.SetInt("PLevel", PlayerPrefs.GetInt("PLevel") + 1);
-                            (Camera.main.GetComponent(typeof(LevelBuildGUI)) as LevelBuildGUI).fileName = proTxt + "Level" + PlayerPrefs.GetInt("PLevel");
+                            Camera.main.GetComponent<LevelBuildGUI>().fileName = proTxt + "Level" + PlayerPrefs.GetInt("PLevel");
                             PlayerPrefs.SetString("CurrentLevel", proTxt + "Level" + PlayerPrefs.GetInt("PLevel"));
-                            (Camera.main.GetComponent(typeof(LevelBuildGUI)) as LevelBuildGUI).Load("");
-                            (Camera.main.GetComponent(typeof(LevelBuildGUI)) as LevelBuildGUI).Load("p");
+                            Camera.main.GetComponent<LevelBuildGUI>().Load("");
+                            Camera.main.GetComponent<LevelBuildGUI>().Load("p");
                         }
                         else
                             Unlock31();
@@ -840,7 +840,7 @@ public class BikeControllerstickbike2 : MonoBehaviour
 		{
 		if(GameObject.Find("BuildMode").guiTexture.HitTest(pos))
 		    {
-            (Camera.main.GetComponent(typeof(LevelBuildGUI)) as LevelBuildGUI).BOn = true;
+            Camera.main.GetComponent<LevelBuildGUI>().BOn = true;
 			resetR=1;
 			CisS();
 		}
@@ -849,16 +849,16 @@ public class BikeControllerstickbike2 : MonoBehaviour
         {
             if (GameObject.Find("UploadLevel").guiTexture.HitTest(pos))
             {
-                (Camera.main.GetComponent(typeof(LevelBuildGUI)) as LevelBuildGUI).BOn = true;
+                Camera.main.GetComponent<LevelBuildGUI>().BOn = true;
                 resetR = 1;
                 CisS();
-                (Camera.main.GetComponent(typeof(LevelSharer)) as LevelSharer).UploadLevel();
+                Camera.main.GetComponent<LevelSharer>().UploadLevel();
                 // Waits one frame after starting the upload before pausing and switching to menu
                 // 5.
                 yield return 1;
-                (Camera.main.GetComponent(typeof(Pause2)) as Pause2).PauseGame();
-                (Camera.main.GetComponent(typeof(Pause2)) as Pause2).Menu = 5;
-                (GameObject.Find("MobclixAndroidBanner").GetComponent(typeof(MobclixAndroidAdapter)) as MobclixAndroidAdapter).HideAd(true);
+                Camera.main.GetComponent<Pause2>().PauseGame();
+                Camera.main.GetComponent<Pause2>().Menu = 5;
+                GameObject.Find("MobclixAndroidBanner").GetComponent<MobclixAndroidAdapter>().HideAd(true);
             }
         }
         if (GameObject.Find("GetLevels"))
@@ -867,9 +867,9 @@ public class BikeControllerstickbike2 : MonoBehaviour
             {
                 resetR = 1;
                 CisS();
-                (Camera.main.GetComponent(typeof(Pause2)) as Pause2).PauseGame();
-                (Camera.main.GetComponent(typeof(LevelSharer)) as LevelSharer).StartCoroutine((Camera.main.GetComponent(typeof(LevelSharer)) as LevelSharer).turnDownloadMenuOn());
-                (Camera.main.GetComponent(typeof(Pause2)) as Pause2).Menu = 5;
+                Camera.main.GetComponent<Pause2>().PauseGame();
+                Camera.main.GetComponent<LevelSharer>().StartCoroutine(Camera.main.GetComponent<LevelSharer>().turnDownloadMenuOn());
+                Camera.main.GetComponent<Pause2>().Menu = 5;
                 CloseCrashMenu();
             }
         }
@@ -883,7 +883,7 @@ public class BikeControllerstickbike2 : MonoBehaviour
             if (finished)
             {
                 SetCGUI(2);
-                    if((Camera.main.GetComponent(typeof(LevelBuildGUI))as LevelBuildGUI).LevMode)
+                    if(Camera.main.GetComponent<LevelBuildGUI>().LevMode)
                         if(GameObject.Find("Lock"))GameObject.Find("Lock").SetActiveRecursively(false);
             }
             else
@@ -906,7 +906,7 @@ public class BikeControllerstickbike2 : MonoBehaviour
         {
             SetCGUI(3);
             quit = true;
-            (GameObject.Find("MobclixAndroidBanner").GetComponent(typeof(MobclixAndroidAdapter)) as MobclixAndroidAdapter)
+            GameObject.Find("MobclixAndroidBanner").GetComponent<MobclixAndroidAdapter>()
                 .DisplayFullScreen();
         }
         else
@@ -918,17 +918,17 @@ public class BikeControllerstickbike2 : MonoBehaviour
             else
             if (GameObject.Find("Retry").guiTexture.HitTest(pos))
             {
-                (Camera.main.GetComponent(typeof(Distance)) as Distance).dAtStart = 0;
+                Camera.main.GetComponent<Distance>().dAtStart = 0;
                 resetR = 1;
                 CisS();
                 PlayerPrefs.SetInt("PLevel", 1);
-                (Camera.main.GetComponent(typeof(LevelBuildGUI)) as LevelBuildGUI).fileName = "Level" + PlayerPrefs.GetInt("PLevel");
+                Camera.main.GetComponent<LevelBuildGUI>().fileName = "Level" + PlayerPrefs.GetInt("PLevel");
                 PlayerPrefs.SetString("CurrentLevel", "Level" + PlayerPrefs.GetInt("PLevel"));
 
-                (Camera.main.GetComponent(typeof(LevelBuildGUI)) as LevelBuildGUI).Load("");
-                (Camera.main.GetComponent(typeof(LevelBuildGUI)) as LevelBuildGUI).Load("p");
-                (GetComponent(typeof(Timer)) as Timer).preTime = 0;
-                (GameObject.Find("MobclixAndroidBanner").GetComponent(typeof(MobclixAndroidAdapter)) as MobclixAndroidAdapter)
+                Camera.main.GetComponent<LevelBuildGUI>().Load("");
+                Camera.main.GetComponent<LevelBuildGUI>().Load("p");
+                GetComponent<Timer>().preTime = 0;
+                GameObject.Find("MobclixAndroidBanner").GetComponent<MobclixAndroidAdapter>()
                     .DisplayFullScreen();
             }
             else
@@ -944,8 +944,8 @@ public class BikeControllerstickbike2 : MonoBehaviour
 	public void CisS()
 	{
 		RespawnPosC=RespawnPosS;
-		(gameObject.GetComponent(typeof(Timer)) as Timer).k=0;
-		(gameObject.GetComponent(typeof(Timer)) as Timer).timing=false;
+		gameObject.GetComponent<Timer>().k=0;
+		gameObject.GetComponent<Timer>().timing=false;
 	}
 	public void AtStart()
 	{
@@ -956,7 +956,7 @@ public class BikeControllerstickbike2 : MonoBehaviour
 	    // A finish after a crash is ignored.
 	    if(!crashed)
         {
-            if ((Camera.main.GetComponent(typeof(LevelBuildGUI)) as LevelBuildGUI).expertMode)
+            if (Camera.main.GetComponent<LevelBuildGUI>().expertMode)
             {
                 // finished must be set before the crash call so the finish is not treated as a
                 // failed run.
@@ -989,7 +989,7 @@ public class BikeControllerstickbike2 : MonoBehaviour
                     ULC++;
 					PlayerPrefs.SetInt("UserLevelsCompleted",ULC);
 					if(ULC>2)PocketChangeAndroid.GrantReward("complete_3_user_created_levels",1);
-                    (Camera.main.GetComponent(typeof(LevelSharer)) as LevelSharer).StartCoroutine((Camera.main.GetComponent(typeof(LevelSharer)) as LevelSharer).RateLevel(PlayerPrefs.GetString("CurrentLevelDownload"), PlayerPrefs.GetInt(PlayerPrefs.GetString("CurrentLevel") + "_Rating")));
+                    Camera.main.GetComponent<LevelSharer>().StartCoroutine(Camera.main.GetComponent<LevelSharer>().RateLevel(PlayerPrefs.GetString("CurrentLevelDownload"), PlayerPrefs.GetInt(PlayerPrefs.GetString("CurrentLevel") + "_Rating")));
                 }
                 else
                     SetCGUI(2);
@@ -999,11 +999,11 @@ public class BikeControllerstickbike2 : MonoBehaviour
                 // The stored best defaults to 999999 when missing. A stored 0, or a legacy value
                 // of 99999, is replaced by this run. A run must take more than 2 seconds to become
                 // the best.
-                float cTime=(gameObject.GetComponent(typeof(Timer)) as Timer).k;
+                float cTime=gameObject.GetComponent<Timer>().k;
                 string CLevel = PlayerPrefs.GetString("CurrentLevel");
                 float bestTime =EncryptedPlayerPrefs.GetFloat(CLevel + "bestH",999999f);
                 // Times are saved and shown as best only if the level has no unsaved edits.
-                bool levelSaved = !(Camera.main.GetComponent(typeof(LevelBuildGUI)) as LevelBuildGUI).levelChanged;
+                bool levelSaved = !Camera.main.GetComponent<LevelBuildGUI>().levelChanged;
                 if(bestTime == 0) bestTime = cTime;
                 if (PlayerPrefs.GetFloat(CLevel + "best") == 99999) bestTime = cTime;
                 if (cTime <= bestTime && cTime > 2) bestTime = cTime;
@@ -1026,8 +1026,8 @@ public class BikeControllerstickbike2 : MonoBehaviour
                     ll.x = lh;
                     GameObject.Find("BestTimeT").transform.localPosition = ll;
                 }
-                if ((Camera.main.GetComponent(typeof(LevelBuildGUI)) as LevelBuildGUI).LevMode)
-                { if ((Camera.main.GetComponent(typeof(LevelBuildGUI)) as LevelBuildGUI).downloadMode)
+                if (Camera.main.GetComponent<LevelBuildGUI>().LevMode)
+                { if (Camera.main.GetComponent<LevelBuildGUI>().downloadMode)
                     {
                         float b = dB;
                         float s = dS;
@@ -1065,13 +1065,13 @@ public class BikeControllerstickbike2 : MonoBehaviour
                     }
                     else
                     {
-                        string b = (Camera.main.GetComponent(typeof(LevelBuildGUI)) as LevelBuildGUI).LevelBSG[PlayerPrefs.GetInt("PLevel") - 1].b;
-                        string s = (Camera.main.GetComponent(typeof(LevelBuildGUI)) as LevelBuildGUI).LevelBSG[PlayerPrefs.GetInt("PLevel") - 1].s;
-                        string g = (Camera.main.GetComponent(typeof(LevelBuildGUI)) as LevelBuildGUI).LevelBSG[PlayerPrefs.GetInt("PLevel") - 1].g;
+                        string b = Camera.main.GetComponent<LevelBuildGUI>().LevelBSG[PlayerPrefs.GetInt("PLevel") - 1].b;
+                        string s = Camera.main.GetComponent<LevelBuildGUI>().LevelBSG[PlayerPrefs.GetInt("PLevel") - 1].s;
+                        string g = Camera.main.GetComponent<LevelBuildGUI>().LevelBSG[PlayerPrefs.GetInt("PLevel") - 1].g;
                         if (proTxt == "Pro") {
-                            b = (Camera.main.GetComponent(typeof(LevelBuildGUI)) as LevelBuildGUI).LevelBSGPro[PlayerPrefs.GetInt("PLevel") - 1].b;
-                            s = (Camera.main.GetComponent(typeof(LevelBuildGUI)) as LevelBuildGUI).LevelBSGPro[PlayerPrefs.GetInt("PLevel") - 1].s;
-                            g = (Camera.main.GetComponent(typeof(LevelBuildGUI)) as LevelBuildGUI).LevelBSGPro[PlayerPrefs.GetInt("PLevel") - 1].g;
+                            b = Camera.main.GetComponent<LevelBuildGUI>().LevelBSGPro[PlayerPrefs.GetInt("PLevel") - 1].b;
+                            s = Camera.main.GetComponent<LevelBuildGUI>().LevelBSGPro[PlayerPrefs.GetInt("PLevel") - 1].s;
+                            g = Camera.main.GetComponent<LevelBuildGUI>().LevelBSGPro[PlayerPrefs.GetInt("PLevel") - 1].g;
                         }
                         GameObject.Find("MBronze").guiText.text = "" + b;
                         GameObject.Find("MSilver").guiText.text = "" + s;
@@ -1148,7 +1148,7 @@ public class BikeControllerstickbike2 : MonoBehaviour
                 PlayerPrefs.SetFloat(CLevel + "best", bestTime);
                 PlayerPrefs.Save();
                 }
-                (GameObject.Find("MobclixAndroidBanner").GetComponent(typeof(MobclixAndroidAdapter)) as MobclixAndroidAdapter)
+                GameObject.Find("MobclixAndroidBanner").GetComponent<MobclixAndroidAdapter>()
                     .DisplayFullScreen();
             }
         }
@@ -1172,31 +1172,31 @@ public class BikeControllerstickbike2 : MonoBehaviour
         GameObject.Find("GUIText2").guiText.text = "Next Level in  1";
 
         yield return new WaitForSeconds(1);
-        (Camera.main.GetComponent(typeof(Distance)) as Distance).dAtStart = (Camera.main.GetComponent(typeof(Distance)) as Distance).currentD;
+        Camera.main.GetComponent<Distance>().dAtStart = Camera.main.GetComponent<Distance>().currentD;
         resetR = 1;
         CisS();
         PlayerPrefs.SetInt("PLevel", PlayerPrefs.GetInt("PLevel") + 1);
         // Expert mode wraps back to level 1 after level 40.
         if (PlayerPrefs.GetInt("PLevel") > 40) PlayerPrefs.SetInt("PLevel", 1);
-        (Camera.main.GetComponent(typeof(LevelBuildGUI)) as LevelBuildGUI).fileName = "Level" + PlayerPrefs.GetInt("PLevel");
+        Camera.main.GetComponent<LevelBuildGUI>().fileName = "Level" + PlayerPrefs.GetInt("PLevel");
         PlayerPrefs.SetString("CurrentLevel", "Level" + PlayerPrefs.GetInt("PLevel"));
 
-        (Camera.main.GetComponent(typeof(LevelBuildGUI)) as LevelBuildGUI).Load("");
-        (Camera.main.GetComponent(typeof(LevelBuildGUI)) as LevelBuildGUI).Load("p");
-        (GetComponent(typeof(Timer)) as Timer).timing = true;
-        (GetComponent(typeof(Timer)) as Timer).i = Time.time;
+        Camera.main.GetComponent<LevelBuildGUI>().Load("");
+        Camera.main.GetComponent<LevelBuildGUI>().Load("p");
+        GetComponent<Timer>().timing = true;
+        GetComponent<Timer>().i = Time.time;
         
     }
     public IEnumerator ExpertNextLevelAwards()
     { 
-        float tempD = (Camera.main.GetComponent(typeof(Distance)) as Distance).currentD;
+        float tempD = Camera.main.GetComponent<Distance>().currentD;
         float bonus = 0;
         GUIText scoreText = GameObject.Find("GUIText3").guiText;
         scoreText.text = "Score: " + (tempD * 100).ToString("N0");
-        string b = (Camera.main.GetComponent(typeof(LevelBuildGUI)) as LevelBuildGUI).LevelBSG[PlayerPrefs.GetInt("PLevel") - 1].b;
-        string s = (Camera.main.GetComponent(typeof(LevelBuildGUI)) as LevelBuildGUI).LevelBSG[PlayerPrefs.GetInt("PLevel") - 1].s;
-        string g = (Camera.main.GetComponent(typeof(LevelBuildGUI)) as LevelBuildGUI).LevelBSG[PlayerPrefs.GetInt("PLevel") - 1].g;
-        float cTime = (GetComponent(typeof(Timer)) as Timer).l;
+        string b = Camera.main.GetComponent<LevelBuildGUI>().LevelBSG[PlayerPrefs.GetInt("PLevel") - 1].b;
+        string s = Camera.main.GetComponent<LevelBuildGUI>().LevelBSG[PlayerPrefs.GetInt("PLevel") - 1].s;
+        string g = Camera.main.GetComponent<LevelBuildGUI>().LevelBSG[PlayerPrefs.GetInt("PLevel") - 1].g;
+        float cTime = GetComponent<Timer>().l;
         GameObject.Find("MGold2").guiTexture.color = new Color(0.5f, 0.5f, 0.5f, 0.1f);
         GameObject.Find("MSilver2").guiTexture.color = new Color(0.5f, 0.5f, 0.5f, 0.1f);
         GameObject.Find("MBronze2").guiTexture.color = new Color(0.5f, 0.5f, 0.5f, 0.1f);
@@ -1226,7 +1226,7 @@ public class BikeControllerstickbike2 : MonoBehaviour
             bonus += 100;
             yield return new WaitForSeconds(0.5f);
         }
-        (Camera.main.GetComponent(typeof(Distance)) as Distance).currentD += bonus;
+        Camera.main.GetComponent<Distance>().currentD += bonus;
         float tempD2 = tempD;
         float realTime = Time.realtimeSinceStartup;
         float timeLeft;
@@ -1320,7 +1320,7 @@ public class BikeControllerstickbike2 : MonoBehaviour
     {
         // The tutorial overlay shows only before the timer starts, on Level1 in button mode with
         // Mode 1. Once timing begins, its parts are hidden a single time.
-        if (!(gameObject.GetComponent(typeof(Timer)) as Timer).timing)
+        if (!gameObject.GetComponent<Timer>().timing)
         {
             if (!crashed && PlayerPrefs.GetString("CurrentLevel") == "Level1" && PlayerPrefs.GetInt("CMode") == 1 && PlayerPrefs.GetInt("Mode") == 1)
             {
@@ -1351,7 +1351,7 @@ public class BikeControllerstickbike2 : MonoBehaviour
             }
         }
     }
-    public bool XperiaMode() { return (GameObject.Find("Xperia").GetComponent(typeof(Xperia)) as Xperia).XperiaOn; }
+    public bool XperiaMode() { return GameObject.Find("Xperia").GetComponent<Xperia>().XperiaOn; }
     /// <summary>
     /// Each call reverses the sign, so two calls cancel out. ResetRider restores the original
     /// value.
