@@ -9,7 +9,7 @@ public class BikeController : MonoBehaviour {
 	public int torqueForceLeft = 100;
 	public int torqueForceRight = 50;
 
-	private int x;
+	private int respawnX;
 	private bool freeze = false;
 
 	public GUIText gui;
@@ -98,10 +98,10 @@ public class BikeController : MonoBehaviour {
 			// First press freezes every body and moves the bike to the start point; the next press
 			// unfreezes them.
 			if (!freeze) {
-				x = (int)rigidbody.position.x;
+				respawnX = (int)rigidbody.position.x;
 				// Both branches give 0, so the bike always returns to x 0.
-				if (x == 2) x = 0;
-				else x = 0;
+				if (respawnX == 2) respawnX = 0;
+				else respawnX = 0;
 
 				foreach(Transform child in t){
                		childObject = child.gameObject;
@@ -117,7 +117,7 @@ public class BikeController : MonoBehaviour {
 				rigidbody.isKinematic = true;
 				rigidbody.Sleep();
 
-				rigidbody.transform.position = new Vector3(x,2,0);
+				rigidbody.transform.position = new Vector3(respawnX,2,0);
 				rigidbody.transform.rotation = Quaternion.identity;
 				freeze = true;
 			}

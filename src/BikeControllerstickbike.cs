@@ -24,17 +24,17 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 	
 	public int torqueForceRight = 50;
 	
-	private int x;
+	private int respawnX;
 	
-	private float y;
+	private float lean;
 	
-	private int i1;
+	private int touch1X;
 	
-	private int j1;
+	private int touch1Y;
 	
-	private int i2;
+	private int touch2X;
 	
-	private int j2;
+	private int touch2Y;
 	
 	private bool freeze;
 	
@@ -403,38 +403,38 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 			}
 			if ((CMode == 1))
 			{
-				y = 0;
+				lean = 0;
 			}
 			if ((CMode == 2))
 			{
 				// In tilt mode the on-screen lean buttons are cleared, so touches in those zones
 				// do not also lean.
-				y = UnityEngine.Input.acceleration.y;
+				lean = UnityEngine.Input.acceleration.y;
 				button[0] = false;
 				button[1] = false;
 			}
 			if ((CMode == 3))
 			{
-				y = (-aX);
+				lean = (-aX);
 			}
 			// An active gamepad axis overrides whatever CMode set, including the tilt value.
 			if ((Input2.isMogaActive() || Input2.isPadActive()))
 			{
-				y = (-Input2.mAxisX);
+				lean = (-Input2.mAxisX);
 			}
-			// A negative y counts as leaning right. Between -0.5 and 0 the torque is proportional
-			// to y, with a dead zone above -0.025. Outside that band, or with digital input, a
-			// fixed torque and full animation target are used. animtarget = 0.5 - y maps tilt onto
+			// A negative lean counts as leaning right. Between -0.5 and 0 the torque is proportional
+			// to lean, with a dead zone above -0.025. Outside that band, or with digital input, a
+			// fixed torque and full animation target are used. animtarget = 0.5 - lean maps tilt onto
 			// the 0..1 lean animation, so -0.3 gives 0.8.
-			if ((UnityEngine.Input.GetButton("Right") || (y < 0) || RuntimeServices.ToBool(button[1]) || UnityEngine.Input.GetKey(UnityEngine.KeyCode.RightArrow)))
+			if ((UnityEngine.Input.GetButton("Right") || (lean < 0) || RuntimeServices.ToBool(button[1]) || UnityEngine.Input.GetKey(UnityEngine.KeyCode.RightArrow)))
 			{
-				if (((y > -0.5f) && (y < 0)))
+				if (((lean > -0.5f) && (lean < 0)))
 				{
-					if ((y < -0.025f))
+					if ((lean < -0.025f))
 					{
-						this.rigidbody.AddRelativeTorque((((-torqueForceRight * UnityEngine.Time.deltaTime) * y) * 2), 0, 0);
+						this.rigidbody.AddRelativeTorque((((-torqueForceRight * UnityEngine.Time.deltaTime) * lean) * 2), 0, 0);
 					}
-					animtarget = (0.5f - y);
+					animtarget = (0.5f - lean);
 				}
 				else
 				{
@@ -442,17 +442,17 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 					animtarget = 1;
 				}
 			}
-			// This mirrors the right-lean branch for positive y with torqueForceLeft. The
-			// proportional branch uses -torqueForceLeft * dt * y * 2, so its sign follows y.
-			if ((UnityEngine.Input.GetButton("Left") || (y > 0) || RuntimeServices.ToBool(button[0]) || UnityEngine.Input.GetKey(UnityEngine.KeyCode.LeftArrow)))
+			// This mirrors the right-lean branch for positive lean with torqueForceLeft. The
+			// proportional branch uses -torqueForceLeft * dt * lean * 2, so its sign follows lean.
+			if ((UnityEngine.Input.GetButton("Left") || (lean > 0) || RuntimeServices.ToBool(button[0]) || UnityEngine.Input.GetKey(UnityEngine.KeyCode.LeftArrow)))
 			{
-				if (((y < 0.5f) && (y > 0)))
+				if (((lean < 0.5f) && (lean > 0)))
 				{
-					if ((y > 0.025f))
+					if ((lean > 0.025f))
 					{
-						this.rigidbody.AddRelativeTorque((((-torqueForceLeft * UnityEngine.Time.deltaTime) * y) * 2), 0, 0);
+						this.rigidbody.AddRelativeTorque((((-torqueForceLeft * UnityEngine.Time.deltaTime) * lean) * 2), 0, 0);
 					}
-					animtarget = (0.5f - y);
+					animtarget = (0.5f - lean);
 				}
 				else
 				{
@@ -879,7 +879,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 	public virtual void ResetRider() 
 	{
 		tempGravity = Gravity;
-		x = 0;
+		respawnX = 0;
 		if (!(SkillzMode))
 		{
 			UnityEngine.GameObject.Find("MobclixAndroidBanner").GetComponent<MobclixAndroidAdapter>().HideAd(true);
@@ -952,21 +952,21 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void IsButtonPressedOLd() 
 	{
-		i1 = -1;
-		j1 = -1;
-		i2 = -1;
-		j2 = -1;
+		touch1X = -1;
+		touch1Y = -1;
+		touch2X = -1;
+		touch2Y = -1;
 		aX = 0;
 		analogX = 0;
 		if ((UnityEngine.Input.touchCount > 0))
 		{
-			i1 = ((int) UnityEngine.Input.GetTouch(0).position.x);
-			j1 = ((int) UnityEngine.Input.GetTouch(0).position.y);
+			touch1X = ((int) UnityEngine.Input.GetTouch(0).position.x);
+			touch1Y = ((int) UnityEngine.Input.GetTouch(0).position.y);
 		}
 		if ((UnityEngine.Input.touchCount > 1))
 		{
-			i2 = ((int) UnityEngine.Input.GetTouch(1).position.x);
-			j2 = ((int) UnityEngine.Input.GetTouch(1).position.y);
+			touch2X = ((int) UnityEngine.Input.GetTouch(1).position.x);
+			touch2Y = ((int) UnityEngine.Input.GetTouch(1).position.y);
 		}
 		if (!(tablet))
 		{
@@ -974,7 +974,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 			for (; i < 4; i++)
 			{
 				button[i] = false;
-				if ((((i * sxby4) < i1) && (i1 < ((i + 1) * sxby4))) || (((i * sxby4) < i2) && (i2 < ((i + 1) * sxby4))))
+				if ((((i * sxby4) < touch1X) && (touch1X < ((i + 1) * sxby4))) || (((i * sxby4) < touch2X) && (touch2X < ((i + 1) * sxby4))))
 				{
 					button[i] = true;
 				}
@@ -987,13 +987,13 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 			{
 				button[i] = false;
 			}
-			i = i1;
+			i = touch1X;
 			int i3 = 0;
 			for (; i3 < 2; i3++)
 			{
 				if ((i3 == 1))
 				{
-					i = i2;
+					i = touch2X;
 				}
 				if ((i > 0f))
 				{
@@ -1025,18 +1025,18 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 				}
 			}
 		}
-		if ((i1 < (sx * 0.5f)))
+		if ((touch1X < (sx * 0.5f)))
 		{
-			if ((i1 > 0))
+			if ((touch1X > 0))
 			{
-				analogX = i1;
+				analogX = touch1X;
 			}
 		}
-		if ((i2 < (sx * 0.5f)))
+		if ((touch2X < (sx * 0.5f)))
 		{
-			if ((i2 > 0))
+			if ((touch2X > 0))
 			{
-				analogX = i2;
+				analogX = touch2X;
 			}
 		}
 		if (((CMode == 3) && (analogX > 0)))
@@ -1065,8 +1065,8 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void IsButtonPressed() 
 	{
-		i1 = -1;
-		j1 = -1;
+		touch1X = -1;
+		touch1Y = -1;
 		aX = 0;
 		analogX = 0;
 		int n = 0;
@@ -1077,14 +1077,14 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 		int i = 0;
 		for (; i < UnityEngine.Input.touchCount; i++)
 		{
-			i1 = ((int) UnityEngine.Input.GetTouch(i).position.x);
-			j1 = ((int) UnityEngine.Input.GetTouch(i).position.y);
+			touch1X = ((int) UnityEngine.Input.GetTouch(i).position.x);
+			touch1Y = ((int) UnityEngine.Input.GetTouch(i).position.y);
 			if (!(tablet))
 			{
 				n = 0;
 				for (; n < 4; n++)
 				{
-					if ((((n * sxby4) < i1) && (i1 < ((n + 1) * sxby4))) || (((n * sxby4) < i2) && (i2 < ((n + 1) * sxby4))))
+					if ((((n * sxby4) < touch1X) && (touch1X < ((n + 1) * sxby4))) || (((n * sxby4) < touch2X) && (touch2X < ((n + 1) * sxby4))))
 					{
 						button[n] = true;
 					}
@@ -1092,7 +1092,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 			}
 			else
 			{
-				n = i1;
+				n = touch1X;
 				if ((n > 0f))
 				{
 					if ((n < (0.1375f * sx)))
@@ -1123,11 +1123,11 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 				}
 			}
 			// The last touch in the left half of the screen drives the analog pad.
-			if ((i1 < (sx * 0.5f)))
+			if ((touch1X < (sx * 0.5f)))
 			{
-				if ((i1 > 0))
+				if ((touch1X > 0))
 				{
-					analogX = i1;
+					analogX = touch1X;
 				}
 			}
 		}

@@ -14,12 +14,12 @@ public class BikeControllerstickbike2 : MonoBehaviour
 	int tf;
 	public int torqueForceLeft = 100;
 	public int torqueForceRight = 50;
-	int x;
-	float y;
-	int i1;
-	int j1;
-	int i2;
-	int j2;
+	int respawnX;
+	float lean;
+	int touch1X;
+	int touch1Y;
+	int touch2X;
+	int touch2Y;
 	bool freeze;
 	float sx;float sxby4;float sw2;
 	public GUIText gui;
@@ -52,7 +52,7 @@ public class BikeControllerstickbike2 : MonoBehaviour
     public Vector3 RespawnPosC;
     public Vector3 RespawnPosS;
     /// <summary>
-    /// Set from outside, with the values listed. Only 1 and 3 change how y is read in this class.
+    /// Set from outside, with the values listed. Only 1 and 3 change how lean is read in this class.
     /// </summary>
     public int CMode = 1;//1=BUTTON 2=TILT 3=ANALOG
     public int analogX;
@@ -246,29 +246,29 @@ public class BikeControllerstickbike2 : MonoBehaviour
 			if(BW.rigidbody.angularVelocity.x>0)BW.rigidbody.AddTorque(-maxForce*Time.deltaTime,0,0);
 			if(BW.rigidbody.angularVelocity.x<=0)BW.rigidbody.AddTorque(-maxForce*Time.deltaTime*0.3f,0,0);
 		}		
-		// Button mode clears y so only the digital inputs lean the bike.
-		if(CMode==1)y=0;
+		// Button mode clears lean so only the digital inputs lean the bike.
+		if(CMode==1)lean=0;
 		if(CMode==2)
         {
             // In tilt mode the accelerometer y axis is the lean input. The on-screen lean buttons
             // are cleared so a touch cannot add a second lean.
-            y = Input.acceleration.y;
+            lean = Input.acceleration.y;
             button[0] = false;
             button[1] = false;
         }
-		if(CMode==3)y=-aX;
+		if(CMode==3)lean=-aX;
 		// An active gamepad overrides whatever lean value the chosen control mode produced.
-		if(Input2.isMogaActive())y=-Input2.mAxisX;
-		if(Input.GetButton("Right")||y<0||(bool)button[1]||Input.GetKey(KeyCode.RightArrow))
+		if(Input2.isMogaActive())lean=-Input2.mAxisX;
+		if(Input.GetButton("Right")||lean<0||(bool)button[1]||Input.GetKey(KeyCode.RightArrow))
         {
-			// Analog lean for y between -0.5 and 0. Below a 0.025 dead zone the torque scales with
-			// y, and the rider animation follows it: y = -0.2 gives target 0.7. A value of -0.5 or
+			// Analog lean for lean values between -0.5 and 0. Below a 0.025 dead zone the torque scales with
+			// lean, and the rider animation follows it: lean = -0.2 gives target 0.7. A value of -0.5 or
 			// lower, or a digital press, gives full torque and target 1.
-			if(y>-0.5f&&y<0)
+			if(lean>-0.5f&&lean<0)
             {
-				// y is negative here, so the product with the leading minus is a positive torque.
-				if(y<-0.025f)rigidbody.AddRelativeTorque(-torqueForceRight*Time.deltaTime*y*2,0,0);
-				animtarget=0.5f-y;
+				// lean is negative here, so the product with the leading minus is a positive torque.
+				if(lean<-0.025f)rigidbody.AddRelativeTorque(-torqueForceRight*Time.deltaTime*lean*2,0,0);
+				animtarget=0.5f-lean;
 			}
 			else
 			{
@@ -276,14 +276,14 @@ public class BikeControllerstickbike2 : MonoBehaviour
 					animtarget=1;
 			}
 		}
-		if(Input.GetButton("Left")||y>0||(bool)button[0]||Input.GetKey(KeyCode.LeftArrow))
+		if(Input.GetButton("Left")||lean>0||(bool)button[0]||Input.GetKey(KeyCode.LeftArrow))
         {
-			// Mirror of the right-lean case for y between 0 and 0.5. For example y = 0.2 gives a
+			// Mirror of the right-lean case for lean between 0 and 0.5. For example lean = 0.2 gives a
 			// negative torque and animation target 0.3. Full lean sets target 0.
-			if(y<0.5f&&y>0)
+			if(lean<0.5f&&lean>0)
             {
-				if(y>0.025f)rigidbody.AddRelativeTorque(-torqueForceLeft*Time.deltaTime*y*2,0,0);
-				animtarget=0.5f-y;
+				if(lean>0.025f)rigidbody.AddRelativeTorque(-torqueForceLeft*Time.deltaTime*lean*2,0,0);
+				animtarget=0.5f-lean;
 			}
 			else
 			{
@@ -584,7 +584,7 @@ public class BikeControllerstickbike2 : MonoBehaviour
 	}
 	public void ResetRider()
 	{tempGravity = Gravity;
-        x=0;
+        respawnX=0;
 		GameObject.Find("MobclixAndroidBanner").GetComponent<MobclixAndroidAdapter>().HideAd(true);
 		foreach(Transform i in t)
         {
@@ -644,20 +644,20 @@ public class BikeControllerstickbike2 : MonoBehaviour
 	}
 	public void IsButtonPressed()
 	{
-		i1=-1;j1=-1;i2=-1;j2=-1;
+		touch1X=-1;touch1Y=-1;touch2X=-1;touch2Y=-1;
         aX = 0;
         analogX = 0;
 		// Only the first two touches are read. The value -1 means no touch, and the strict
 		// comparisons below never match it.
 		if(Input.touchCount>0)
 		{
-			i1=(int)Input.GetTouch(0).position.x;
-			j1=(int)Input.GetTouch(0).position.y;
+			touch1X=(int)Input.GetTouch(0).position.x;
+			touch1Y=(int)Input.GetTouch(0).position.y;
 		}
 		if(Input.touchCount>1)
 		{
-			i2=(int)Input.GetTouch(1).position.x;
-			j2=(int)Input.GetTouch(1).position.y;
+			touch2X=(int)Input.GetTouch(1).position.x;
+			touch2Y=(int)Input.GetTouch(1).position.y;
 		}
         if (!tablet)
         {
@@ -667,16 +667,16 @@ public class BikeControllerstickbike2 : MonoBehaviour
                 // Phone layout: the screen is cut into four equal strips. Going by their use in
                 // FixedUpdate, strips 0 and 1 lean left and right, strip 2 brakes and strip 3
                 // drives. Pixels exactly on a boundary press nothing.
-                if(((a*sxby4<i1&&i1<(a+1)*sxby4)||(a*sxby4<i2&&i2<(a+1)*sxby4)))button[a]=true;
+                if(((a*sxby4<touch1X&&touch1X<(a+1)*sxby4)||(a*sxby4<touch2X&&touch2X<(a+1)*sxby4)))button[a]=true;
             }
         }else
         {
             int a;
             for (a = 0; a < 4; a++) button[a] = false;
 
-            a = i1;for (int b = 0; b < 2; b++)
+            a = touch1X;for (int b = 0; b < 2; b++)
             {
-                if (b == 1)a = i2;
+                if (b == 1)a = touch2X;
                 // Tablet layout: the buttons sit at 0 to 13.75%, 13.75 to 30%, 70 to 86.25% and
                 // 86.25 to 100% of the width. The middle 40% is dead.
                 if (a > 0 && a < 0.1375f * sx) button [0] = true;
@@ -687,13 +687,13 @@ public class BikeControllerstickbike2 : MonoBehaviour
         }
         // Only touches on the left half feed the analog stick. When both touches are there, the
         // second one wins.
-        if (i1 < sx * 0.5f && i1 > 0)
+        if (touch1X < sx * 0.5f && touch1X > 0)
         {
-            analogX = i1;
+            analogX = touch1X;
         }
-        if (i2 < sx * 0.5f && i2 > 0)
+        if (touch2X < sx * 0.5f && touch2X > 0)
         {
-            analogX = i2;
+            analogX = touch2X;
         }
         if (CMode == 3 && analogX > 0)
         {
