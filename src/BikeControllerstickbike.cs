@@ -317,7 +317,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 		// take effect through this line. Setting Physics.gravity elsewhere is overwritten on the
 		// next step.
 		UnityEngine.Physics.gravity = new UnityEngine.Vector3(0, tempGravity, 0);
-		float maxf;
+		float brakeForce;
 		if (!(crashed))
 		{
 			// mxf3 is a third of maxForce. With maxForce 2100 it is 699 after the int cast. Above
@@ -376,29 +376,29 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 			}
 			if ((UnityEngine.Input.GetButton("Down") || (Input2.mPadData.leftBottom > 0.1f) || RuntimeServices.ToBool(button[2]) || (UnityEngine.Input.GetKey("joystick button 3") && !(ControllerSupport.PadActive)) || UnityEngine.Input.GetKey(UnityEngine.KeyCode.LeftShift) || Input2.isBDown()))
 			{
-				maxf = (maxForce * -1);
+				brakeForce = (maxForce * -1);
 				if (((Input2.mPadData.leftBottom > 0.1f) && Input2.isPadActive()))
 				{
-					maxf = (Input2.mPadData.leftBottom * maxf);
+					brakeForce = (Input2.mPadData.leftBottom * brakeForce);
 				}
 				// Braking applies full counter-torque only while a wheel spins forward (x > 0).
 				// Once the wheel is stopped or turning backward, only 30% is applied, so holding
 				// brake does not drive the bike hard in reverse.
 				if ((FW.rigidbody.angularVelocity.x > 0))
 				{
-					FW.rigidbody.AddTorque((maxf * UnityEngine.Time.deltaTime), 0, 0);
+					FW.rigidbody.AddTorque((brakeForce * UnityEngine.Time.deltaTime), 0, 0);
 				}
 				if ((FW.rigidbody.angularVelocity.x <= 0))
 				{
-					FW.rigidbody.AddTorque(((maxf * UnityEngine.Time.deltaTime) * 0.3f), 0, 0);
+					FW.rigidbody.AddTorque(((brakeForce * UnityEngine.Time.deltaTime) * 0.3f), 0, 0);
 				}
 				if ((BW.rigidbody.angularVelocity.x > 0))
 				{
-					BW.rigidbody.AddTorque((maxf * UnityEngine.Time.deltaTime), 0, 0);
+					BW.rigidbody.AddTorque((brakeForce * UnityEngine.Time.deltaTime), 0, 0);
 				}
 				if ((BW.rigidbody.angularVelocity.x <= 0))
 				{
-					BW.rigidbody.AddTorque(((maxf * UnityEngine.Time.deltaTime) * 0.3f), 0, 0);
+					BW.rigidbody.AddTorque(((brakeForce * UnityEngine.Time.deltaTime) * 0.3f), 0, 0);
 				}
 			}
 			if ((CMode == 1))
@@ -610,10 +610,10 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 				UnityEngine.GameObject.Find("RiderOn").SetActiveRecursively(true);
 				// The ragdoll spawned on crash is found by its clone name. Renaming the prefab
 				// leaves ragdolls behind.
-				UnityEngine.GameObject ds = UnityEngine.GameObject.Find("RiderRagDoll(Clone)");
-				if (ds)
+				UnityEngine.GameObject ragdoll = UnityEngine.GameObject.Find("RiderRagDoll(Clone)");
+				if (ragdoll)
 				{
-					UnityEngine.Object.Destroy(ds);
+					UnityEngine.Object.Destroy(ragdoll);
 				}
 				// The flags are cleared only after ResetRider, which calls CloseCrashMenu and
 				// reloads the level while crashed is still true.
@@ -755,14 +755,14 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 	
 	/// <summary>
 	/// The CMenu root is activated first so that Find can reach its children. Find does not return
-	/// inactive objects, so each branch hides the other five submenus. The m values are 1 = crash,
+	/// inactive objects, so each branch hides the other five submenus. The menu values are 1 = crash,
 	/// 2 = finish, 3 = quit confirm, 4 = finish in Mode 3, 5 = expert finish, 6 = expert crash.
 	/// </summary>
-	public virtual void SetCGUI(int m) 
+	public virtual void SetCGUI(int menu) 
 	{
 		UnityEngine.GameObject.Find("CMenu").SetActiveRecursively(true);
 		xperiaTap = false;
-		if ((m == 1))
+		if ((menu == 1))
 		{
 			UnityEngine.GameObject.Find("CMenu2").SetActiveRecursively(false);
 			UnityEngine.GameObject.Find("CMenu3").SetActiveRecursively(false);
@@ -770,7 +770,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 			UnityEngine.GameObject.Find("CMenu5").SetActiveRecursively(false);
 			UnityEngine.GameObject.Find("CMenu6").SetActiveRecursively(false);
 		}
-		if ((m == 2))
+		if ((menu == 2))
 		{
 			UnityEngine.GameObject.Find("CMenu1").SetActiveRecursively(false);
 			UnityEngine.GameObject.Find("CMenu3").SetActiveRecursively(false);
@@ -807,7 +807,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 				}
 			}
 		}
-		if ((m == 3))
+		if ((menu == 3))
 		{
 			UnityEngine.GameObject.Find("CMenu2").SetActiveRecursively(false);
 			UnityEngine.GameObject.Find("CMenu1").SetActiveRecursively(false);
@@ -815,7 +815,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 			UnityEngine.GameObject.Find("CMenu5").SetActiveRecursively(false);
 			UnityEngine.GameObject.Find("CMenu6").SetActiveRecursively(false);
 		}
-		if ((m == 4))
+		if ((menu == 4))
 		{
 			UnityEngine.GameObject.Find("CMenu2").SetActiveRecursively(false);
 			UnityEngine.GameObject.Find("CMenu1").SetActiveRecursively(false);
@@ -823,7 +823,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 			UnityEngine.GameObject.Find("CMenu5").SetActiveRecursively(false);
 			UnityEngine.GameObject.Find("CMenu6").SetActiveRecursively(false);
 		}
-		if ((m == 5))
+		if ((menu == 5))
 		{
 			UnityEngine.GameObject.Find("CMenu2").SetActiveRecursively(false);
 			UnityEngine.GameObject.Find("CMenu1").SetActiveRecursively(false);
@@ -831,7 +831,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 			UnityEngine.GameObject.Find("CMenu4").SetActiveRecursively(false);
 			UnityEngine.GameObject.Find("CMenu6").SetActiveRecursively(false);
 		}
-		if ((m == 6))
+		if ((menu == 6))
 		{
 			UnityEngine.GameObject.Find("CMenu2").SetActiveRecursively(false);
 			UnityEngine.GameObject.Find("CMenu1").SetActiveRecursively(false);
@@ -841,17 +841,17 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 			GetComponent<Timer>().AtEnd();
 			// The expert best is kept in encrypted prefs, and only a higher distance replaces it.
 			// Scores are reported as distance × 100, so 12.345 becomes 1234.
-			float cd = UnityEngine.Camera.main.GetComponent<Distance>().currentD;
-			UnityEngine.GameObject.Find("GUIScore1").guiText.text = (cd * 100).ToString("N0");
-			float bestH = EncryptedPlayerPrefs.GetFloat("ExpertbestH", 0);
-			if ((bestH < cd))
+			float currentScore = UnityEngine.Camera.main.GetComponent<Distance>().currentD;
+			UnityEngine.GameObject.Find("GUIScore1").guiText.text = (currentScore * 100).ToString("N0");
+			float bestScore = EncryptedPlayerPrefs.GetFloat("ExpertbestH", 0);
+			if ((bestScore < currentScore))
 			{
-				bestH = cd;
+				bestScore = currentScore;
 			}
-			UnityEngine.GameObject.Find("GUIScore2").guiText.text = (bestH * 100).ToString("N0");
-			EncryptedPlayerPrefs.SetFloat("ExpertbestH", bestH);
+			UnityEngine.GameObject.Find("GUIScore2").guiText.text = (bestScore * 100).ToString("N0");
+			EncryptedPlayerPrefs.SetFloat("ExpertbestH", bestScore);
 			UnityEngine.PlayerPrefs.Save();
-			OpenFeintController.ReportScoreExpert((int) (cd * 100), (cd * 100).ToString("N0") + " in " + GetComponent<Timer>().k.ToString("F2") + " Seconds.");
+			OpenFeintController.ReportScoreExpert((int) (currentScore * 100), (currentScore * 100).ToString("N0") + " in " + GetComponent<Timer>().k.ToString("F2") + " Seconds.");
 		}
 	}
 	
@@ -988,10 +988,10 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 				button[i] = false;
 			}
 			i = touch1X;
-			int i3 = 0;
-			for (; i3 < 2; i3++)
+			int touchIndex = 0;
+			for (; touchIndex < 2; touchIndex++)
 			{
-				if ((i3 == 1))
+				if ((touchIndex == 1))
 				{
 					i = touch2X;
 				}
@@ -1050,9 +1050,9 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 			{
 				aX = 1;
 			}
-			float rot = (0.25f + (aX * 0.15f));
+			float knobX = (0.25f + (aX * 0.15f));
 			UnityEngine.Vector3 analogPos = UnityEngine.GameObject.Find("AnalogB").transform.position;
-			analogPos.x = rot;
+			analogPos.x = knobX;
 			UnityEngine.GameObject.Find("AnalogB").transform.position = analogPos;
 		}
 	}
@@ -1145,9 +1145,9 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 			{
 				aX = 1;
 			}
-			float rot = (0.25f + (aX * 0.15f));
+			float knobX = (0.25f + (aX * 0.15f));
 			UnityEngine.Vector3 analogPos = UnityEngine.GameObject.Find("AnalogB").transform.position;
-			analogPos.x = rot;
+			analogPos.x = knobX;
 			UnityEngine.GameObject.Find("AnalogB").transform.position = analogPos;
 		}
 	}
@@ -1477,11 +1477,11 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 						}
 						yield return new UnityEngine.WaitForSeconds(0.5f);
 						SetCGUI(2);
-						System.DateTime time43 = System.DateTime.Parse(UnityEngine.PlayerPrefs.GetString("Time43"));
+						System.DateTime windowStart = System.DateTime.Parse(UnityEngine.PlayerPrefs.GetString("Time43"));
 						int ULC = UnityEngine.PlayerPrefs.GetInt("UserLevelsCompleted");
 						// The completion counter resets when more than 12 hours have passed, so this
 						// completion counts as the first of the new window.
-						if ((time43.AddHours(12).CompareTo(System.DateTime.Now) < 0))
+						if ((windowStart.AddHours(12).CompareTo(System.DateTime.Now) < 0))
 						{
 							UnityEngine.PlayerPrefs.SetString("Time43", System.DateTime.Now.ToString());
 							UnityEngine.PlayerPrefs.SetInt("UserLevelsCompleted", 0);
@@ -1531,19 +1531,19 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 					{
 						UnityEngine.GameObject.Find("BestTime").guiText.text = string.Empty + bestTime.ToString("F2");
 						UnityEngine.GameObject.Find("BestTimeT").guiText.text = "BEST";
-						float rp = 0.3102818f;
-						UnityEngine.Vector3 bttpp = UnityEngine.GameObject.Find("BestTimeT").transform.localPosition;
-						bttpp.x = rp;
-						UnityEngine.GameObject.Find("BestTimeT").transform.localPosition = bttpp;
+						float labelX = 0.3102818f;
+						UnityEngine.Vector3 labelPos = UnityEngine.GameObject.Find("BestTimeT").transform.localPosition;
+						labelPos.x = labelX;
+						UnityEngine.GameObject.Find("BestTimeT").transform.localPosition = labelPos;
 					}
 					else
 					{
 						UnityEngine.GameObject.Find("BestTime").guiText.text = string.Empty;
 						UnityEngine.GameObject.Find("BestTimeT").guiText.text = "Level Not Saved";
-						float rp = 0.5592988f;
-						UnityEngine.Vector3 bttpp = UnityEngine.GameObject.Find("BestTimeT").transform.localPosition;
-						bttpp.x = rp;
-						UnityEngine.GameObject.Find("BestTimeT").transform.localPosition = bttpp;
+						float labelX = 0.5592988f;
+						UnityEngine.Vector3 labelPos = UnityEngine.GameObject.Find("BestTimeT").transform.localPosition;
+						labelPos.x = labelX;
+						UnityEngine.GameObject.Find("BestTimeT").transform.localPosition = labelPos;
 					}
 					if ((UnityEngine.Camera.main.GetComponent<LevelBuildGUI>().LevMode))
 					{

@@ -299,11 +299,11 @@ public class BikeControllerstickbike2 : MonoBehaviour
 				// The children are copied into a list first so the transform hierarchy is not
 				// walked while bodies are being changed.
 				ArrayList children = new ArrayList();
-			    foreach(Transform i in t)
-			        children.Add(i);
-			    foreach(Transform i in children)
+			    foreach(Transform child in t)
+			        children.Add(child);
+			    foreach(Transform child in children)
 			    {
-			        childObject = i.gameObject;
+			        childObject = child.gameObject;
 			        if(childObject.rigidbody!=null)
 					{childObject.rigidbody.isKinematic=false;}
 			    }
@@ -325,11 +325,11 @@ public class BikeControllerstickbike2 : MonoBehaviour
 				else
 				{
 					ArrayList children = new ArrayList();
-				    foreach(Transform i in t)
-				        children.Add(i);
-				    foreach(Transform i in children)
+				    foreach(Transform child in t)
+				        children.Add(child);
+				    foreach(Transform child in children)
 				    {
-				        childObject = i.gameObject;
+				        childObject = child.gameObject;
 				        if(childObject.rigidbody!=null)
                         {childObject.rigidbody.isKinematic=false;}
 				    }
@@ -372,9 +372,9 @@ public class BikeControllerstickbike2 : MonoBehaviour
 				// Y or Z rotation. OnCrash lifts these locks so the wreck can tumble freely.
 				rigidbody.constraints=RigidbodyConstraints.FreezePositionX|RigidbodyConstraints.FreezeRotationY|RigidbodyConstraints.FreezeRotationZ;
 				
-					foreach(Transform i in t)
+					foreach(Transform child in t)
 			        {
-			            childObject = i.gameObject;
+			            childObject = child.gameObject;
 			            if(childObject.rigidbody!=null)
 						{childObject.rigidbody.constraints=RigidbodyConstraints.FreezePositionX|RigidbodyConstraints.FreezeRotationY|RigidbodyConstraints.FreezeRotationZ;}
 			        }
@@ -382,10 +382,10 @@ public class BikeControllerstickbike2 : MonoBehaviour
 				GameObject.Find("RiderOn").SetActiveRecursively(true);
 				// The ragdoll spawned at the crash is removed, and the on-bike rider is shown
 				// again.
-				GameObject RRagDoll = GameObject.Find("RiderRagDoll(Clone)");
-                if (RRagDoll)
+				GameObject ragdoll = GameObject.Find("RiderRagDoll(Clone)");
+                if (ragdoll)
                 {
-                    Destroy(RRagDoll);
+                    Destroy(ragdoll);
                 }
 				crashed=false;
                 finished = false;
@@ -395,9 +395,9 @@ public class BikeControllerstickbike2 : MonoBehaviour
 	}
 	public void UnFreeze()
 	{
-		foreach(Transform i in GameObject.Find("LevelObjectsP").transform)
+		foreach(Transform child in GameObject.Find("LevelObjectsP").transform)
 	    {      
-	        UnFreezeRecurse(i);       
+	        UnFreezeRecurse(child);       
 	    }
 	}
 	public void UnFreezeRecurse(Transform src)
@@ -407,9 +407,9 @@ public class BikeControllerstickbike2 : MonoBehaviour
 			src.gameObject.rigidbody.isKinematic=false;
 			src.gameObject.rigidbody.WakeUp();
 			}
-				foreach(Transform i in src)
+				foreach(Transform child in src)
 		    	{
-		        	UnFreezeRecurse(i);
+		        	UnFreezeRecurse(child);
 		    	}
 	}
 	public bool IsGamePaused ()
@@ -446,9 +446,9 @@ public class BikeControllerstickbike2 : MonoBehaviour
                 if (!Rider) Rider = GameObject.FindGameObjectWithTag("Player");
 				Rider.SendMessage("OnCrash");
 			rigidbody.constraints=RigidbodyConstraints.None;
-			foreach(Transform i in t)
+			foreach(Transform child in t)
 	        {
-	            childObject = i.gameObject;
+	            childObject = child.gameObject;
 	            if(childObject.rigidbody!=null)
 				{childObject.rigidbody.constraints=RigidbodyConstraints.None;}
 	        }
@@ -471,9 +471,9 @@ public class BikeControllerstickbike2 : MonoBehaviour
             if (!Rider) Rider = GameObject.FindGameObjectWithTag("Player");
             Rider.SendMessage("OnCrash");
             rigidbody.constraints = RigidbodyConstraints.None;
-            foreach (Transform i in t)
+            foreach (Transform child in t)
             {
-                childObject = i.gameObject;
+                childObject = child.gameObject;
                 if (childObject.rigidbody != null)
                 { childObject.rigidbody.constraints = RigidbodyConstraints.None; }
             }
@@ -482,13 +482,13 @@ public class BikeControllerstickbike2 : MonoBehaviour
         }
     }
 	
-	public void SetCGUI(int m)
+	public void SetCGUI(int menu)
     {
         // The parent menu must be active first. GameObject.Find only returns active objects, so
         // the child lookups below would otherwise fail.
         GameObject.Find("CMenu").SetActiveRecursively(true);
         xperiaTap=false;
-        switch(m)
+        switch(menu)
         {
         	case 1:
             {
@@ -586,9 +586,9 @@ public class BikeControllerstickbike2 : MonoBehaviour
 	{tempGravity = Gravity;
         respawnX=0;
 		GameObject.Find("MobclixAndroidBanner").GetComponent<MobclixAndroidAdapter>().HideAd(true);
-		foreach(Transform i in t)
+		foreach(Transform child in t)
         {
-            childObject = i.gameObject;
+            childObject = child.gameObject;
             if(childObject.rigidbody!=null)
 			{
                 // Velocities are cleared and the bodies made kinematic before the transforms are
@@ -674,9 +674,9 @@ public class BikeControllerstickbike2 : MonoBehaviour
             int a;
             for (a = 0; a < 4; a++) button[a] = false;
 
-            a = touch1X;for (int b = 0; b < 2; b++)
+            a = touch1X;for (int touchIndex = 0; touchIndex < 2; touchIndex++)
             {
-                if (b == 1)a = touch2X;
+                if (touchIndex == 1)a = touch2X;
                 // Tablet layout: the buttons sit at 0 to 13.75%, 13.75 to 30%, 70 to 86.25% and
                 // 86.25 to 100% of the width. The middle 40% is dead.
                 if (a > 0 && a < 0.1375f * sx) button [0] = true;
@@ -704,10 +704,10 @@ public class BikeControllerstickbike2 : MonoBehaviour
             if (analogX < sxby4 - sw2) aX = -1;
             if (analogX > sxby4 + sw2) aX = 1;
             // Moves the knob graphic between 0.1 and 0.4 on the x axis to match aX.
-            float l = 0.25f + aX * 0.15f;
-            Vector3 c = GameObject.Find("AnalogB").transform.position;
-            c.x = l;
-            GameObject.Find("AnalogB").transform.position = c;
+            float knobX = 0.25f + aX * 0.15f;
+            Vector3 analogPos = GameObject.Find("AnalogB").transform.position;
+            analogPos.x = knobX;
+            GameObject.Find("AnalogB").transform.position = analogPos;
         }
 	}
 	public void DoGUIR()//leavereview menu
@@ -976,11 +976,11 @@ public class BikeControllerstickbike2 : MonoBehaviour
                 {
                     while (PlayerPrefs.GetInt(PlayerPrefs.GetString("CurrentLevel") + "_Rating") == 0)yield return null;
                     yield return new WaitForSeconds(0.5f);
-                    SetCGUI(2);System.DateTime Time43 = System.DateTime.Parse(PlayerPrefs.GetString("Time43"));
+                    SetCGUI(2);System.DateTime windowStart = System.DateTime.Parse(PlayerPrefs.GetString("Time43"));
             		int ULC=PlayerPrefs.GetInt("UserLevelsCompleted");
                     // User-level completions are counted in a 12-hour window that restarts once it
                     // expires. The reward is granted after the third completion.
-                    if (Time43.AddHours(12) < System.DateTime.Now)
+                    if (windowStart.AddHours(12) < System.DateTime.Now)
                         {
                             PlayerPrefs.SetString("Time43",System.DateTime.Now.ToString());
                             PlayerPrefs.SetInt("UserLevelsCompleted",0);
@@ -1012,19 +1012,19 @@ public class BikeControllerstickbike2 : MonoBehaviour
                 {
                     GameObject.Find("BestTime").guiText.text = "" + bestTime.ToString("F2");
                     GameObject.Find("BestTimeT").guiText.text = "BEST";
-                    float lh = 0.3102818f;
-                    Vector3 ll = GameObject.Find("BestTimeT").transform.localPosition;
-                    ll.x = lh;
-                    GameObject.Find("BestTimeT").transform.localPosition = ll;
+                    float labelX = 0.3102818f;
+                    Vector3 labelPos = GameObject.Find("BestTimeT").transform.localPosition;
+                    labelPos.x = labelX;
+                    GameObject.Find("BestTimeT").transform.localPosition = labelPos;
                 }
                 else
                 {
                     GameObject.Find("BestTime").guiText.text = "";
                     GameObject.Find("BestTimeT").guiText.text = "Level Not Saved";
-                    float lh = 0.5592988f;
-                    Vector3 ll = GameObject.Find("BestTimeT").transform.localPosition;
-                    ll.x = lh;
-                    GameObject.Find("BestTimeT").transform.localPosition = ll;
+                    float labelX = 0.5592988f;
+                    Vector3 labelPos = GameObject.Find("BestTimeT").transform.localPosition;
+                    labelPos.x = labelX;
+                    GameObject.Find("BestTimeT").transform.localPosition = labelPos;
                 }
                 if (Camera.main.GetComponent<LevelBuildGUI>().LevMode)
                 { if (Camera.main.GetComponent<LevelBuildGUI>().downloadMode)
@@ -1239,7 +1239,7 @@ public class BikeControllerstickbike2 : MonoBehaviour
 	/// <summary>
 	/// Checkpoints reached while crashed do not move the respawn point.
 	/// </summary>
-	public void AtCheckpoint(Vector3 a) {if(!crashed)RespawnPosC=a;}
+	public void AtCheckpoint(Vector3 position) {if(!crashed)RespawnPosC=position;}
     /// <summary>
     /// touchDown is true only on the frame a press begins, and touchDown2 stays true while it is
     /// held. touchUp is true only on the frame after release.
@@ -1302,12 +1302,12 @@ public class BikeControllerstickbike2 : MonoBehaviour
         bool BronzeLevels = true;
         // Covers levels 1 to lastLevel under the non-Pro "Level" key prefix. An award unlocks only
         // when every level reaches that medal.
-        for (int i = 1; i < lastLevel+1; i++)
+        for (int level = 1; level < lastLevel+1; level++)
         {
-            int j = PlayerPrefs.GetInt("Level" + i + "Medal");
-            if (j < 3) GoldLevels = false;
-            if (j < 2) SilverLevels = false;
-            if (j < 1) BronzeLevels = false;
+            int medal = PlayerPrefs.GetInt("Level" + level + "Medal");
+            if (medal < 3) GoldLevels = false;
+            if (medal < 2) SilverLevels = false;
+            if (medal < 1) BronzeLevels = false;
         }
         if (BronzeLevels)
         OpenFeintController.UnlockAward(1286392);
