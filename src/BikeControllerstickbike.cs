@@ -1265,12 +1265,12 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 					{
 						if (((UnityEngine.GameObject.Find("HighScores").guiTexture).HitTest((UnityEngine.Vector3) pos)))
 						{
-							string leaderboardNumber = "Level " + UnityEngine.PlayerPrefs.GetInt("PLevel").ToString();
+							string leaderboardName = "Level " + UnityEngine.PlayerPrefs.GetInt("PLevel").ToString();
 							if ((proTxt == "Pro"))
 							{
-								leaderboardNumber = "Pro Level " + UnityEngine.PlayerPrefs.GetInt("PLevel").ToString();
+								leaderboardName = "Pro Level " + UnityEngine.PlayerPrefs.GetInt("PLevel").ToString();
 							}
-							OpenFeintController.ViewLevelDashboard(leaderboardNumber.ToString());
+							OpenFeintController.ViewLevelDashboard(leaderboardName.ToString());
 						}
 						else
 						{
@@ -1652,12 +1652,12 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 									}
 								}
 							}
-							string leaderboardNumber = "Level " + UnityEngine.PlayerPrefs.GetInt("PLevel").ToString();
+							string leaderboardName = "Level " + UnityEngine.PlayerPrefs.GetInt("PLevel").ToString();
 							if ((proTxt == "Pro"))
 							{
-								leaderboardNumber = "Pro Level " + UnityEngine.PlayerPrefs.GetInt("PLevel").ToString();
+								leaderboardName = "Pro Level " + UnityEngine.PlayerPrefs.GetInt("PLevel").ToString();
 							}
-							OpenFeintController.ReportScore((int) (cTime * 100), cTime.ToString("F2"), leaderboardNumber);
+							OpenFeintController.ReportScore((int) (cTime * 100), cTime.ToString("F2"), leaderboardName);
 							MedalAwards();
 							// This uses bestTime, not cTime, so the lock hides once any run ever
 							// beat bronze.

@@ -796,9 +796,9 @@ public class BikeControllerstickbike2 : MonoBehaviour
                 { 
 			    if(GameObject.Find("HighScores").guiTexture.HitTest(pos))
                 {
-					string leaderboardNumber="Level "+PlayerPrefs.GetInt("PLevel");
-					if(proTxt=="Pro")leaderboardNumber="Pro Level "+PlayerPrefs.GetInt("PLevel");
-                    OpenFeintController.ViewLevelDashboard(leaderboardNumber.ToString());
+					string leaderboardName="Level "+PlayerPrefs.GetInt("PLevel");
+					if(proTxt=="Pro")leaderboardName="Pro Level "+PlayerPrefs.GetInt("PLevel");
+                    OpenFeintController.ViewLevelDashboard(leaderboardName.ToString());
                 }
                 else
                 if (PlayerPrefs.GetInt("PLevel") != lastLevel)
@@ -1104,11 +1104,11 @@ public class BikeControllerstickbike2 : MonoBehaviour
                                             GameObject.Find("MB").guiTexture.color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
                                             if (PlayerPrefs.GetInt(CLevel + "Medal") < 2) PlayerPrefs.SetInt(CLevel + "Medal", 1);
                                         }
-                        string leaderboardNumber="Level "+PlayerPrefs.GetInt("PLevel");
-                        if(proTxt=="Pro")leaderboardNumber="Pro Level "+PlayerPrefs.GetInt("PLevel");
+                        string leaderboardName="Level "+PlayerPrefs.GetInt("PLevel");
+                        if(proTxt=="Pro")leaderboardName="Pro Level "+PlayerPrefs.GetInt("PLevel");
                         // The leaderboard score is the time in hundredths: 12.34 s is reported as
                         // 1234.
-                        OpenFeintController.ReportScore((int)(cTime * 100), "" + cTime.ToString("F2"), "" + leaderboardNumber);
+                        OpenFeintController.ReportScore((int)(cTime * 100), "" + cTime.ToString("F2"), "" + leaderboardName);
                         MedalAwards();
                         // Beating bronze (by the stored best) removes the lock shown on the result
                         // menu.
