@@ -1,12 +1,9 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
-using UnityBuiltins = UnityScript.Lang.UnityBuiltins;
 
 [Serializable]
 public class FirstStart2 : MonoBehaviour
 {
-	public FirstStart2() {}
 	/// <summary>
 	/// Estimates physical screen size in inches from pixels and dpi and stores a Tablet flag.
 	/// </summary>
@@ -26,11 +23,11 @@ public class FirstStart2 : MonoBehaviour
 		var xdpi = displayMetrics.Get<float>("xdpi");
 		var ydpi = displayMetrics.Get<float>("ydpi");
 		// Width in pixels over horizontal dpi gives inches; e.g. 1280 px at 160 dpi is 8 inches.
-		var x = UnityBuiltins.parseFloat(realWidth) / xdpi;
-		var y = UnityBuiltins.parseFloat(realHeight) / ydpi;
+		var widthInches = realWidth / xdpi;
+		var heightInches = realHeight / ydpi;
 		// Either side over five inches counts as a tablet.
-		if(((x > 5)
-			|| !(y <= 5)))
+		if(((widthInches > 5)
+			|| !(heightInches <= 5)))
 		{
 			PlayerPrefs.SetInt("Tablet", 1);
 		}
