@@ -10,26 +10,26 @@ public class ButtonPress : MonoBehaviour
 	
 	void Update ()
 	{	
-		Vector2 v=new Vector2(0,0);
+		Vector2 inputPos=new Vector2(0,0);
 		if(xperiaS==null)xperiaS = (Xperia) GameObject.Find("Xperia").GetComponent("Xperia");
 		if(xperiaS.XperiaOn)
 		{
 			if(GameObject.Find("XperiaM2"))
 			{
 			}else
-			if(GameObject.Find("XperiaM"))v=((XperiaMouse)GameObject.Find("XperiaM").GetComponent("XperiaMouse")).pos;
+			if(GameObject.Find("XperiaM"))inputPos=((XperiaMouse)GameObject.Find("XperiaM").GetComponent("XperiaMouse")).pos;
 		}
 		//Mobile
 		if (Input.touchCount > 0) 
 		{
 			// Touch is read after the pointer, so a live touch always overrides the pointer
 			// position.
-			v=Input.GetTouch(0).position;
+			inputPos=Input.GetTouch(0).position;
 		}
 		
-		// With no touch and no pointer, v stays at the origin, which still hit-tests a button at
+		// With no touch and no pointer, inputPos stays at the origin, which still hit-tests a button at
 		// the bottom-left corner.
-		if (guiTexture.HitTest (v)) guiTexture.color = Color.white;
+		if (guiTexture.HitTest (inputPos)) guiTexture.color = Color.white;
 		else guiTexture.color = Color.gray;
 	}
 }

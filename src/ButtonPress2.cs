@@ -14,11 +14,11 @@ public class ButtonPress2 : MonoBehaviour
 	{	
 		// Defaults to the origin; a button covering the bottom-left corner still highlights when
 		// nothing is pressed.
-		Vector2 v=new Vector2(0,0);
+		Vector2 inputPos=new Vector2(0,0);
 		//Mobile
 		if (Input.touchCount > 0) 
 		{
-			v=Input.GetTouch(0).position;
+			inputPos=Input.GetTouch(0).position;
 		}
 		
 		// Pointer sources are read after touch, so they override it; the highlighter wins over
@@ -26,20 +26,19 @@ public class ButtonPress2 : MonoBehaviour
 		if(xperiaS.XperiaOn)
 		{
 			if(GameObject.Find("XperiaHighlighter"))
-				v=((XperiaDownloadMenu)GameObject.Find("XperiaHighlighter").GetComponent("XperiaDownloadMenu")).pos;
+				inputPos=((XperiaDownloadMenu)GameObject.Find("XperiaHighlighter").GetComponent("XperiaDownloadMenu")).pos;
 			else if(GameObject.Find("XperiaM2"))
-				v=((XperiaMouse)GameObject.Find("XperiaM2").GetComponent("XperiaMouse")).pos;
+				inputPos=((XperiaMouse)GameObject.Find("XperiaM2").GetComponent("XperiaMouse")).pos;
 			else if(GameObject.Find("XperiaM"))
-				v=((XperiaMouse)GameObject.Find("XperiaM").GetComponent("XperiaMouse")).pos;
+				inputPos=((XperiaMouse)GameObject.Find("XperiaM").GetComponent("XperiaMouse")).pos;
 		}
 		
-		if (guiTexture.HitTest (v)) 
+		if (guiTexture.HitTest (inputPos)) 
 		{
 			guiTexture.color = Color.white;
 			// Highlight turns white but keeps the starting alpha, so a faded button stays faded.
-			var sCola = sCol.a;
 			var GTCol = guiTexture.color;
-			GTCol.a = sCola;
+			GTCol.a = sCol.a;
 			guiTexture.color = GTCol;
 		}
 		else guiTexture.color = sCol;

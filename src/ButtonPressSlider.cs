@@ -15,12 +15,12 @@ public class ButtonPressSlider : MonoBehaviour
 	
 	void Update ()
 	{	
-		Vector2 v=new Vector2(0,0);
+		Vector2 inputPos=new Vector2(0,0);
 		if(xperiaS==null)xperiaS = (Xperia) GameObject.Find("Xperia").GetComponent("Xperia");
 		//Mobile
 		if (Input.touchCount > 0) 
 		{
-			v=Input.GetTouch(0).position;
+			inputPos=Input.GetTouch(0).position;
 		}
 		
 		// Pointer positions are read after touch here, so the pointer overrides a touch while
@@ -29,14 +29,14 @@ public class ButtonPressSlider : MonoBehaviour
 		{
 			if(GameObject.Find("XperiaM2"))
 			{
-				v=((XperiaMouse)GameObject.Find("XperiaM2").GetComponent("XperiaMouse")).pos;
+				inputPos=((XperiaMouse)GameObject.Find("XperiaM2").GetComponent("XperiaMouse")).pos;
 			}else
-			if(GameObject.Find("XperiaM"))v=((XperiaMouse)GameObject.Find("XperiaM").GetComponent("XperiaMouse")).pos;
+			if(GameObject.Find("XperiaM"))inputPos=((XperiaMouse)GameObject.Find("XperiaM").GetComponent("XperiaMouse")).pos;
 		}
 		
 		// Pressed texture with white colour on hit; otherwise the released texture and the colour
 		// captured in Start.
-		if(guiTexture.HitTest(v))
+		if(guiTexture.HitTest(inputPos))
 		{
 			guiTexture.texture=SliderBP;
 			guiTexture.color=Color.white;

@@ -7,14 +7,14 @@ public class ButtonPressSliderSubmit : MonoBehaviour
 	
 	void Update ()
 	{	
-		Vector2 v=new Vector2(0,0);
+		Vector2 inputPos=new Vector2(0,0);
 		//Mobile
 		if (Input.touchCount > 0) 
 		{
-			v=Input.GetTouch(0).position;
+			inputPos=Input.GetTouch(0).position;
 		}
 				
-		if(guiTexture.HitTest(v))
+		if(guiTexture.HitTest(inputPos))
 		{
 			// The pressed texture is shown only while the child cover is fully transparent.
 			if( transform.FindChild("SubmitCover").guiTexture.color.a==0)
