@@ -7,15 +7,12 @@ public class TabletTutorial : MonoBehaviour {
 	public virtual void Start() {
 		if((PlayerPrefs.GetInt("Tablet") == 1)) {
 			transform.localScale = ((transform.localScale * 0.5f));
-			float tabletXTemp = tabletX;
-			var 
-			tempPos = transform.position;
-			tempPos.x = tabletXTemp;
+			var tempPos = transform.position;
+			tempPos.x = tabletX;
 			transform.position = tempPos;
 			if(!(tabletY <= 0)) {
-				float tabletYTemp = tabletY;
 				tempPos = transform.position;
-				tempPos.y = tabletYTemp;
+				tempPos.y = tabletY;
 				transform.position = tempPos;
 			}
 		}

@@ -6,13 +6,12 @@ public class TestScript : MonoBehaviour {
 		float Height = (-3);
 		Vector3 center = transform.position;
 		Transform plane = transform.FindChild("PJ");
-		float angle = ((transform.rotation.eulerAngles.x * 0.0174532924f));
+		float angle = ((transform.rotation.eulerAngles.x * Mathf.Deg2Rad));
 		plane.transform.position = center;
 		plane.transform.rotation = transform.rotation;
-		float xpos = ((plane.transform.position.z + ((Height * Mathf.Cos(angle)))));
-		var 
-		tempPos = plane.transform.position;
-		tempPos.z = xpos;
+		float zpos = ((plane.transform.position.z + ((Height * Mathf.Cos(angle)))));
+		var tempPos = plane.transform.position;
+		tempPos.z = zpos;
 		plane.transform.position = tempPos;
 		float ypos = ((plane.transform.position.y - ((Height * Mathf.Sin(angle)))));
 		tempPos = plane.transform.position;

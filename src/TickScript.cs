@@ -10,8 +10,7 @@ public class TickScript : MonoBehaviour {
 	
 	public virtual void TurnTickOn() {
 		tickOn = true;
-		var 
-		objTick = ((GameObject)Instantiate(Resources.Load("Prefabs/Tick")));
+		var objTick = ((GameObject)Instantiate(Resources.Load("Prefabs/Tick")));
 		objTick.transform.parent = transform;
 		objTick.transform.localPosition = new Vector3(0, 0, ((transform.position.z + 1)));
 		objTick.transform.localScale = new Vector3(1, 1, 1);
