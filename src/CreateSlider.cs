@@ -13,7 +13,7 @@ public class CreateSlider : MonoBehaviour
 		// Builds up to 15 buttons in rows of 5; i = 7 gives column 2, row 1.
 		for(int i=0;i<15;i++)
 		{
-			int num=i+startI;
+			int levelIndex=i+startI;
 			int x=i-(5*(i/5));
 			int y=i/5;
 			GameObject buttonTemp=(GameObject)Instantiate(ButtonPre);
@@ -22,20 +22,20 @@ public class CreateSlider : MonoBehaviour
 			buttonTemp.transform.localScale=new Vector3(0.1428571f,0.23f,1);
 			foreach(Transform t in buttonTemp.transform)
 			{
-				// Labels are 1-based and zero-padded; num 8 shows "09", num 9 shows "10".
-				if(num<9)
+				// Labels are 1-based and zero-padded; levelIndex 8 shows "09", levelIndex 9 shows "10".
+				if(levelIndex<9)
 				{
-					t.guiText.text="0"+(num+1);
-					buttonTemp.name="L0"+(num+1);
+					t.guiText.text="0"+(levelIndex+1);
+					buttonTemp.name="L0"+(levelIndex+1);
 				}
 				else
 				{
-					t.guiText.text=""+(num+1);
-					buttonTemp.name="L"+(num+1);
+					t.guiText.text=""+(levelIndex+1);
+					buttonTemp.name="L"+(levelIndex+1);
 				}
 			}
 			// Stops early once the button for endI is made.
-			if(num==(endI-1))break;
+			if(levelIndex==(endI-1))break;
 		}
 	}
 	
