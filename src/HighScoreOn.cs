@@ -6,13 +6,12 @@ public class HighScoreOn : MonoBehaviour
 {
 	public bool start;
 	public bool OFButton;
-	public HighScoreOn() {}
 	/// <summary>
 	/// Runs after Update so this dimming overrides other colour changes in the frame.
 	/// </summary>
 	public virtual void  LateUpdate (){
 		// Dims when signed out, or when start is false in mode 2.
-		if(((((OpenFeintController)(Camera.main.GetComponent(typeof(OpenFeintController)))).LoggedIn()
+		if(((Camera.main.GetComponent<OpenFeintController>().LoggedIn()
 					== false)
 				|| (start == false
 					&& PlayerPrefs.GetInt("Mode") == 2)))

@@ -6,7 +6,6 @@ using UnityScript.Lang;
 public class LetterChange : MonoBehaviour
 {
 	public Texture letter;
-	public LetterChange() {}
 	/// <summary>
 	/// Swaps the prompt texture once at startup; a controller attached later is not picked up.
 	/// </summary>

@@ -6,7 +6,6 @@ using UnityScript.Lang;
 public class LetterChange1 : MonoBehaviour
 {
 	public Texture letter;
-	public LetterChange1() {}
 	public virtual void  Awake (){
 		// Only the Pro controller variant swaps this texture.
 		if((Input2.isMogaActive()
