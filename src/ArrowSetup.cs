@@ -28,7 +28,7 @@ public class ArrowSetup : MonoBehaviour {
 		HideArrows();
 
 		XperiaO = GameObject.Find("Xperia");
-		xperiaS = (Xperia)GameObject.Find("Xperia").GetComponent(typeof(Xperia));
+		xperiaS = GameObject.Find("Xperia").GetComponent<Xperia>();
 
 		// Tablet mode halves the arrow and moves it to arrowTPos horizontally.
 		if (PlayerPrefs.GetInt("Tablet") == 1) 
@@ -74,7 +74,7 @@ public class ArrowSetup : MonoBehaviour {
 	}
 	
 	public void  LateUpdate (){
-		if(xperiaS == null)	xperiaS = (Xperia) GameObject.Find("Xperia").GetComponent(typeof(Xperia));
+		if(xperiaS == null)	xperiaS = GameObject.Find("Xperia").GetComponent<Xperia>();
 		// Xperia mode hides the arrows every frame; otherwise the saved hide settings apply.
 		if (xperiaS.XperiaOn) {
 			Color c = guiTexture.color;
@@ -87,7 +87,7 @@ public class ArrowSetup : MonoBehaviour {
 
 
 	public bool  XperiaMode (){
-		return ((Xperia)XperiaO.GetComponent(typeof(Xperia))).XperiaOn;
+		return XperiaO.GetComponent<Xperia>().XperiaOn;
 	}
 
 }

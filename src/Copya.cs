@@ -8,9 +8,9 @@ public class Copya : MonoBehaviour
 	/// </summary>
 	void LateUpdate ()
 	{
-		var af = objectA.guiTexture.color.a;
-		var _c = guiTexture.color;
-		_c.a = af;
-		guiTexture.color=_c;
+		var alpha = objectA.guiTexture.color.a;
+		var color = guiTexture.color;
+		color.a = alpha;
+		guiTexture.color=color;
 	}
 }

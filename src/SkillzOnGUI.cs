@@ -41,16 +41,14 @@ public class SkillzOnGUI : MonoBehaviour {
 		// Dims the button to a quarter alpha while the flag is not 1.
 		if(EncryptedPlayerPrefs.GetInt("SkillzEnabled", 0) != 1)
 		{
-			var setAlpha = 0.25f;
 			var tempColor = guiTexture.color;
-			tempColor.a = setAlpha;
+			tempColor.a = 0.25f;
 			guiTexture.color = tempColor;
 		}
 		else
 		{
-			var setAlpha = 1f;
 			var tempColor = guiTexture.color;
-			tempColor.a = setAlpha;
+			tempColor.a = 1f;
 			guiTexture.color = tempColor;
 		}
 	}

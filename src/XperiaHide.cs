@@ -6,23 +6,21 @@ public class XperiaHide : MonoBehaviour {
 	public Xperia xperiaS;
 	public int upD = -1;
 	public void Start() {
-		xperiaS = GameObject.Find("Xperia").GetComponent(typeof(Xperia)) as Xperia;
+		xperiaS = GameObject.Find("Xperia").GetComponent<Xperia>();
 		sCol = guiTexture.color;
-		float ia = 0.5f;
-		Color temp = guiTexture.color;
-		temp.a = ia;
-		guiTexture.color = temp;
+		Color color = guiTexture.color;
+		color.a = 0.5f;
+		guiTexture.color = color;
 	}
 	
 	public void Update () {
 		if(xperiaS.XperiaOn)
 		{
-	float ia;Color temp = guiTexture.color;
+	Color color = guiTexture.color;
 			// Step of 0.01 per frame, so one sweep takes about 40 frames and depends on frame
 			// rate.
-			ia = guiTexture.color.a+0.01f*upD;
-			temp.a = ia;
-			guiTexture.color = temp;
+			color.a = guiTexture.color.a+0.01f*upD;
+			guiTexture.color = color;
 			if(guiTexture.color.a<0.1f)
 				upD=1;
 			if(guiTexture.color.a>0.5f)
@@ -30,10 +28,9 @@ public class XperiaHide : MonoBehaviour {
 		}
 		else
 		{
-			float ia;Color temp = guiTexture.color;
-			ia = 0;
-			temp.a = ia;
-			guiTexture.color = temp;
+			Color color = guiTexture.color;
+			color.a = 0;
+			guiTexture.color = color;
 		}
 	}
 }

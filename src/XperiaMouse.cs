@@ -22,7 +22,7 @@ public class XperiaMouse : MonoBehaviour {
 	public bool CrashMenu;
 	public bool Options;
 	public void Start() {
-		xperiaS = GameObject.Find("Xperia").GetComponent(typeof(Xperia)) as Xperia;
+		xperiaS = GameObject.Find("Xperia").GetComponent<Xperia>();
 		h = Screen.height;
 		w = Screen.width;
 	}
@@ -39,7 +39,7 @@ public class XperiaMouse : MonoBehaviour {
 	
 	public void Update () {
 		if(xperiaS == null)
-			xperiaS = GameObject.Find("Xperia").GetComponent(typeof(Xperia)) as Xperia;
+			xperiaS = GameObject.Find("Xperia").GetComponent<Xperia>();
 		
 		if(Input.GetKeyDown("right") || Input2.mRight)
 			column++;
@@ -66,10 +66,9 @@ public class XperiaMouse : MonoBehaviour {
 		{
 			sliderN--;
 			column = 4;
-	float ig;var tempVec = GameObject.Find("Sliders").transform.position;
-			ig = 0-0.75f*(sliderN-1);
-			tempVec.x = ig;
-			GameObject.Find("Sliders").transform.position = tempVec;
+	var slidersPos = GameObject.Find("Sliders").transform.position;
+			slidersPos.x = 0-0.75f*(sliderN-1);
+			GameObject.Find("Sliders").transform.position = slidersPos;
 		}
 		else
 			column = 0;
@@ -78,10 +77,9 @@ public class XperiaMouse : MonoBehaviour {
 				{
 					sliderN++;
 					column = 0;
-			float ig;var tempVec = GameObject.Find("Sliders").transform.position;
-					ig = 0-0.75f*(sliderN-1);
-					tempVec.x = ig;
-					GameObject.Find("Sliders").transform.position = tempVec;
+			var slidersPos = GameObject.Find("Sliders").transform.position;
+					slidersPos.x = 0-0.75f*(sliderN-1);
+					GameObject.Find("Sliders").transform.position = slidersPos;
 				}
 			else
 				column = columns.Length-1;
@@ -101,19 +99,19 @@ public class XperiaMouse : MonoBehaviour {
 			// More than one menu flag may be set; each set flag receives the same tap.
 			if(StartMenu)
 			{
-				(Camera.main.GetComponent(typeof(StartGUI))as StartGUI).touchLPos = pos;
-				(Camera.main.GetComponent(typeof(StartGUI))as StartGUI).xperiaTap = true;
+				Camera.main.GetComponent<StartGUI>().touchLPos = pos;
+				Camera.main.GetComponent<StartGUI>().xperiaTap = true;
 			}
 			if(PauseMenu)
 			{
-				(Camera.main.GetComponent(typeof(Pause2))as Pause2).touchLPos = pos;
-				(Camera.main.GetComponent(typeof(Pause2))as Pause2).xperiaTap = true;
+				Camera.main.GetComponent<Pause2>().touchLPos = pos;
+				Camera.main.GetComponent<Pause2>().xperiaTap = true;
 
 			}
 			if(CrashMenu)
 			{
-				(GameObject.Find("Bike").GetComponent(typeof(BikeControllerstickbike))as BikeControllerstickbike).touchLPos = pos;
-				(GameObject.Find("Bike").GetComponent(typeof(BikeControllerstickbike))as BikeControllerstickbike).xperiaTap = true;
+				GameObject.Find("Bike").GetComponent<BikeControllerstickbike>().touchLPos = pos;
+				GameObject.Find("Bike").GetComponent<BikeControllerstickbike>().xperiaTap = true;
 
 			}
 		}
