@@ -42,7 +42,7 @@ w = Screen.width;
 PlayerPrefs.SetInt("ModeP",1);
 Menu = 0;
 SetGUIMenu(0);
-(GameObject.Find("MobclixAndroidBanner").GetComponent(typeof(MobclixAndroidAdapter)) as MobclixAndroidAdapter).HideAd(true);
+GameObject.Find("MobclixAndroidBanner").GetComponent<MobclixAndroidAdapter>().HideAd(true);
 // A value of 1 means the code prompt was left open. It is cleared so the screen never starts stuck
 // in that state.
 if(PlayerPrefs.GetInt("Unlock31") == 1)PlayerPrefs.SetInt("Unlock31",0);
@@ -119,7 +119,6 @@ if (textBoxOn)
 }
 
 public void SlideMenu(){
-int nz = 0;
 float sliderAmount = 0;
 float sPos = 0;
 if(touchDown)
@@ -141,25 +140,22 @@ if(touchDown2 && (!touchDown))
 	// over the drag.
 	sliderAmount = touchPos.x - Input.mousePosition.x;
 	sPos = sliderAmount/w;
-	float f = slidePos - sPos;
-	Vector3 v = GameObject.Find("Sliders").transform.position;
-	v.x = f;
-	GameObject.Find("Sliders").transform.position = v;
+	Vector3 slidersPos = GameObject.Find("Sliders").transform.position;
+	slidersPos.x = slidePos - sPos;
+	GameObject.Find("Sliders").transform.position = slidersPos;
 	if(GameObject.Find("Sliders").transform.position.x > 0.1f)
 		{
-		float f2 = 0.1f;
-		Vector3 v2 = GameObject.Find("Sliders").transform.position;
-		v2.x = f2;
-		GameObject.Find("Sliders").transform.position = v2;
+		Vector3 clampedPos = GameObject.Find("Sliders").transform.position;
+		clampedPos.x = 0.1f;
+		GameObject.Find("Sliders").transform.position = clampedPos;
 		}
 	// The left clamp lets each extra page scroll 0.75 of the viewport, plus 0.1 of overscroll.
 	// With sliderNumber = 2 the limit is -0.75 - 0.1 = -0.85. The right limit is a fixed 0.1.
 	if(GameObject.Find("Sliders").transform.position.x < (((-0.75f)*(sliderNumber-1)) - 0.1f))
 		{
-		float f3 = ((-0.75f)*(sliderNumber-1)) - 0.1f;
-		Vector3 v3 = GameObject.Find("Sliders").transform.position;
-		v3.x = f3;
-		GameObject.Find("Sliders").transform.position = v3;
+		Vector3 clampedPos = GameObject.Find("Sliders").transform.position;
+		clampedPos.x = ((-0.75f)*(sliderNumber-1)) - 0.1f;
+		GameObject.Find("Sliders").transform.position = clampedPos;
 		}
 	}
 if(touchUp)
@@ -180,29 +176,27 @@ if(scrollVelocity != 0)
 	// turns that into a viewport fraction. lfTime is reset just after, so each frame only adds its
 	// own share.
 	sliderAmount = scrollVelocity * (Time.time - lfTime)/w;
-	float f = GameObject.Find("Sliders").transform.position.x + sliderAmount;
-	Vector3 v = GameObject.Find("Sliders").transform.position;
-	v.x = f;
-	GameObject.Find("Sliders").transform.position = v;
+	float newX = GameObject.Find("Sliders").transform.position.x + sliderAmount;
+	Vector3 slidersPos = GameObject.Find("Sliders").transform.position;
+	slidersPos.x = newX;
+	GameObject.Find("Sliders").transform.position = slidersPos;
 	
 	lfTime = Time.time;
 	if(GameObject.Find("Sliders").transform.position.x > 0.1f)
 		{
-		float f2 = 0.1f;
-		Vector3 v2 = GameObject.Find("Sliders").transform.position;
-		v2.x = f2;
-		GameObject.Find("Sliders").transform.position = v2;
+		Vector3 clampedPos = GameObject.Find("Sliders").transform.position;
+		clampedPos.x = 0.1f;
+		GameObject.Find("Sliders").transform.position = clampedPos;
 		}
 	if(GameObject.Find("Sliders").transform.position.x < (((-0.75f)*(sliderNumber-1)) - 0.1f))
 		{
-		float f3 = ((-0.75f)*(sliderNumber-1)) - 0.1f;
-		Vector3 v3 = GameObject.Find("Sliders").transform.position;
-		v3.x = f3;
-		GameObject.Find("Sliders").transform.position = v3;
+		Vector3 clampedPos = GameObject.Find("Sliders").transform.position;
+		clampedPos.x = ((-0.75f)*(sliderNumber-1)) - 0.1f;
+		GameObject.Find("Sliders").transform.position = clampedPos;
 		}
 	// These checks catch any tiny nonzero remainder and end the slide.
-	if((scrollVelocity <= 0.001f) && (scrollVelocity > 0)) scrollVelocity = nz;
-	if((scrollVelocity >= -0.001f) && (scrollVelocity < 0)) scrollVelocity = nz;
+	if((scrollVelocity <= 0.001f) && (scrollVelocity > 0)) scrollVelocity = 0;
+	if((scrollVelocity >= -0.001f) && (scrollVelocity < 0)) scrollVelocity = 0;
 	}
 }
 
@@ -235,15 +229,13 @@ if(Menu == 0)
 		// never looks idle during the switch.
 		GameObject.Find("Menu0").SetActiveRecursively(false);
 		GameObject.Find("Loading").guiTexture.texture = Loading;
-		float f = 0.4f;
-		Vector3 v = GameObject.Find("Loading").guiTexture.transform.localScale;
-		v.x = f;
-		GameObject.Find("Loading").guiTexture.transform.localScale = v;
-		float f1 = 0.5f;
+		Vector3 scale = GameObject.Find("Loading").guiTexture.transform.localScale;
+		scale.x = 0.4f;
+		GameObject.Find("Loading").guiTexture.transform.localScale = scale;
 		Color c = GameObject.Find("Loading").guiTexture.color;
-		c.a = f1;
+		c.a = 0.5f;
 		GameObject.Find("Loading").guiTexture.color = c;
-		(GameObject.Find("MobclixAndroidBanner").GetComponent(typeof(MobclixAndroidAdapter)) as MobclixAndroidAdapter).HideAd(true);
+		GameObject.Find("MobclixAndroidBanner").GetComponent<MobclixAndroidAdapter>().HideAd(true);
 
 		LocalyticsController.tagEvent("ButtonUserMade");
 		// The banner is destroyed before the scene changes. Every path that loads scene 1 does
@@ -285,11 +277,10 @@ else if (Menu == 1){
 						{
 						PlayerPrefs.SetInt("Mode",1);
 						GameObject.Find("Menu1").SetActiveRecursively(false);
-						float f = 1;
 						Color c = GameObject.Find("Loading").guiTexture.color;
-						c.a = f;
+						c.a = 1;
 						GameObject.Find("Loading").guiTexture.color = c;
-						(GameObject.Find("MobclixAndroidBanner").GetComponent(typeof(MobclixAndroidAdapter)) as MobclixAndroidAdapter).HideAd(true);
+						GameObject.Find("MobclixAndroidBanner").GetComponent<MobclixAndroidAdapter>().HideAd(true);
 						MobclixAndroidAdapter.destroyBanner();
 						Application.LoadLevel(1);
 						}
@@ -320,11 +311,10 @@ else if (Menu == 2){
    	   	PlayerPrefs.SetInt("BLevel",levelNum);
 		PlayerPrefs.SetInt("Mode",2);
 		GameObject.Find("Menu2").SetActiveRecursively(false);
-		float f = 0.5f;
 		Color c = GameObject.Find("Loading").guiTexture.color;
-		c.a = f;
+		c.a = 0.5f;
 		GameObject.Find("Loading").guiTexture.color = c;
-		(GameObject.Find("MobclixAndroidBanner").GetComponent(typeof(MobclixAndroidAdapter)) as MobclixAndroidAdapter).HideAd(true);
+		GameObject.Find("MobclixAndroidBanner").GetComponent<MobclixAndroidAdapter>().HideAd(true);
 		MobclixAndroidAdapter.destroyBanner();
 		Application.LoadLevel(1);
    	   	}
@@ -337,9 +327,8 @@ else if (Menu == 3){
 	else{
 	if(GameObject.Find("B1").guiTexture.HitTest(touchPos))
 		{
-		float f = 0.51f;
 		Color c = GameObject.Find("B1").guiTexture.color;
-		c.b = f;
+		c.b = 0.51f;
 		GameObject.Find("B1").guiTexture.color = c;
 		GameObject.Find("B2").guiTexture.color = Color.gray;
 		GameObject.Find("B3").guiTexture.color = Color.gray;
@@ -353,9 +342,8 @@ else if (Menu == 3){
 		}
 	if(GameObject.Find("B2").guiTexture.HitTest(touchPos))
 		{
-		float f = 0.51f;
 		Color c = GameObject.Find("B2").guiTexture.color;
-		c.b = f;
+		c.b = 0.51f;
 		GameObject.Find("B2").guiTexture.color = c;
 		GameObject.Find("B1").guiTexture.color = Color.gray;
 		GameObject.Find("B3").guiTexture.color = Color.gray;
@@ -366,9 +354,8 @@ else if (Menu == 3){
 		}
 	if(GameObject.Find("B3").guiTexture.HitTest(touchPos))
 		{
-		float f = 0.51f;
 		Color c = GameObject.Find("B3").guiTexture.color;
-		c.b = f;
+		c.b = 0.51f;
 		GameObject.Find("B3").guiTexture.color = c;
 		GameObject.Find("B2").guiTexture.color = Color.gray;
 		GameObject.Find("B1").guiTexture.color = Color.gray;
@@ -385,9 +372,8 @@ else if (Menu == 3){
 			{
 			AudioListener.volume = 1;
 			PlayerPrefs.SetInt("Sound",1);
-			float f = 0.51f;
 			Color c = GameObject.Find("SB1").guiTexture.color;
-			c.b = f;
+			c.b = 0.51f;
 			GameObject.Find("SB1").guiTexture.color = c;
 			}
 		else if(PlayerPrefs.GetInt("Sound") == 1)
@@ -404,9 +390,8 @@ else if (Menu == 3){
 		if(PlayerPrefs.GetInt("Explosion") == 2)
 			{
 			PlayerPrefs.SetInt("Explosion",1);
-			float f = 0.51f;
 			Color c = GameObject.Find("XB1").guiTexture.color;
-			c.b = f;
+			c.b = 0.51f;
 			GameObject.Find("XB1").guiTexture.color = c;
 			}
 		else if(PlayerPrefs.GetInt("Explosion") == 1)
@@ -422,9 +407,8 @@ else if (Menu == 3){
 		if(PlayerPrefs.GetInt("HideA") == 2)
 			{
 			PlayerPrefs.SetInt("HideA",1);
-			float f = 0.51f;
 			Color c = GameObject.Find("HB1").guiTexture.color;
-			c.b = f;
+			c.b = 0.51f;
 			GameObject.Find("HB1").guiTexture.color = c;
 			}
 		else if(PlayerPrefs.GetInt("HideA") == 1)
@@ -440,9 +424,8 @@ else if (Menu == 3){
 		if(PlayerPrefs.GetInt("HideS") == 2)
 			{
 			PlayerPrefs.SetInt("HideS",1);
-			float f = 0.51f;
 			Color c = GameObject.Find("HB2").guiTexture.color;
-			c.b = f;
+			c.b = 0.51f;
 			GameObject.Find("HB2").guiTexture.color = c;
 			}
 		else if(PlayerPrefs.GetInt("HideS") == 1)
@@ -458,9 +441,8 @@ else if (Menu == 3){
 		if(PlayerPrefs.GetInt("HideZ") == 2)
 			{
 			PlayerPrefs.SetInt("HideZ",1);
-			float f = 0.51f;
 			Color c = GameObject.Find("HB3").guiTexture.color;
-			c.b = f;
+			c.b = 0.51f;
 			GameObject.Find("HB3").guiTexture.color = c;
 			}
 		else if(PlayerPrefs.GetInt("HideZ") == 1)
@@ -478,31 +460,29 @@ else if (Menu == 3){
 		if(GameObject.Find("B11").guiTexture.HitTest(touchPos))
 			{
 			PlayerPrefs.SetInt("BPos",1);
-			float f = 0.51f;
 			Color c = GameObject.Find("B11").guiTexture.color;
-			c.b = f;
+			c.b = 0.51f;
 			GameObject.Find("B11").guiTexture.color = c;
 			GameObject.Find("B12").guiTexture.color = Color.gray;
 			// The arrows and camera offsets are changed right away, so the preview matches the
 			// chosen position.
 			GameObject.Find("Arrows").BroadcastMessage("MoveArrows");
-			((CamFollow)gameObject.GetComponent(typeof(CamFollow))).z = 00;
-			((CamFollow)gameObject.GetComponent(typeof(CamFollow))).y = 00;
-			((CamFollow)gameObject.GetComponent(typeof(CamFollow))).x = 9;
+			gameObject.GetComponent<CamFollow>().z = 00;
+			gameObject.GetComponent<CamFollow>().y = 00;
+			gameObject.GetComponent<CamFollow>().x = 9;
 			PlayerPrefs.Save();
 			}
 		if(GameObject.Find("B12").guiTexture.HitTest(touchPos))
 			{
 			PlayerPrefs.SetInt("BPos",2);
-			float f = 0.51f;
 			Color c = GameObject.Find("B12").guiTexture.color;
-			c.b = f;
+			c.b = 0.51f;
 			GameObject.Find("B12").guiTexture.color = c;
 			GameObject.Find("B11").guiTexture.color = Color.gray;
 			GameObject.Find("Arrows").BroadcastMessage("MoveArrows");
-			((CamFollow)gameObject.GetComponent(typeof(CamFollow))).z = 05;
-			((CamFollow)gameObject.GetComponent(typeof(CamFollow))).y = 02;
-			((CamFollow)gameObject.GetComponent(typeof(CamFollow))).x = 12;
+			gameObject.GetComponent<CamFollow>().z = 05;
+			gameObject.GetComponent<CamFollow>().y = 02;
+			gameObject.GetComponent<CamFollow>().x = 12;
 			PlayerPrefs.Save();
 			}
 		}
@@ -518,11 +498,10 @@ else if (Menu == 4){
    		PlayerPrefs.SetInt("PLevel",1);
    		PlayerPrefs.SetInt("Mode",4);
 		GameObject.Find("Menu4").SetActiveRecursively(false);
-		float f = 1;
 		Color c = GameObject.Find("Loading").guiTexture.color;
-		c.a = f;
+		c.a = 1;
 		GameObject.Find("Loading").guiTexture.color = c;
-		(GameObject.Find("MobclixAndroidBanner").GetComponent(typeof(MobclixAndroidAdapter)) as MobclixAndroidAdapter).HideAd(true);
+		GameObject.Find("MobclixAndroidBanner").GetComponent<MobclixAndroidAdapter>().HideAd(true);
 		MobclixAndroidAdapter.destroyBanner();
 		Application.LoadLevel(1);
    		}
@@ -544,9 +523,8 @@ else if (Menu == 6)
 	    	    	PlayerPrefs.SetInt("PLevel",levelNum);
 					PlayerPrefs.SetInt("Mode",1);
 					GameObject.Find("Menu6").SetActiveRecursively(false);
-					float f = 1;
 					Color c = GameObject.Find("Loading").guiTexture.color;
-					c.a = f;
+					c.a = 1;
 					GameObject.Find("Loading").guiTexture.color = c;
 					MobclixAndroidAdapter.destroyBanner();
 					Application.LoadLevel(1);
@@ -629,11 +607,11 @@ if(m == 0)
 	GameObject.Find("Menu3").SetActiveRecursively(false);
 	GameObject.Find("Menu4").SetActiveRecursively(false);
 	GameObject.Find("Menu6").SetActiveRecursively(false);
-        (GameObject.Find("MobclixAndroidBanner").GetComponent(typeof(MobclixAndroidAdapter)) as MobclixAndroidAdapter).HideAd(true);
+        GameObject.Find("MobclixAndroidBanner").GetComponent<MobclixAndroidAdapter>().HideAd(true);
 	}
 if(m == 1)
 	{
-        (GameObject.Find("MobclixAndroidBanner").GetComponent(typeof(MobclixAndroidAdapter)) as MobclixAndroidAdapter).HideAd(false);
+        GameObject.Find("MobclixAndroidBanner").GetComponent<MobclixAndroidAdapter>().HideAd(false);
 	GameObject.Find("Menu2").SetActiveRecursively(false);
 	GameObject.Find("Menu3").SetActiveRecursively(false);
 	GameObject.Find("Menu0").SetActiveRecursively(false);
@@ -687,7 +665,7 @@ if(m == 1)
 	}
 if(m == 2)
 	{
-        (GameObject.Find("MobclixAndroidBanner").GetComponent(typeof(MobclixAndroidAdapter)) as MobclixAndroidAdapter).HideAd(false);
+        GameObject.Find("MobclixAndroidBanner").GetComponent<MobclixAndroidAdapter>().HideAd(false);
 	GameObject.Find("Menu3").SetActiveRecursively(false);
 	GameObject.Find("Menu1").SetActiveRecursively(false);
 	GameObject.Find("Menu0").SetActiveRecursively(false);
@@ -696,7 +674,7 @@ if(m == 2)
 	}
 if(m == 3)
 	{
-        (GameObject.Find("MobclixAndroidBanner").GetComponent(typeof(MobclixAndroidAdapter)) as MobclixAndroidAdapter).HideAd(false);
+        GameObject.Find("MobclixAndroidBanner").GetComponent<MobclixAndroidAdapter>().HideAd(false);
 	GameObject.Find("Menu2").SetActiveRecursively(false);
 	GameObject.Find("Menu1").SetActiveRecursively(false);
 	GameObject.Find("Menu0").SetActiveRecursively(false);
@@ -704,33 +682,29 @@ if(m == 3)
 	GameObject.Find("Menu6").SetActiveRecursively(false);
 	if(PlayerPrefs.GetInt("CMode") == 1)
 		{
-		float f = 0.51f;
 		Color c = GameObject.Find("B1").guiTexture.color;
-		c.b = f;
+		c.b = 0.51f;
 		GameObject.Find("B1").guiTexture.color = c;
 		if(PlayerPrefs.GetInt("BPos") == 1)
 			{
-			float f1 = 0.51f;
-			Color c1 = GameObject.Find("B11").guiTexture.color;
-			c1.b = f1;
-			GameObject.Find("B11").guiTexture.color = c1;
+			Color b11Color = GameObject.Find("B11").guiTexture.color;
+			b11Color.b = 0.51f;
+			GameObject.Find("B11").guiTexture.color = b11Color;
 			}
 		else GameObject.Find("B11").guiTexture.color = Color.gray;
 		if(PlayerPrefs.GetInt("BPos") == 2)
 			{
-			float f2 = 0.51f;
-			Color c2 = GameObject.Find("B12").guiTexture.color;
-			c2.b = f2;
-			GameObject.Find("B12").guiTexture.color = c2;
+			Color b12Color = GameObject.Find("B12").guiTexture.color;
+			b12Color.b = 0.51f;
+			GameObject.Find("B12").guiTexture.color = b12Color;
 			}
 		else GameObject.Find("B12").guiTexture.color = Color.gray;
 		}
 	else GameObject.Find("B1").guiTexture.color = Color.gray;
 	if(PlayerPrefs.GetInt("CMode") == 2)
 		{
-		float f = 0.51f;
 		Color c = GameObject.Find("B2").guiTexture.color;
-		c.b = f;
+		c.b = 0.51f;
 		GameObject.Find("B2").guiTexture.color = c;
 		// Modes 2 and 3 hide the button-position choices, which apply only to mode 1.
 		GameObject.Find("B1Off").SetActiveRecursively(false);
@@ -739,9 +713,8 @@ if(m == 3)
 	
 	if(PlayerPrefs.GetInt("CMode") == 3)
 		{
-		float f = 0.51f;
 		Color c = GameObject.Find("B3").guiTexture.color;
-		c.b = f;
+		c.b = 0.51f;
 		GameObject.Find("B3").guiTexture.color = c;
 		GameObject.Find("B1Off").SetActiveRecursively(false);
 		}
@@ -749,45 +722,40 @@ if(m == 3)
 	
 	if(PlayerPrefs.GetInt("Sound") == 1)	//Sound
 		{
-		float f = 0.51f;
 		Color c = GameObject.Find("SB1").guiTexture.color;
-		c.b = f;
+		c.b = 0.51f;
 		GameObject.Find("SB1").guiTexture.color = c;
 		}
 	else GameObject.Find("SB1").guiTexture.color = Color.gray;
 	
 	if(PlayerPrefs.GetInt("Explosion") == 1)	//Explosions
 		{
-		float f = 0.51f;
 		Color c = GameObject.Find("XB1").guiTexture.color;
-		c.b = f;
+		c.b = 0.51f;
 		GameObject.Find("XB1").guiTexture.color = c;
 		}
 	else GameObject.Find("XB1").guiTexture.color = Color.gray;
 	
 	if(PlayerPrefs.GetInt("HideA") == 1)	//HideA
 		{
-		float f = 0.51f;
 		Color c = GameObject.Find("HB1").guiTexture.color;
-		c.b = f;
+		c.b = 0.51f;
 		GameObject.Find("HB1").guiTexture.color = c;
 		}
 	else GameObject.Find("HB1").guiTexture.color = Color.gray;
 	
 	if(PlayerPrefs.GetInt("HideS") == 1)	//HideS
 		{
-		float f = 0.51f;
 		Color c = GameObject.Find("HB2").guiTexture.color;
-		c.b = f;
+		c.b = 0.51f;
 		GameObject.Find("HB2").guiTexture.color = c;
 		}
 	else GameObject.Find("HB2").guiTexture.color = Color.gray;
 	
 	if(PlayerPrefs.GetInt("HideZ") == 1)	//HideZ
 		{
-		float f = 0.51f;
 		Color c = GameObject.Find("HB3").guiTexture.color;
-		c.b = f;
+		c.b = 0.51f;
 		GameObject.Find("HB3").guiTexture.color = c;
 		}
 	else GameObject.Find("HB3").guiTexture.color = Color.gray;
@@ -795,7 +763,7 @@ if(m == 3)
 	}
 if(m == 4)
 	{
-        (GameObject.Find("MobclixAndroidBanner").GetComponent(typeof(MobclixAndroidAdapter)) as MobclixAndroidAdapter).HideAd(false);
+        GameObject.Find("MobclixAndroidBanner").GetComponent<MobclixAndroidAdapter>().HideAd(false);
 	GameObject.Find("Menu3").SetActiveRecursively(false);
 	GameObject.Find("Menu1").SetActiveRecursively(false);
 	GameObject.Find("Menu0").SetActiveRecursively(false);
@@ -817,7 +785,7 @@ if(m == 4)
 	}
 if(m == 6)	//Pro
 	{
-        (GameObject.Find("MobclixAndroidBanner").GetComponent(typeof(MobclixAndroidAdapter)) as MobclixAndroidAdapter).HideAd(false);
+        GameObject.Find("MobclixAndroidBanner").GetComponent<MobclixAndroidAdapter>().HideAd(false);
 	GameObject.Find("Menu3").SetActiveRecursively(false);
 	GameObject.Find("Menu1").SetActiveRecursively(false);
 	GameObject.Find("Menu0").SetActiveRecursively(false);
