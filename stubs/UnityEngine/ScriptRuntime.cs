@@ -1,6 +1,5 @@
-// Stand-in for the Unity engine: the UnityScript and Boo runtime helpers the converted scripts call.
+// Stand-in for the Unity engine: the UnityScript and Boo runtime helpers the scripts call.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 
@@ -22,25 +21,6 @@ namespace UnityScript.Lang
                 items[index] = value;
             }
         }
-    }
-
-    public static class UnityBuiltins
-    {
-        public static float parseFloat(int value) => value;
-    }
-
-    public static class UnityRuntimeServices
-    {
-        /// <summary>An enumerator over a Transform's children or any IEnumerable.</summary>
-        public static IEnumerator GetEnumerator(object obj)
-        {
-            if (obj is IEnumerable e) return e.GetEnumerator();
-            if (obj is IEnumerator it) return it;
-            return new object[] { obj }.GetEnumerator();
-        }
-
-        /// <summary>Writes back a struct changed inside a loop in UnityScript; nothing to do here.</summary>
-        public static void Update(IEnumerator e, object newValue) { }
     }
 }
 
