@@ -50,8 +50,7 @@ public class LevelBuildHack : MonoBehaviour {
 	//	###############################
 	//	############ START ############
 	//	###############################
-	public 
-	void Start()
+	public void Start()
 	{
 		tapToContinue.SetActiveRecursively(false);
 	}
@@ -60,16 +59,14 @@ public class LevelBuildHack : MonoBehaviour {
 	//	################################
 	//	############ UPDATE ############
 	//	################################
-	public 
-	void Update() {
+	public void Update() {
 
 	}
 
 	//	########################################
 	//	############ UNFREEZE (on))) ############
 	//	########################################
-	public 
-	void UnFreeze() {
+	public void UnFreeze() {
 		foreach (Transform t in GameObject.Find("LevelObjectsP").transform) {
 			UnFreezeRecurse(t);
 		}
@@ -78,8 +75,7 @@ public class LevelBuildHack : MonoBehaviour {
 	//	###################################################
 	//	############ UNFREEZERECURSIVE  (on))) ############
 	//	###################################################
-	public 
-	void UnFreezeRecurse(Transform src) {
+	public void UnFreezeRecurse(Transform src) {
 		
 		// Objects without a Rigidbody are left alone, but their children are still visited.
 		if(src.gameObject.GetComponent<Rigidbody>() != null)
@@ -99,8 +95,7 @@ public class LevelBuildHack : MonoBehaviour {
 	//	###########################################################
 	//	############ ISGAMEPAUSED ############
 	//	###########################################################
-	public 
-	bool IsGamePaused() {
+	public bool IsGamePaused() {
 		return (Time.timeScale == 0);
 	}
 	
@@ -109,8 +104,7 @@ public class LevelBuildHack : MonoBehaviour {
 	//	#########################################################
 	//	############ BUTTONS ############
 	//	#########################################################
-	public 
-	bool DoGUI2()
+	public bool DoGUI2()
 	{
 		var mousePos = Input.mousePosition;
 		
@@ -261,8 +255,7 @@ public class LevelBuildHack : MonoBehaviour {
 	//	###########################################################
 	//	############ SETGUIMENU ############
 	//	###########################################################
-	public 
-	void SetGUIMenu(int m)
+	public void SetGUIMenu(int m)
 	{
 		Menu = m;
 		GameObject.Find("GUIControls").SetActiveRecursively(true);
@@ -311,8 +304,7 @@ public class LevelBuildHack : MonoBehaviour {
 	//	###########################################################
 	//	############ CREATE ############
 	//	###########################################################
-	public 
-	void Create(string path, bool keepRotation)
+	public void Create(string path, bool keepRotation)
 	{
 		levelChanged = true;
 		var mousePos = Input.mousePosition;
@@ -349,8 +341,7 @@ public class LevelBuildHack : MonoBehaviour {
 		}
 	}
 	
-	public 
-	void Create(string path)
+	public void Create(string path)
 	{
 		Create(path, false);
 	}
@@ -358,8 +349,7 @@ public class LevelBuildHack : MonoBehaviour {
 	//	###########################################################
 	//	############ CREATEB ############
 	//	###########################################################
-	public 
-	void CreateB(string path)
+	public void CreateB(string path)
 	{
 		levelChanged = true;
 		var mousePos = Input.mousePosition;
@@ -379,8 +369,7 @@ public class LevelBuildHack : MonoBehaviour {
 	//	############ TOUCH DETECT ############
 	//	#######################################################
 	
-	public 
-	void TouchDetect()
+	public void TouchDetect()
 	{
 		// With no touch or left mouse button, touchUp becomes true for exactly one call after a
 		// press ends.
@@ -408,8 +397,7 @@ public class LevelBuildHack : MonoBehaviour {
 	//	############ IS BUTTON PRESSED ############
 	//	#######################################################
 	
-	public 
-	void IsButtonPressed()
+	public void IsButtonPressed()
 	{
 		int x = -1;
 		int y = -1;
@@ -437,8 +425,7 @@ public class LevelBuildHack : MonoBehaviour {
 	//	############ SAVE ############
 	//	#######################################################
 	
-	public 
-	void Save(string suffix)
+	public void Save(string suffix)
 	{
 		if(suffix == "p")
 		{
@@ -513,14 +500,12 @@ public class LevelBuildHack : MonoBehaviour {
 	//	############ LOAD ############
 	//	#######################################################
 	
-	public 
-	void Load(string fileName)
+	public void Load(string fileName)
 	{
 		Load("", fileName);
 	}                               
 	
-	public 
-	void Load(string suffix, string fileName)
+	public void Load(string suffix, string fileName)
 	{
 		if(suffix == "p")
 		{
@@ -634,20 +619,17 @@ public class LevelBuildHack : MonoBehaviour {
 		}
 	}
 	
-	public 
-	void SetCO(string co)
+	public void SetCO(string co)
 	{
 		currentObject = co;
 	}
 	
-	public 
-	void SetCR(Quaternion cr)
+	public void SetCR(Quaternion cr)
 	{
 		currentRotation = cr;
 	}
 	
-	public 
-	void PModePressed()
+	public void PModePressed()
 	{
 		if(!PMode) {
 			PMode = true;
@@ -659,8 +641,7 @@ public class LevelBuildHack : MonoBehaviour {
 		}
 	}
 	
-	public 
-	void Main() {
+	public void Main() {
 	
 	}
 }
