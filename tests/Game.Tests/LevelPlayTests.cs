@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Scene 1 play (issue 5). Level 1: start z 3, checkpoint gate z 25 (respawn z 24), finish z 48, crate at z 12;
+// Scene 1 play. Level 1: start z 3, checkpoint gate z 25 (respawn z 24), finish z 48, crate at z 12;
 // medal times 40/30/22. Level 2: barrel z 40, anti-gravity zone z 46, finish z 53.
 public class LevelPlayTests
 {
