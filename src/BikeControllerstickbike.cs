@@ -950,7 +950,7 @@ public class BikeControllerstickbike : UnityEngine.MonoBehaviour
 	/// <summary>
 	/// This is the older two-touch version of IsButtonPressed, using touches 0 and 1 only.
 	/// </summary>
-	public virtual void IsButtonPressedOLd() 
+	public virtual void IsButtonPressedOld() 
 	{
 		touch1X = -1;
 		touch1Y = -1;
